@@ -1,0 +1,53 @@
+using UnityEngine;
+
+/// <summary>
+/// Passive that cuts attack speed for more strength grantee, with more as skill boost grows.
+/// </summary>
+public class BoulderThrowing : skill
+{
+    private void Awake()
+    {
+        skillID = "BoulderThrowing";
+        // Same -0.2 attack speed change at every level.
+        float[] xA = { -0.2f, -0.2f, -0.2f, -0.2f };
+        xAmount = xA;
+        float[] yA = { 4, 5, 6 , 7 };
+        yAmount = yA;
+        type = SkillTriggerType.passive;
+        hasStatsBonus = true;
+        Start();
+    }
+
+    public override attackmodifier editModifier(attackmodifier modifier)
+    {
+        float extraStrGrantee = yAmount[level - 1];
+        float totalSkillBonus = Owner.getSkillBoost();
+        // Thresholds add 1 each, and above the third the total is set to 10. E.g. level 1 past two
+        // thresholds gives 4+2 = 6.
+        if (totalSkillBonus > Elemental.vitalityBuffThresholds[0])
+        {
+            extraStrGrantee += 1;
+        }
+        if (totalSkillBonus > Elemental.vitalityBuffThresholds[1])
+        {
+            extraStrGrantee += 1;
+        }
+        if (totalSkillBonus > Elemental.vitalityBuffThresholds[2])
+        {
+            extraStrGrantee = 10;
+        }
+        // Grantee index 5 receives the strength grantee.
+        modifier.specialAttackGrantee[5] += extraStrGrantee;
+        return modifier;
+    }
+
+    public override float getAttackSpeedBonus()
+    {
+        return statsBonus[1] + xAmount[level - 1];
+    }
+
+    public override bulletEffect getBulletEffect()
+    {
+        return new bulletEffect(new Color32(191, 71, 0, 255), 8, bulletSprite, bulletMoveType.moveTowards, true);
+    }
+}

@@ -1,0 +1,42 @@
+using UnityEngine;
+
+public class Dark : abstractKind
+{
+    protected void Awake()
+    {
+        kindtype = kindType.raceKind;
+        kindID = "Dark";
+
+        threshold = new int[]{2,4,5};
+        
+        yAmount = new float[]{1, 2, 3};
+
+        base.Awake();
+    }
+
+    public override float calculateDamageTaken(float amount){
+        if(kindLevel == 0){
+            return amount;
+        }
+        // xAmount is never set here, so it keeps the base default array and the roll compares
+        // against those values as a percent.
+        if(Random.Range(0f,100f) < xAmount[kindLevel - 1]){
+            return 0;
+        }
+        return amount;
+        
+    }
+
+    public override AbilityBonusData getCorrespondingAbilityData()
+    {
+        if (kindLevel > 0){
+            if(relatedKindNode == null){
+            return new AbilityBonusData("Spacial Curse",kindLevel, 0f,0f, 0);
+            } else {
+            return new AbilityBonusData("Spacial Curse",kindLevel, relatedKindNode.getYAmount() ,relatedKindNode.getXAmount(), 0);
+            }
+        } else {             
+            return null;
+        }
+    }
+}

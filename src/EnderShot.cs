@@ -1,0 +1,70 @@
+using System;
+using UnityEngine;
+
+public class EnderShot : skill
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        bulletSprite = Resources.Load("bulletEffects/arrow", typeof(Sprite)) as Sprite;
+        float[] temp_damage_bonus = { 3, 4, 5, 6};
+
+        damageBonus = temp_damage_bonus;
+
+        float[] temp_x = { 25, 30, 35, 40 };
+        xAmount = temp_x;
+        base.Start();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+
+    public override void onEnemySpawn(Enemy e)
+    {
+        base.onEnemySpawn(e);
+        if (!Owner.getValidity())
+        {
+            return;
+        }
+        // Bosses always trigger. Other enemies trigger with xAmount percent chance, 25% at level
+        // 1.
+        if (!e.isBoss && UnityEngine.Random.Range(0f, 1f) >= xAmount[level - 1] / 100f)
+        {
+            return;
+        }
+        attackmodifier mod = Owner.getAttackModifier();
+        foreach (power p_ in runicsAtlas.negativePowers)
+        {
+            // Deep copies give each attack its own power instances instead of the atlas entries.
+            power p = utils.DeepCopy(p_);
+            p.stacks = p.defaultStacks(Owner.attack);
+            p.source = Owner;
+            mod.powerApplied.Add(p);
+        }
+
+        Owner.attackAction(Owner.attack * damageBonus[level - 1], mod, e.gameObject, false, true, false, new bulletEffect(Color.white, 30f, bulletSprite, bulletMoveType.moveTowards, true));
+
+
+    }
+
+    public override void activate()
+    {
+        attackmodifier mod = Owner.getAttackModifier();
+        foreach (power p_ in runicsAtlas.negativePowers)
+        {
+            power p = utils.DeepCopy(p_);
+            p.stacks = p.defaultStacks(Owner.attack);
+            p.source = Owner;
+            mod.powerApplied.Add(p);
+        }
+
+        // A null target lets the attack choose its own target.
+        Owner.attackAction(Owner.attack * damageBonus[level - 1], mod, null, false, true, false, new bulletEffect(Color.white, 30f));
+
+
+        base.activate();
+    }
+}

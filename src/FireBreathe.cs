@@ -1,0 +1,48 @@
+using UnityEngine;
+
+public class FireBreathe : skill
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        bulletSprite = Resources.Load("bulletEffects/magic", typeof(Sprite)) as Sprite;
+        float[] temp_damage_bonus = { 4f, 5f, 6f, 7f };
+
+        damageBonus = temp_damage_bonus;
+
+        // 灼烧伤害百分比
+        float[] temp_x = { 15, 20, 25, 30 };
+        xAmount = temp_x;
+
+        specialBulletSpeed = 10;
+        base.Start();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+
+    public override void activate()
+    {
+        float ATK = Owner.attack * damageBonus[level - 1];
+
+        attackmodifier mod = Owner.getAttackModifier();
+        power p = ScriptableObject.CreateInstance<burn>();
+        // Burn stacks are a percentage of the skill damage. Attack 10 at level 1 gives ATK 40, so
+        // 15% gives 6 stacks.
+        p.stacks = (int)(xAmount[level - 1] / 100f * ATK);
+        p.source = Owner;
+        mod.powerApplied.Add(p);
+
+        mod.scaleMult = 15f;
+        // Raises grantee slot 5 to at least 5 and never lowers it.
+        mod.specialAttackGrantee[5] = Mathf.Max(mod.specialAttackGrantee[5], 5f);
+
+        Owner.targetlessAttack(ATK, 5f, 0, mod, true, new bulletEffect(Color.red, 5f));
+
+        base.activate();
+    }
+    public override bulletEffect getBulletEffect() { return new bulletEffect(Color.red, 10f, bulletSprite, bulletMoveType.moveTowards, true); }
+}

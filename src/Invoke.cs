@@ -1,0 +1,33 @@
+using UnityEngine;
+
+public class Invoke : skill
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+
+        float[] temp_x = { 1, 2, 3, 4 };
+        xAmount = temp_x;
+        base.Start();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+
+    public override void activate()
+    {
+        foreach (abstractAbility a in playermanager.ownedAbilities)
+        {
+            // Only abilities with level above zero have their cooldown advanced by xAmount.
+            if (a.skillLevel > 0)
+            {
+                a.doCoolDown(xAmount[level - 1]);
+            }
+        }
+        base.activate();
+    }
+
+}

@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class MagicMirror : skill
+{
+    // Start is called before the first frame update
+    void Awake()
+    {
+
+        float[] temp_x = { 20, 30, 40, 50 };
+        xAmount = temp_x;
+        float[] temp_fury = { 1, 2, 3, 4 };
+        yAmount = temp_fury;
+        type = SkillTriggerType.active;
+        hasStatsBonus = true;
+        Start();
+    }
+
+
+    public override void activate()
+    {
+
+        // The owner gets mirror stacks equal to the level (1–4).
+        power p = ScriptableObject.CreateInstance<mirror>();
+        p.stacks=(int)yAmount[level - 1];
+        p.source=Owner;
+        Owner.applyPower(p);        base.activate();
+    }
+
+    public override float getArmorMult()
+    {
+        // Adds 20–50% to the armor multiplier on top of statsMult[1].
+        return statsMult[1] + xAmount[level - 1] / 100f;
+    }
+}

@@ -1,0 +1,55 @@
+using UnityEngine;
+
+public class OceanDec2 : abstractNode
+{
+
+    // Start is called before the first frame update
+    public void Start()
+    {
+        nodeID = "Ocean2";
+        isrootNode = false;
+        // base.Start runs before these, so its defaults are overwritten.
+        base.Start();
+        maxLevel = 10;
+        soulPrice = 300;
+        float[] basePrice = { 100, 0, 0, 0, 0 };
+        minesPrice = basePrice;
+        buffAmount = 0;
+        isPercentage = true;
+        enemyShardPrice = 50;
+    }
+    void Update()
+    {
+        base.Update();
+    }
+    public override void increaseLevel()
+    {
+        base.increaseLevel();
+        // Each level adds 0.1 to stat slot 1, about 1.0 at level 10.
+        buffAmount += 0.1f;
+        // Levels 2, 4, 6 and 8 each add a 100 cost to the next resource.
+        if (level == 2)
+        {
+            minesPrice[1] += 100;
+        }
+        if (level == 4)
+        {
+            minesPrice[2] += 100;
+        }
+        if (level == 6)
+        {
+            minesPrice[3] += 100;
+        }
+        if (level == 8)
+        {
+            minesPrice[4] += 100;
+        }
+        lighten();
+    }
+
+    public override float[] calcBonusStats(float[] bonusStats)
+    {
+        bonusStats[1] += buffAmount;
+        return bonusStats;
+    }
+}

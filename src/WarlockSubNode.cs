@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class WarlockSubNode : subRootNode
+{
+
+    // Start is called before the first frame update
+    public void Start()
+    {
+        nodeID = "Warlock0";
+        isrootNode = false;
+        isSubRootNode = true;
+        isBoolean = true;
+        // The flags come before base.Start so it already sees the boolean group.
+        base.Start();
+        maxLevel = 0;
+        // A buff of 1 with max level 0 makes this group always on.
+        buffAmount = 1;
+    }
+}

@@ -1,0 +1,56 @@
+using UnityEngine;
+
+public class WarriorDec1 : abstractNode
+{
+
+    // Start is called before the first frame update
+    public void Start()
+    {
+        nodeID = "Warrior1";
+        isrootNode = false;
+        // base.Start runs first so these values override its defaults.
+        base.Start();
+        maxLevel = 10;
+        soulPrice = 300;
+        float[] basePrice = { 100, 0, 0, 0, 0 };
+        minesPrice = basePrice;
+        buffAmount = 0;
+        enemyShardPrice = 50;
+        isPercentage = true;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        base.Update();
+    }
+    public override void increaseLevel()
+    {
+        base.increaseLevel();
+        // Each level adds 0.1, about 1.0 at level 10.
+        buffAmount += 0.1f;
+        // Even levels 2 to 8 each add a 100 cost for one more resource.
+        if (level == 2)
+        {
+            minesPrice[1] += 100;
+        }
+        if (level == 4)
+        {
+            minesPrice[2] += 100;
+        }
+        if (level == 6)
+        {
+            minesPrice[3] += 100;
+        }
+        if (level == 8)
+        {
+            minesPrice[4] += 100;
+        }
+        lighten();
+    }
+    public override float[] calcBonusStats(float[] bonusStats)
+    {
+        bonusStats[1] += buffAmount;
+        return bonusStats;
+    }
+}
