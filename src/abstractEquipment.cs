@@ -338,7 +338,7 @@ public class abstractEquipment : placeableObject, visible
             
             }
         }
-        sellGrid sg = gamemanager.specialGrids[0];
+        sellGrid sg = (sellGrid)gamemanager.specialGrids[0];
         // The sell grid is tried only when no occupied grid matched.
         if(sg!=null&&minGrid==null &&sg.canPlace)
         {

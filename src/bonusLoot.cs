@@ -32,7 +32,7 @@ public class bonusLoot : MonoBehaviour
     {
         this.lootAmount = lootAmount;
         this.type = type;
-        if (this.type == lootType.normal)
+        if (this.type == lootType.regular)
         {
             lootText.text = runicsAtlas.UITextAtlas[27] + "(" + this.lootAmount.ToString() + ")";
         }

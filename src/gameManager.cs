@@ -1561,7 +1561,7 @@ public class gameManager : MonoBehaviour
 
     public gameMode mode;
 
-    public void gainSpoil(int amount)
+    public void gainSpoil(int amount = 1)
     {
         playermanager.gainSpoil(amount);
     }

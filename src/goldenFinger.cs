@@ -40,7 +40,7 @@ public class goldenFinger : abstractAbility
 		fingerAttackModifier.percentageDamage = 1000f;
 
         if (gamemanager.playermanager.hasRelic("HumanAtlas")) {
-            fingerAttackModifier.specialAttackGrantee[specialAttack.GoldFinger] = 0.5f;
+            fingerAttackModifier.specialAttackGrantee[(int)SpecialAttackGranteeIndex.SPLASH] = 0.5f;
         }
 
 		GameObject fingerBullet = Resources.Load("otherPrefabs/bullet") as GameObject;

@@ -376,7 +376,7 @@ public class placeableObject : MonoBehaviour
             Sprite img = placedgrid.mineImage;
             ret.Add(new gridIconInfomation("mine" + (m + 1).ToString(), runic.qualityColors[m], img, ""));
         }
-        if (placedgrid.specialGridType != SpecialGridType.gridNone)
+        if (placedgrid.specialGridType != specialGridType.none)
         {
             ret.Add(new gridIconInfomation(placedgrid.specialGridType.ToString(), placedgrid.baseColor, null, ""));
         }

@@ -156,7 +156,7 @@ public class playerManager : MonoBehaviour
         playerLevel = 1;
 		playerXP = 0;
 		xpUntilUpgrade = 12;
-        atlas = GameObject.Find("atlasManager").GetComponent<runicsAtlas>();
+        atlas = theAtlas = GameObject.Find("atlasManager").GetComponent<runicsAtlas>();
         ui = gamemanager.GetComponent<uiManager>();
         gm = gamemanager.GetComponent<gameManager>();
         StartCoroutine(loadPlayerDataAfterDelay(0.01f));
@@ -264,7 +264,7 @@ public class playerManager : MonoBehaviour
 					if (target != null)
                     {
 
-						abstractKind[] kindsOfTarget = target.getRunicClass();
+						List<abstractKind> kindsOfTarget = target.getRunicClass();
 						foreach (abstractKind ak in kindsOfTarget)
                         {
 							string kindid = ak.kindID;
@@ -289,7 +289,7 @@ public class playerManager : MonoBehaviour
 
                         }
 						
-						abstractKind[] kindsOfTargetRace = target.getRunicRace();
+						List<abstractKind> kindsOfTargetRace = target.getRunicRace();
 						foreach (abstractKind ak in kindsOfTargetRace)
 						{
 							string kindid = ak.kindID;
@@ -397,7 +397,7 @@ public class playerManager : MonoBehaviour
 			maxDPS = calculateMDPS();
 			ui.updateMDPSInfo(maxDPS);
 			foreach (abstractAbility aa in this.ownedAbilities) {
-				if (aa.casttype != activateType.passive && aa.skillLevel > 0) {
+				if (aa.casttype != castType.passive && aa.skillLevel > 0) {
 					aa.endOfSecond();
 				}
 			}
@@ -1657,7 +1657,7 @@ public class playerManager : MonoBehaviour
         // The same JSON is written to both locations that loadPlyaerData reads.
         string keyPhrases = JsonUtility.ToJson(data);
 
-        using (System.IO.StreamWriter sWriter = new System.IO.StreamWriter(Application.streamingAssetsPath + @"\playerData.json")) {
+        using (System.IO.StreamWriter sWriter = new System.IO.StreamWriter(Application.streamingAssetsPath + "/playerData.json")) {
             sWriter.WriteLine(keyPhrases);
             sWriter.Close();
             sWriter.Dispose();
@@ -1688,7 +1688,7 @@ public class playerManager : MonoBehaviour
             foreach (int i in cardsBonuses) {
                 //get bonus upgrade by tier 6
                 if (atlas.cardPackBonusPool[i].getUnlockedTierSix() != -1) {
-                    unlockedTier6.Add(i);
+                    unlockedTier6.Add(atlas.cardPackBonusPool[i].getUnlockedTierSix());
                 }
 
                 //get specific ability levels
@@ -1750,7 +1750,7 @@ public class playerManager : MonoBehaviour
 
 
     public string ReadData() {
-        using (System.IO.StreamReader sReader = System.IO.File.OpenText(Application.streamingAssetsPath + @"\playerData.json")) {
+        using (System.IO.StreamReader sReader = System.IO.File.OpenText(Application.streamingAssetsPath + "/playerData.json")) {
             string output = sReader.ReadToEnd();
             sReader.Close();
             return output;
@@ -2149,17 +2149,17 @@ public class playerManager : MonoBehaviour
     }
 
     public void receiveSpoilContent(spoilData spoil) {
-        if(spoil.spoilKind == spoilKind.cash) {
+        if(spoil.spoilKind == spoilKind.soul) {
             getSoul(spoil.quantity, false);
-        } else if(spoil.spoilKind == spoilKind.earthCrystal) {
+        } else if(spoil.spoilKind == spoilKind.mine1) {
             getMines(0, spoil.quantity, false);
-        } else if (spoil.spoilKind == spoilKind.seaCrystal) {
+        } else if (spoil.spoilKind == spoilKind.mine2) {
             getMines(1, spoil.quantity, false);
-        } else if (spoil.spoilKind == spoilKind.lifeCrystal) {
+        } else if (spoil.spoilKind == spoilKind.mine3) {
             getMines(2, spoil.quantity, false);
-        } else if (spoil.spoilKind == spoilKind.airCrystal) {
+        } else if (spoil.spoilKind == spoilKind.mine4) {
             getMines(3, spoil.quantity, false);
-        } else if (spoil.spoilKind == spoilKind.spiritCrystal) {
+        } else if (spoil.spoilKind == spoilKind.mine5) {
             getMines(4, spoil.quantity, false);
         } else if(spoil.spoilKind == spoilKind.runeEnergy) {
             getRuneEnergy(spoil.quantity);
@@ -2167,15 +2167,15 @@ public class playerManager : MonoBehaviour
 			getEnemyShards(spoil.quantity);
         } else if (spoil.spoilKind == spoilKind.timeFlask) {
             getTimeFlask(spoil.quantity);
-        } else if(spoil.spoilKind == spoilKind.fireCrystal) {
+        } else if(spoil.spoilKind == spoilKind.crystal1) {
             getCrystal(1, 0);
-        } else if(spoil.spoilKind == spoilKind.waterCrystal) {
+        } else if(spoil.spoilKind == spoilKind.crystal2) {
             getCrystal(1, 1);
-        } else if(spoil.spoilKind == spoilKind.plantCrystal) {
+        } else if(spoil.spoilKind == spoilKind.crystal3) {
             getCrystal(1, 2);
-        } else if(spoil.spoilKind == spoilKind.windCrystal) {
+        } else if(spoil.spoilKind == spoilKind.crystal4) {
             getCrystal(1, 3);
-        } else if(spoil.spoilKind == spoilKind.darknessCrystal) {
+        } else if(spoil.spoilKind == spoilKind.crystal5) {
             getCrystal(1, 4);
         }
     }
@@ -2616,6 +2616,19 @@ public class playerManager : MonoBehaviour
             return false;
         }
         return true;
+    }
+
+    // A flat achievement number n is bit n % 30 of word n / 30.
+    public bool tryCompleteAchievement(int flatNumber) {
+        return tryCompleteAchievement(flatNumber % 30, flatNumber / 30);
+    }
+
+    public bool tryCompleteAchievement(achievementTypes achievement) {
+        return tryCompleteAchievement((int)achievement);
+    }
+
+    public bool hasAchievement(int flatNumber) {
+        return hasAchievement(flatNumber % 30, flatNumber / 30);
     }
 
     /// <summary>

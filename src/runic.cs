@@ -81,7 +81,7 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 			// trigger it.
 			if (star >= 6)
 			{
-				playermanager.tryCompleteAchievement(OnlineAchievement.TwoTeenSoul, 0);
+				playermanager.tryCompleteAchievement((int)achievementTypes.TwoTeenSoul, 0);
 			}
 		}
 		float[] runicStatsInfo = atlas.getRunicDataByID(runicID).getRunicStatsInfo();

@@ -29,8 +29,8 @@ public class runner : MonoBehaviour
         description[] descriptions = new description[] { rune01, rune02 };
         set.runic_descriptions = descriptions;
         string jsonString = JsonUtility.ToJson(set);
-        // The path uses a backslash separator, which works on Windows.
-        using (StreamWriter sw = new StreamWriter(Application.streamingAssetsPath + "\\textCNS.json"))
+        // The path uses a forward slash, which works on every platform.
+        using (StreamWriter sw = new StreamWriter(Application.streamingAssetsPath + "/textCNS.json"))
         {
             sw.WriteLine(jsonString);
             // The using block already disposes the writer; these calls repeat that and have no
@@ -46,7 +46,7 @@ public class runner : MonoBehaviour
     public string ReadData()
     {
         string jsonString;
-        using (StreamReader sr = File.OpenText(Application.streamingAssetsPath + "\\textCNS.json"))
+        using (StreamReader sr = File.OpenText(Application.streamingAssetsPath + "/textCNS.json"))
         {
             jsonString = sr.ReadToEnd();
             sr.Close();

@@ -37,6 +37,8 @@ public class spoilData : ScriptableObject, visible
         else { defaultQuantity = 1; }
     }
 
+    public spoilData(spoilKind kind, float quantity) : this(kind, quantity, Color.white) { }
+
     public void reloaDescriptions()
     {
         // Throws if the atlas has no entry for spoilID.

@@ -662,7 +662,7 @@ public class uiManager : MonoBehaviour
         {
             if (r.equipped == 0)
             {
-                ownedRunesDisplayPanel.getItem(r);
+                ownedRunesDisplayPanel.getItem(r, true);
             }
         }
         onSpecialPanelEnabled();
@@ -1610,7 +1610,7 @@ public class uiManager : MonoBehaviour
     {
         foreach (Bonus b in gamemanager.avaliableBonuses)
         {
-            bonusCardEntities.Add(bonusSelectPanel.GetComponent<cardPanelManager>().generateCard(b, defaultPower: 2));
+            bonusCardEntities.Add(bonusSelectPanel.GetComponent<cardPanelManager>().generateCard(b, hoverScale: 2));
         }
 
     }
@@ -1736,7 +1736,7 @@ public class uiManager : MonoBehaviour
             gamemanager.initializeCardPackBonus();
             foreach (CardPackbonus b in gamemanager.cardPackBonuses)
             {
-                shopCardPackEntities.Add(shopCardPackSelectPanel.GetComponent<cardPanelManager>().generateCard(b, defaultPower: 2));
+                shopCardPackEntities.Add(shopCardPackSelectPanel.GetComponent<cardPanelManager>().generateCard(b, hoverScale: 2));
             }
         }
     }

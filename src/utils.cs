@@ -119,7 +119,7 @@ public class utils : MonoBehaviour {
   	/// one list per later row.
   	/// </summary>
   	public static List<List<string>> loadData(string fileName) {
-        FileStream streamReader = File.Open(Application.streamingAssetsPath + "\\" + fileName, FileMode.Open, FileAccess.Read);
+        FileStream streamReader = File.Open(Application.streamingAssetsPath + "/" + fileName, FileMode.Open, FileAccess.Read);
         var reader = ExcelReaderFactory.CreateOpenXmlReader(streamReader);
         DataSet result = reader.AsDataSet();
         if (result == null) {

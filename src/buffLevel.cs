@@ -1,0 +1,9 @@
+/// <summary>
+/// Index into Elemental.vitalityBuffThresholds.
+/// </summary>
+public enum buffLevel
+{
+    LOW,
+    MEDIUM,
+    MAX
+}

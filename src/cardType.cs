@@ -1,0 +1,5 @@
+public enum cardType
+{
+    runicCard,
+    bonusCard
+}

@@ -1,0 +1,5 @@
+public enum lootType
+{
+    regular,
+    boss
+}
