@@ -4,6 +4,7 @@
 //   hold <k> <seconds>      hold a key down that long, then let it go
 //   click <target>          press the left button over the target and let go: a UI button or toggle
 //                           gets its click, a world object its OnMouseDown/Up (a tech node, a cell, ...)
+//   rclick <target>         the same with the right button (it selects a piece on the board)
 //   drag <from> <to>        press over <from>, move to <to> in ten frames and let go there: a piece on
 //                           the board or in the shop, or a bag item (its drag events)
 //   call <object> <Component>.<method> [args]
@@ -33,8 +34,16 @@ using UnityEngine.UI;
 public static class Play {
     public static TextWriter Out = Console.Out;
 
-    // A fresh start: the scene built and loaded, and its first half second run.
+    static Dictionary<FieldInfo, object> firstStatics;
+
+    // A fresh start, as a new run of the player: the game's static fields as they first were, the
+    // scene built and loaded, and its first half second run.
     public static void Start() {
+        var statics = typeof(gameManager).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters)
+            .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            .Where(f => !f.IsLiteral && !f.IsInitOnly);
+        if (firstStatics == null) firstStatics = statics.ToDictionary(f => f, f => f.GetValue(null));
+        else foreach (var (f, v) in firstStatics) f.SetValue(null, v);
         Host.Reset();
         Scene.Build();
         Host.LoadScene();
@@ -58,7 +67,8 @@ public static class Play {
                 case "quit": return false;
                 case "key": Key(w[1], 0); break;
                 case "hold": Key(w[1], Num(w[2])); break;
-                case "click": Click(w[1]); break;
+                case "click": Click(w[1], 0); break;
+                case "rclick": Click(w[1], 1); break;
                 case "drag": Drag(w[1], w[2]); break;
                 case "call": Out.WriteLine(Call(Find(w[1]), w[2], w.Skip(3).ToArray()) ?? "ok"); Host.Step(); break;
                 case "choose": Choose(Find(w[1]), w[2]); break;
@@ -108,10 +118,17 @@ public static class Play {
 
     public static string Path(GameObject g) => g.transform.parent == null ? g.name : Path(g.transform.parent.gameObject) + "/" + g.name;
 
-    // The path, and "#n" if other objects share it: what Find takes back.
-    public static string Handle(GameObject g) {
-        var same = Objects().Where(o => Path(o) == Path(g)).ToList();
-        return same.Count == 1 ? Path(g) : Path(g) + "#" + same.IndexOf(g);
+    // Every object's handle: its path, and "#n" if other objects share it (what Find takes back).
+    public static Dictionary<GameObject, string> Handles() {
+        var all = Objects().Select(o => (o, path: Path(o))).ToList();
+        var count = all.GroupBy(x => x.path).ToDictionary(x => x.Key, x => x.Count());
+        var seen = new Dictionary<string, int>();
+        var handles = new Dictionary<GameObject, string>();
+        foreach (var (o, path) in all) {
+            seen[path] = seen.TryGetValue(path, out int n) ? n + 1 : 0;
+            handles[o] = count[path] == 1 ? path : path + "#" + seen[path];
+        }
+        return handles;
     }
 
     // ------------------------------------------------------------ pointer
@@ -132,27 +149,23 @@ public static class Play {
 
     // The pointer over a UI object (what the EventSystem's raycast would find), or at a point of
     // the screen, with the left button held or not.
-    static void Mouse((GameObject g, Vector3 at) t, bool down) {
-        PointerOver(t.g != null && IsUi(t.g) ? t.g : null);
+    static void Mouse((GameObject g, Vector3 at) t, bool down, int button = 0) {
+        Host.PointerOver(t.g != null && IsUi(t.g) ? t.g : null);
         Host.Pointer(t.at);
-        Host.Button(0, down);
+        Host.Button(button, down);
     }
-
-    // TODO: Host.PointerOver once the host has it.
-    static void PointerOver(GameObject g) =>
-        typeof(EventSystem).GetField("pointerOver", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(EventSystem.current, g);
 
     static IEnumerable<T> Handlers<T>(GameObject g) => g != null && IsUi(g) ? g.GetComponents<Component>().OfType<T>().ToList() : new List<T>();
 
     // Pressed and let go over the target; a UI object gets the pointer's enter, click and exit.
-    static void Click(string target) {
+    static void Click(string target, int button) {
         var t = Target(target);
-        Mouse(t, false);
+        Mouse(t, false, button);
         foreach (IPointerEnterHandler h in Handlers<IPointerEnterHandler>(t.Item1)) h.OnPointerEnter(new PointerEventData());
         Host.Step();
-        Mouse(t, true);
+        Mouse(t, true, button);
         Host.Step();
-        Mouse(t, false);
+        Mouse(t, false, button);
         foreach (IPointerClickHandler h in Handlers<IPointerClickHandler>(t.Item1)) h.OnPointerClick(new PointerEventData());
         Host.Step();
         Mouse((null, t.Item2), false);
@@ -171,7 +184,7 @@ public static class Play {
         Mouse((from.Item1, a), true);
         foreach (IBeginDragHandler h in Handlers<IBeginDragHandler>(from.Item1)) h.OnBeginDrag(data);
         Host.Step();
-        PointerOver(null);
+        Host.PointerOver(null);
         for (int i = 1; i <= 10; i++) {
             Host.Pointer(a + (b - a) * (i / 10f));
             foreach (IDragHandler h in Handlers<IDragHandler>(from.Item1)) h.OnDrag(data);
@@ -232,10 +245,11 @@ public static class Play {
     // ------------------------------------------------------------ show
 
     public static void Show() {
-        foreach (GameObject g in Objects().Where(o => o.activeInHierarchy)) {
+        Dictionary<GameObject, string> handles = Handles();
+        foreach (GameObject g in handles.Keys.Where(o => o.activeInHierarchy)) {
             foreach (Component c in g.GetComponents<Component>()) {
                 string text = c is Text t ? t.text : c is TMP_Text m ? m.text : null;
-                if (!string.IsNullOrWhiteSpace(text)) Out.WriteLine(Path(g) + ": " + text.Replace("\n", " | "));
+                if (!string.IsNullOrWhiteSpace(text)) Out.WriteLine(handles[g] + ": " + text.Replace("\n", " | "));
             }
         }
         gameManager gm = Scene.gameManagerObject.GetComponent<gameManager>();
@@ -244,9 +258,9 @@ public static class Play {
         Out.WriteLine($"board: wave {waveManager.waveNumber}, cash {p.cash}, level {p.playerLevel}, population {p.currentPopulation}/{p.getMaxPopulation()}");
         foreach (baseGrid b in gm.friendlyGrids.Concat(gm.specGrids.Cast<baseGrid>()).Concat(gm.shopGrids.Cast<baseGrid>()).Concat(gm.specialGrids))
             if (b != null && b.placedObject != null)
-                Out.WriteLine($"  {Handle(b.gameObject)} ({b.transform.position.x}, {b.transform.position.y}): {Describe(b.placedObject)}");
+                Out.WriteLine($"  {handles[b.gameObject]} ({b.transform.position.x}, {b.transform.position.y}): {Describe(b.placedObject)}");
         foreach (Enemy e in gm.enemiesList)
-            if (e != null) Out.WriteLine($"  enemy {Handle(e.gameObject)} at ({e.transform.position.x:0.0}, {e.transform.position.y:0.0}) health {e.currentHealth:0.#}/{e.health:0.#}");
+            if (e != null) Out.WriteLine($"  enemy {handles[e.gameObject]} at ({e.transform.position.x:0.0}, {e.transform.position.y:0.0}) health {e.currentHealth:0.#}/{e.health:0.#}");
     }
 
     static string Describe(placeableObject o) =>

@@ -24,19 +24,13 @@ public static class Scene {
         ["runicsInfo.kindsIconHolder"] = 3,
     };
 
-    // Engine-typed fields that hold run-time state rather than inspector values: they load empty.
+    // Engine-typed fields that hold run-time state, found or made by the scripts when needed (a
+    // blank in them would be taken for it): they load empty.
     static readonly HashSet<string> runtime = new HashSet<string> {
-        "uiManager.longHoldRing", "uiManager.refreshPriceText", "uiManager.craftAvaliableText",
-        "uiManager.prevAvtiveTutorialImage", "uiManager.kindholder", "uiManager.abilityholder",
-        "uiManager.runicsInfoHolder", "playerManager.rune", "playerManager.card", "iconManager.hoveredFrame",
-        "iconManager.targetHoveredFrame", "abstractBonusCard.targetHoveredFrame", "abstractBonusCard.cardCanvas", "abstractNode.nodeIcon",
-        "abstractNode.nodeIconHolder", "abstractNode.frameSprite", "abstractNode.imageSprite", "placeableObject.gm", "runic.attackTarget", "runic.healTarget", "runic.Icon",
-        "runic.maintainedHealthBar", "runic.maintainedManaBar", "Enemy.gm", "Enemy.maintainedText", "Enemy.targetCreature",
-        "Enemy.specialIndicator", "Enemy.toSplit", "Enemy.maintainedShieldBar", "Enemy.maintainedHealthBar",
-        "puppet.maintainedHealthBar", "bullet.target", "healBullet.target", "healBullet.onHit", "enemyBullet.target",
-        "damageHitBox.originalTarget", "healingHitBox.originalTarget", "skill.implicitplayer", "skill.Icon",
-        "iconHolder.icon", "baseGrid.maintainedMineOnGrid", "baseGrid.mineOnGridLarge", "animatedText.damageAnimation",
-        "animatedImage.imageAnimation",
+        "uiManager.longHoldRing", "uiManager.refreshPriceText", "uiManager.craftAvaliableText", "abstractBonusCard.cardCanvas",
+        "runic.attackTarget", "runic.healTarget", "Enemy.maintainedText", "Enemy.targetCreature", "Enemy.specialIndicator",
+        "Enemy.maintainedShieldBar", "Enemy.maintainedHealthBar", "puppet.maintainedHealthBar", "bullet.target",
+        "healBullet.target", "healBullet.onHit", "enemyBullet.target", "damageHitBox.originalTarget", "healingHitBox.originalTarget",
     };
 
     // The game's own widget classes that an unset inspector field gets a blank of.
@@ -144,7 +138,7 @@ public static class Scene {
 
     static GameObject damageText, animatedImage, healthBar, powerIndicator, bulletPrefab, healBulletPrefab, tidePrefab,
         damageHitbox, healingHitbox, enemyBulletPrefab, puppetPrefab, equipmentPrefab, runicPrefab, runePrefab,
-        mineOnGrid, kindMark, shockWave, runicsDisplay;
+        mineOnGrid, kindMark, shockWave, runicsDisplay, spoilsItem, runesItem, runicItem, equipmentItem, card, bonusCard;
     static readonly List<GameObject> prefabs = new List<GameObject>();
 
     static GameObject Keep(GameObject g) {
@@ -346,6 +340,15 @@ public static class Scene {
         runePrefab = Piece<rune>("rune").gameObject;
         runicPrefab = RunicPrefab();
         Skills();
+
+        spoilsItem = Item<spoilItem>("spoilItem");
+        runesItem = Item<runeItem>("runeItem");
+        runicItem = Item<runicItem>("runicItem");
+        equipmentItem = Item<equipmentItem>("equipmentItem");
+        card = Item<cardManager>("card");
+        bonusCard = Item<abstractBonusCard>("bonusCard");
+        bonusCard.GetComponent<abstractBonusCard>().HoveredFrame = Copy(runicsDisplay, bonusCard, "HoveredFrame");
+        bonusCard.GetComponent<abstractBonusCard>().HoveredFrame.SetActive(false);
     }
 
     // The enemies of the waves (the tutorial's waves use indexes 0-4), then the boss; their names
@@ -516,10 +519,10 @@ public static class Scene {
         ui.achievementPanel = Ui("achievementPanel", canvas);
         Ui<iconHolder>("iconHolder", ui.achievementPanel);
         ui.kindDisplayer = Ui("kindDisplayer", battleCanvas);
-        Ui<Toggle>("Toggle", ui.kindDisplayer);
-        Ui("holder", ui.kindDisplayer);
+        ui.kindSwitch = Ui<Toggle>("Toggle", ui.kindDisplayer);
+        ui.kindholder = Ui("holder", ui.kindDisplayer);
         ui.abilityDisplayer = Ui("abilityDisplayer", battleCanvas);
-        Ui("holder", ui.abilityDisplayer);
+        ui.abilityholder = Ui("holder", ui.abilityDisplayer);
         ui.mineSwitch = Ui<Toggle>("mineSwitch", battleCanvas);
         Ui<Image>("arrowImage", ui.mineSwitch.gameObject);
         ui.enemyInfoPanel = At(battleCanvas, "enemyInfoPanel/holder").transform.parent.gameObject;
@@ -551,8 +554,8 @@ public static class Scene {
 
         // The listeners the scene gives its settings widgets (mode toggles as one toggle group).
         pm.tutorialToggle.onValueChanged.AddListener(on => pm.toggleTutorialActivation(pm.tutorialToggle));
-        gm.battleModeToggle.onValueChanged.AddListener(on => { if (on) gm.endlessModeToggle.isOn = false; gm.setGameMode(); });
-        gm.endlessModeToggle.onValueChanged.AddListener(on => { if (on) gm.battleModeToggle.isOn = false; gm.setGameMode(); });
+        foreach (var (t, other) in new[] { (gm.battleModeToggle, gm.endlessModeToggle), (gm.endlessModeToggle, gm.battleModeToggle) })
+            t.onValueChanged.AddListener(on => { if (on) { other.isOn = false; gm.setGameMode(); } else if (!other.isOn) t.isOn = true; });
         ui.simpleIconToggle.onValueChanged.AddListener(on => gm.toggleSimplifiedIcons(ui.simpleIconToggle));
         ui.volumeSlider.onValueChanged.AddListener(v => gm.shiftVolume(ui.volumeSlider));
         gm.languageChangingDD[1].onValueChanged.AddListener(v => gm.changeLanguage(gm.languageChangingDD[1]));
@@ -571,10 +574,10 @@ public static class Scene {
         itemPanel p = Ui<itemPanel>(name, parent);
         p.gameObject.AddComponent<ScrollRect>();
         p.contents = At(p.gameObject, "Viewport/Content");
-        p.spoilsItem = Item<spoilItem>("spoilItem");
-        p.runesItem = Item<runeItem>("runeItem");
-        p.runicitem = Item<runicItem>("runicItem");
-        p.equipmentItem = Item<equipmentItem>("equipmentItem");
+        p.spoilsItem = spoilsItem;
+        p.runesItem = runesItem;
+        p.runicitem = runicItem;
+        p.equipmentItem = equipmentItem;
         p.placableobject = runicPrefab;
         p.equipment = equipmentPrefab;
         p.rune = runePrefab;
@@ -587,8 +590,8 @@ public static class Scene {
         k.contentPanel = ItemPanel("Scroll View", At(k.gameObject, "GameObject/ScrollGroup"));
         At(k.gameObject, "GameObject/BG/Switch").AddComponent<Toggle>();
         At(k.gameObject, "GameObject/BG/Switch/Background/Arrow").AddComponent<Image>();
-        k.runicitem = k.contentPanel.runicitem;
-        k.equipmentItem = k.contentPanel.equipmentItem;
+        k.runicitem = runicItem;
+        k.equipmentItem = equipmentItem;
         k.placableobject = runicPrefab;
         k.equipment = equipmentPrefab;
         return k;
@@ -600,10 +603,8 @@ public static class Scene {
         c.player = pm;
         c.theAtlas = theAtlas;
         c.runic = runicPrefab;
-        c.card = Item<cardManager>("card");
-        c.bonusCard = Item<abstractBonusCard>("bonusCard");
-        c.bonusCard.GetComponent<abstractBonusCard>().HoveredFrame = Copy(runicsDisplay, c.bonusCard, "HoveredFrame");
-        c.bonusCard.GetComponent<abstractBonusCard>().HoveredFrame.SetActive(false);
+        c.card = card;
+        c.bonusCard = bonusCard;
         return c;
     }
 

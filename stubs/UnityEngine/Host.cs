@@ -89,6 +89,8 @@ namespace UnityEngine {
         public static void Pointer(Vector3 screen) => Input.mousePosition = new Vector3(screen.x, screen.y, 0);
         public static void PointAt(Vector3 world) => Pointer(Camera.main.WorldToScreenPoint(world));
         public static void Scroll(float delta) => Input.scroll = delta;
+        // The UI object the pointer is over (what the EventSystem's raycast finds), or null.
+        public static void PointerOver(GameObject g) => EventSystems.EventSystem.current.pointerOver = g;
         // Down for one frame, up for the next.
         public static void Press(KeyCode key) { Key(key, true); Step(); Key(key, false); Step(); }
         public static void Click(int button = 0) { Button(button, true); Step(); Button(button, false); Step(); }
