@@ -1,7 +1,7 @@
 // The start: builds the scene, loads it, prints the screen, then runs the frames and passes on what
 // the player types, one command a line (blank lines and lines starting with # are skipped):
 //   key <k>                 press a key and let it go (a letter, escape, uparrow, leftshift, ...)
-//   hold <k> <seconds>      hold a key down that long, then let it go
+//   hold <k> <seconds>      hold a key down that long, then let it go; or the left button on a target
 //   click <target>          press the left button over the target and let go: a UI button or toggle
 //                           gets its click, a world object its OnMouseDown/Up (a tech node, a cell, ...)
 //   rclick <target>         the same with the right button (it selects a piece on the board)
@@ -66,7 +66,7 @@ public static class Play {
             switch (w[0]) {
                 case "quit": return false;
                 case "key": Key(w[1], 0); break;
-                case "hold": Key(w[1], Num(w[2])); break;
+                case "hold": if (Enum.GetNames(typeof(KeyCode)).Any(k => k.Equals(w[1], StringComparison.OrdinalIgnoreCase))) Key(w[1], Num(w[2])); else Click(w[1], 0, Num(w[2])); break;
                 case "click": Click(w[1], 0); break;
                 case "rclick": Click(w[1], 1); break;
                 case "drag": Drag(w[1], w[2]); break;
@@ -157,14 +157,15 @@ public static class Play {
 
     static IEnumerable<T> Handlers<T>(GameObject g) => g != null && IsUi(g) ? g.GetComponents<Component>().OfType<T>().ToList() : new List<T>();
 
-    // Pressed and let go over the target; a UI object gets the pointer's enter, click and exit.
-    static void Click(string target, int button) {
+    // Pressed (held that long) and let go over the target; a UI object gets the pointer's enter, click and exit.
+    static void Click(string target, int button, float seconds = 0) {
         var t = Target(target);
         Mouse(t, false, button);
         foreach (IPointerEnterHandler h in Handlers<IPointerEnterHandler>(t.Item1)) h.OnPointerEnter(new PointerEventData());
         Host.Step();
         Mouse(t, true, button);
         Host.Step();
+        Host.Run(seconds);
         Mouse(t, false, button);
         foreach (IPointerClickHandler h in Handlers<IPointerClickHandler>(t.Item1)) h.OnPointerClick(new PointerEventData());
         Host.Step();
@@ -261,8 +262,10 @@ public static class Play {
                 Out.WriteLine($"  {handles[b.gameObject]} ({b.transform.position.x}, {b.transform.position.y}): {Describe(b.placedObject)}");
         foreach (Enemy e in gm.enemiesList)
             if (e != null) Out.WriteLine($"  enemy {handles[e.gameObject]} at ({e.transform.position.x:0.0}, {e.transform.position.y:0.0}) health {e.currentHealth:0.#}/{e.health:0.#}");
+        foreach (abstractEquipment q in handles.Keys.Select(o => o.GetComponent<abstractEquipment>()).Where(q => q != null && !q.equippedToRunic && q.gameObject.activeInHierarchy))
+            Out.WriteLine($"  equipment {handles[q.gameObject]} at ({q.transform.position.x:0.0}, {q.transform.position.y:0.0}): {q.equipmentID} level {q.level}");
     }
 
     static string Describe(placeableObject o) =>
-        o is runic r ? $"{r.runicID} star {r.star}, health {r.currentHealth:0.#}/{r.health:0.#}" : o.name;
+        o is runic r ? $"{r.runicID} star {r.star}, health {r.currentHealth:0.#}/{r.health:0.#}" + (r.equipped1 != null ? $", {r.equipped1.equipmentID} level {r.equipped1.level}" : "") : o.name;
 }

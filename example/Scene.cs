@@ -333,6 +333,8 @@ public static class Scene {
         pu.puppetSprite = puppetPrefab.transform.Find("objectImage").GetComponent<SpriteRenderer>();
 
         abstractEquipment eq = Piece<abstractEquipment>("equipment");
+        // Drawn over the cell it lies on (a crafted one lies on the result cell), so it is what the mouse finds there.
+        eq.GetComponent<BoxCollider>().center = new Vector3(0, 0, -0.05f);
         eq.equipmentSprite = eq.objectImage.GetComponent<SpriteRenderer>();
         eq.hoveredFrame = Ui<textDisplay>("hoveredFrame", At(eq.gameObject, "Canvas"));
         eq.hoveredFrame.transform.parent.gameObject.AddComponent<Canvas>();
@@ -562,6 +564,9 @@ public static class Scene {
 
         foreach (GameObject root in prefabs.Concat(new[] { canvas, tree, runes, line, orb }))
             FillAll(root);
+        // The auto-purchase toggles of the runic infos call their toggleAutoPurchase.
+        OnToggle.Add(ui.runicsInfo.GetComponent<runicsInfo>().autoPurchase, ui.runicsInfo.GetComponent<runicsInfo>(), "toggleAutoPurchase");
+        OnToggle.Add(ui.minimalRunicsInfo.GetComponent<minimalRunicsInfo>().autoPurchase, ui.minimalRunicsInfo.GetComponent<minimalRunicsInfo>(), "toggleAutoPurchase");
         // The panels that the scene saves closed.
         foreach (GameObject g in new[] { ui.techTreeUI, ui.runeUI, ui.shopUI, ui.timeFlask, ui.enemyFragment, ui.runeEnergy,
             gm.popUpMenu, ui.runicDisplayer, ui.runeDisplayPanel, ui.shopCardPackSelectPanel, ui.cardQuery.gameObject,
@@ -768,4 +773,21 @@ public static class Scene {
         foreach (abstractNode n in tm.allNodes) n.atlas = theAtlas;
         return techTree;
     }
+}
+
+// A prefab toggle's listener as the inspector holds it: a clone's toggle calls the method of the
+// clone's own component.
+public class OnToggle : MonoBehaviour {
+    public Toggle toggle;
+    public MonoBehaviour target;
+    public string method;
+
+    public static void Add(Toggle t, MonoBehaviour target, string method) {
+        OnToggle o = target.gameObject.AddComponent<OnToggle>();
+        o.toggle = t;
+        o.target = target;
+        o.method = method;
+    }
+
+    void Awake() => toggle.onValueChanged.AddListener(on => target.GetType().GetMethod(method).Invoke(target, null));
 }
