@@ -14,7 +14,7 @@
 //   choose <object> <value> pick option <value> (0, 1, ...) of a dropdown, or move a slider to <value>
 //   wait <seconds>          let the game run that long
 //   show                    print every active text with its object's path; in battle, then the board:
-//                           wave, cash, the pieces on the cells and the enemies, with their positions
+//                           wave, cash, the pieces on the cells (and what they wear), the enemies and loose equipment, with their positions
 //   quit                    end (so does the game's own quit)
 // An object is a path from a root ("Canvas/menuCanvas/battleModeToggle") or a name (the first active
 // object so named); "#n" after either picks the n-th of that path or name, from 0, as show prints
