@@ -142,7 +142,8 @@ public static class Play {
             && float.TryParse(xy[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float y))
             return (null, Camera.main.WorldToScreenPoint(new Vector3(x, y, 0)));
         GameObject g = Find(s);
-        return (g, IsUi(g) ? Input.mousePosition : Screen(g));
+        // A UI object has no place in the world here: the pointer over it is over no world object.
+        return (g, IsUi(g) ? new Vector3(-1, -1, 0) : Screen(g));
     }
 
     static bool IsUi(GameObject g) => g.GetComponent<RectTransform>() != null;

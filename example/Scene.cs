@@ -492,6 +492,8 @@ public static class Scene {
         runeDisplayManager rdm = ui.runeDisplayPanel.AddComponent<runeDisplayManager>();
         rdm.uimanager = ui;
         rdm.player = pm;
+        (rdm.putbackButton = Ui<Button>("putbackButton", ui.runeDisplayPanel)).onClick.AddListener(rdm.putBack);
+        (rdm.upgradeButton = Ui<Button>("upgradeButton", ui.runeDisplayPanel)).onClick.AddListener(rdm.upgradeSelectedRune);
         rdm.runeDisplayPanel = ui.ownedRunesDisplayPanel = ItemPanel("ownedRunes", ui.runeUI);
         gm.endGameSpoilsIndicator = ItemPanel("endGameSpoils", At(canvas, "endBattle"));
         ui.endBattle = At(canvas, "endBattle");
@@ -637,6 +639,11 @@ public static class Scene {
         pack.player = pm;
         pack.gamemanager = gm;
         pack.shopItemPanel = items;
+        // Their buttons: collect (or buy) and upgrade.
+        foreach (abstractShopGood g in list.Append<abstractShopGood>(pack)) {
+            (g.purchaseButton1 = Ui<Button>("purchaseButton1", g.gameObject)).onClick.AddListener(() => g.onPurchased(0));
+            (g.purchaseButton2 = Ui<Button>("purchaseButton2", g.gameObject)).onClick.AddListener(() => g.onPurchased(1));
+        }
         return list;
     }
 
@@ -710,6 +717,7 @@ public static class Scene {
         Tmp("Price", nd.priceIndicator);
         nd.UpgradeButton = Ui<Button>("UpgradeButton", display);
         Tmp("UpgradeText", nd.UpgradeButton.gameObject);
+        nd.UpgradeButton.onClick.AddListener(nd.upgradeSelectedNode);
         tm.techTreeDisplay = display;
 
         string[][] chains = {
