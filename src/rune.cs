@@ -36,6 +36,18 @@ public class rune : placeableObject {
         Destroy(gameObject);
     }
 
+    /// <summary>
+    /// A rune is not on the board, so selecting it leaves the board's pieces (and the shop, which
+    /// is null before the first battle) alone.
+    /// </summary>
+    public override void selectOrUnselect() {
+        if (selected) {
+            unselect();
+        } else {
+            select();
+        }
+    }
+
     public override void select() {
         base.select();
         uimanager.selectRune(this);
