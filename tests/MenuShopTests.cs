@@ -85,4 +85,21 @@ public class MenuShopTests {
         Assert.Equal(p.atlas.cardPackBonusPool.Count - 1, query.Split('\n').Count(l => l.Contains("cardQuery/unowned/") && l.Contains("/cardName")));
         Assert.Empty(Host.errors);
     }
+
+    // A facility pays out its charges and is upgraded for souls; with no star the pack stays shut.
+    [Fact]
+    public void BaseFacilitiesCollectAndUpgradeAndPackNeedsAStar() {
+        playerManager p = Rich();
+        Game.Do("call gameManager gameManager.enableShopPanel", "wait 0.1");
+        shopFacility well = Game.Get<shopFacility>("facility2"), mine = Game.Get<shopFacility>("facility3");
+        well.setCharges(20);
+        mine.setCharges(20);
+        Game.Do("click Canvas/shopUI/facility2/purchaseButton1", "click Canvas/shopUI/facility3/purchaseButton1", "click Canvas/shopUI/facility3/purchaseButton2");
+        Assert.Equal((100000 + 2000 - 1000, 10000 + 2000), (p.soul, p.mines[0]));
+        Assert.Equal((0, 0, 1), (well.charges, mine.charges, mine.level));
+        Assert.Contains("facility3/purchaseButtonText2: Upgrade: <sprite=\"soul\" index=0>1.30K", Game.Do("show"));
+        Game.Do("click Canvas/shopUI/cardPack/purchaseButton1");
+        Assert.False(Play.Find("shopCardPackSelectPanel").activeSelf);
+        Assert.Empty(Host.errors);
+    }
 }
