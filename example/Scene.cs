@@ -494,6 +494,8 @@ public static class Scene {
         runeDisplayManager rdm = ui.runeDisplayPanel.AddComponent<runeDisplayManager>();
         rdm.uimanager = ui;
         rdm.player = pm;
+        (rdm.putbackButton = Ui<Button>("putbackButton", ui.runeDisplayPanel)).onClick.AddListener(rdm.putBack);
+        (rdm.upgradeButton = Ui<Button>("upgradeButton", ui.runeDisplayPanel)).onClick.AddListener(rdm.upgradeSelectedRune);
         rdm.runeDisplayPanel = ui.ownedRunesDisplayPanel = ItemPanel("ownedRunes", ui.runeUI);
         gm.endGameSpoilsIndicator = ItemPanel("endGameSpoils", At(canvas, "endBattle"));
         ui.endBattle = At(canvas, "endBattle");
@@ -642,6 +644,11 @@ public static class Scene {
         pack.player = pm;
         pack.gamemanager = gm;
         pack.shopItemPanel = items;
+        // Their buttons: collect (or buy) and upgrade.
+        foreach (abstractShopGood g in list.Append<abstractShopGood>(pack)) {
+            (g.purchaseButton1 = Ui<Button>("purchaseButton1", g.gameObject)).onClick.AddListener(() => g.onPurchased(0));
+            (g.purchaseButton2 = Ui<Button>("purchaseButton2", g.gameObject)).onClick.AddListener(() => g.onPurchased(1));
+        }
         return list;
     }
 
@@ -715,6 +722,7 @@ public static class Scene {
         Tmp("Price", nd.priceIndicator);
         nd.UpgradeButton = Ui<Button>("UpgradeButton", display);
         Tmp("UpgradeText", nd.UpgradeButton.gameObject);
+        nd.UpgradeButton.onClick.AddListener(nd.upgradeSelectedNode);
         tm.techTreeDisplay = display;
 
         string[][] chains = {
