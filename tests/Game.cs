@@ -3,9 +3,10 @@ using UnityEngine;
 
 // Starts the game as the example does, on a save folder of the tests' own.
 public static class Game {
-    // A first start on this machine: no save and no settings, but the language when one is given.
+    // A first start on this machine: no save and no settings, but the language when one is given
+    // (a save folder of this test run, so runs side by side do not share it).
     public static void Fresh(string language = "ENG") {
-        string dir = Path.Combine(Path.GetTempPath(), "runics-tests");
+        string dir = Path.Combine(Path.GetTempPath(), "runics-tests-" + System.Environment.ProcessId);
         if (Directory.Exists(dir)) Directory.Delete(dir, true);
         Application.persistentDataPath = dir;
         File.Delete(Path.Combine(Application.streamingAssetsPath, "playerData.json"));
