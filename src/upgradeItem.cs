@@ -125,14 +125,14 @@ public class upgradeItem : MonoBehaviour {
 
     public void setPrice(float[] priceArr) {
         cashrequired = priceArr;
-        maxLevel = cashrequired.Length;
+        maxLevel = cashrequired.Length - 1;
         updateTexts();
     }
 
     public void setStat(float[] statsArr)
     {
         stat = statsArr;
-        maxLevel = stat.Length;
+        maxLevel = stat.Length - 1;
         updateTexts();
     }
 }
