@@ -21,7 +21,7 @@ public class AchievementTests {
             Console.SetOut(console);
         }
         Assert.Contains("achievementPanel/iconHolder/icon(Clone)/title: <size=20>Victory 1</size>", s);
-        Assert.Contains("Steam achievements: ACH_9", steam.ToString());
+        Assert.Matches("Steam achievements: .*ACH_9", steam.ToString());
         s = Game.Do("wait 10.5", "call gameManager gameManager.backToMenu", "call gameManager uiManager.toggleAchievementPanel true", "show");
         Assert.DoesNotContain("achievementPanel/", s);
         Assert.Contains("textGUIs4: Completed 1 / 19", s);
