@@ -162,7 +162,10 @@ public static class Scene {
 
     static void RunicsDisplay(GameObject g) {
         At(g, "Holder");
-        g.AddComponent<runicDisplayManager>();
+        runicDisplayManager d = g.AddComponent<runicDisplayManager>();
+        // The stat icons are icons of their own.
+        foreach (string f in new[] { "attackAsIcon", "defenceAsIcon", "attackSpeedAsIcon", "RangeAsIcon", "CritChanceAsIcon", "CritFactorAsIcon" })
+            typeof(runicDisplayManager).GetField(f).SetValue(d, Ui<iconManager>(f, g).gameObject);
     }
 
     static T Bullet<T>(string name, float radius) where T : abstractBullet {
