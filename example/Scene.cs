@@ -177,6 +177,7 @@ public static class Scene {
     static GameObject HitBox<T>(string name) where T : Component {
         GameObject g = Keep(Prefab(name));
         g.AddComponent<MeshRenderer>();
+        Go("image", g).AddComponent<SpriteRenderer>();
         Ball(g, 0.5f);
         g.AddComponent<T>();
         return g;
@@ -316,7 +317,8 @@ public static class Scene {
         b.explodeHitbox = damageHitbox;
         b.bounceRange = Go("bounceRange", b.gameObject);
         b.trail = Go("trail", b.gameObject).AddComponent<TrailRenderer>();
-        b.bulletEffectImage = animatedImage;
+        b.bulletEffectImage = Keep(Prefab("bulletEffectImage"));
+        Go("image", b.bulletEffectImage).AddComponent<SpriteRenderer>();
         bulletPrefab = Host.Prefab(b.gameObject, "otherPrefabs/bullet");
         healBullet hb = Bullet<healBullet>("healBullet", 0.3f);
         hb.healingHitBox = healingHitbox;
