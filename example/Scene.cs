@@ -586,11 +586,12 @@ public static class Scene {
         return p;
     }
 
-    // The backpack: its list under GameObject/ScrollGroup, and the switch that slides it open.
+    // The backpack: its list under GameObject/ScrollGroup, the toggle of that page, and the switch that slides it open.
     static KnapsackPanel Knapsack(GameObject parent) {
         KnapsackPanel k = Ui<KnapsackPanel>("backpack", parent);
         k.contentPanel = ItemPanel("Scroll View", At(k.gameObject, "GameObject/ScrollGroup"));
         At(k.gameObject, "GameObject/BG/Switch").AddComponent<Toggle>();
+        At(k.gameObject, "GameObject/Pages/page0").AddComponent<Toggle>().isOn = true;
         At(k.gameObject, "GameObject/BG/Switch/Background/Arrow").AddComponent<Image>();
         k.runicitem = runicItem;
         k.equipmentItem = equipmentItem;

@@ -30,6 +30,14 @@ public class KnapsackPanel : MonoBehaviour
         scrollView = transform.Find("GameObject/ScrollGroup/Scroll View").gameObject;
         Switch = transform.Find("GameObject/BG/Switch").GetComponent<Toggle>();
         Image switchImage = transform.Find("GameObject/BG/Switch/Background/Arrow").GetComponent<Image>();
+        // The page toggles are the panel's other toggles, one per scroll view, in the same order.
+        foreach (Toggle t in GetComponentsInChildren<Toggle>(true))
+        {
+            if (t != Switch)
+            {
+                toggles.Add(t);
+            }
+        }
         CreateKnapsack();
     }
 

@@ -44,6 +44,14 @@ public class KindsTests {
         Assert.Contains("kindsBubble/bubbleText: ", s);
         Assert.Equal(1, pm.getCountLevel("Warrior"));
         Assert.Equal((armor + 3) * 1.3f, vanguard.armor, 3);
+
+        // The Elemental's vitality (raised by its relic each second) shows under its kind and boosts its skills.
+        Place(pm, 4, "FrostElemental");
+        Pick(Relic("ElementalAtlas"));
+        s = Game.Do("wait 3", "show");
+        Assert.True(pm.elementVitality > 8);
+        Assert.Equal(pm.elementVitality, At("grids/grid(Clone)#13").getSkillBoost());
+        Assert.Matches(@"icon\(Clone\)/subtext#\d: \d+", s);
         Assert.Empty(Host.errors);
     }
 
@@ -121,6 +129,10 @@ public class KindsTests {
         Assert.Equal(id, At("grids/grid(Clone)#9").runicID);
         Assert.NotNull(At("grids/grid(Clone)#44").equipped1);
         Assert.Equal(0, pm.knapsackpanel.contentPanel.contents.transform.childCount);
+        Game.Do("click Canvas/battleCanvas/backpack/GameObject/Pages/page0");
+        Assert.False(pm.knapsackpanel.contentPanel.gameObject.activeSelf);
+        Game.Do("click Canvas/battleCanvas/backpack/GameObject/Pages/page0");
+        Assert.True(pm.knapsackpanel.contentPanel.gameObject.activeSelf);
         Assert.Empty(Host.errors);
     }
 }
