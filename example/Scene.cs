@@ -559,6 +559,7 @@ public static class Scene {
         foreach (var (t, other) in new[] { (gm.battleModeToggle, gm.endlessModeToggle), (gm.endlessModeToggle, gm.battleModeToggle) })
             t.onValueChanged.AddListener(on => { if (on) { other.isOn = false; gm.setGameMode(); } else if (!other.isOn) t.isOn = true; });
         ui.simpleIconToggle.onValueChanged.AddListener(on => gm.toggleSimplifiedIcons(ui.simpleIconToggle));
+        ui.bonusSelect.AddComponent<Button>().onClick.AddListener(() => ui.toggleBonusSelect(true));
         ui.volumeSlider.onValueChanged.AddListener(v => gm.shiftVolume(ui.volumeSlider));
         gm.languageChangingDD[1].onValueChanged.AddListener(v => gm.changeLanguage(gm.languageChangingDD[1]));
 

@@ -75,12 +75,16 @@ public class KindsTests {
     public void LevelUpLootOffersBonusesAndPickingAppliesThem() {
         playerManager pm = Battle();
         Assert.Contains("lootText: Bonus(1)", Game.Do("call implicitPlayer playerManager.upgradePlayer", "show"));
-        string s = Game.Do("call gameManager uiManager.toggleBonusSelect true", "call lootButton(Clone) bonusLoot.onCollected", "show");
+        string s = Game.Do("click bonusSelect", "call lootButton(Clone) bonusLoot.onCollected", "show");
         Assert.Equal(3, s.Split('\n').Count(l => l.Contains("bonusCard(Clone)/cardName")));
         Assert.Equal(0, pm.bonusAvaliable);
         Assert.DoesNotContain("lootButton", Game.Do("click bonusCard(Clone)#1", "show"));
         Assert.Empty(Game.Get<gameManager>("gameManager").avaliableBonuses);
 
+        var vanguard = new RunicDataKey("Vanguard", 1);
+        int copies = pm.playerDeck.deckPile[vanguard];
+        Pick(Game.Get<runicsAtlas>("atlasManager").bonusPool.OfType<runicBonus>().First(b => b.runicGiven?.runicID == "Vanguard"));
+        Assert.Equal(copies + 1, pm.playerDeck.deckPile[vanguard]);
         int runics = pm.ownedRunics.Count;
         Pick(Relic("SummonScroll"));
         Assert.Equal(runics + 1, pm.ownedRunics.Count);
