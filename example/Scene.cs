@@ -180,6 +180,7 @@ public static class Scene {
     static GameObject HitBox<T>(string name) where T : Component {
         GameObject g = Keep(Prefab(name));
         g.AddComponent<MeshRenderer>();
+        Go("image", g).AddComponent<SpriteRenderer>();
         Ball(g, 0.5f);
         g.AddComponent<T>();
         return g;
@@ -319,7 +320,8 @@ public static class Scene {
         b.explodeHitbox = damageHitbox;
         b.bounceRange = Go("bounceRange", b.gameObject);
         b.trail = Go("trail", b.gameObject).AddComponent<TrailRenderer>();
-        b.bulletEffectImage = animatedImage;
+        b.bulletEffectImage = Keep(Prefab("bulletEffectImage"));
+        Go("image", b.bulletEffectImage).AddComponent<SpriteRenderer>();
         bulletPrefab = Host.Prefab(b.gameObject, "otherPrefabs/bullet");
         healBullet hb = Bullet<healBullet>("healBullet", 0.3f);
         hb.healingHitBox = healingHitbox;
@@ -564,6 +566,7 @@ public static class Scene {
         foreach (var (t, other) in new[] { (gm.battleModeToggle, gm.endlessModeToggle), (gm.endlessModeToggle, gm.battleModeToggle) })
             t.onValueChanged.AddListener(on => { if (on) { other.isOn = false; gm.setGameMode(); } else if (!other.isOn) t.isOn = true; });
         ui.simpleIconToggle.onValueChanged.AddListener(on => gm.toggleSimplifiedIcons(ui.simpleIconToggle));
+        ui.bonusSelect.AddComponent<Button>().onClick.AddListener(() => ui.toggleBonusSelect(true));
         ui.volumeSlider.onValueChanged.AddListener(v => gm.shiftVolume(ui.volumeSlider));
         gm.languageChangingDD[1].onValueChanged.AddListener(v => gm.changeLanguage(gm.languageChangingDD[1]));
 
@@ -594,11 +597,12 @@ public static class Scene {
         return p;
     }
 
-    // The backpack: its list under GameObject/ScrollGroup, and the switch that slides it open.
+    // The backpack: its list under GameObject/ScrollGroup, the toggle of that page, and the switch that slides it open.
     static KnapsackPanel Knapsack(GameObject parent) {
         KnapsackPanel k = Ui<KnapsackPanel>("backpack", parent);
         k.contentPanel = ItemPanel("Scroll View", At(k.gameObject, "GameObject/ScrollGroup"));
         At(k.gameObject, "GameObject/BG/Switch").AddComponent<Toggle>();
+        At(k.gameObject, "GameObject/Pages/page0").AddComponent<Toggle>().isOn = true;
         At(k.gameObject, "GameObject/BG/Switch/Background/Arrow").AddComponent<Image>();
         k.runicitem = runicItem;
         k.equipmentItem = equipmentItem;
