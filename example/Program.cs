@@ -11,6 +11,10 @@
 //                           call what a button of the scene calls, e.g. "call gameManager
 //                           gameManager.onGameStart"; an argument is a number, true/false, an enum
 //                           value, or an object (for a GameObject or component parameter)
+//   set <Class>.<field> <value> ...
+//                           start anew (what was saved stays) with static switches of the scripts
+//                           set before the scene loads, as a caller would: "set gameManager.isCardMode
+//                           true gameManager.isSTSMode true"
 //   choose <object> <value> pick option <value> (0, 1, ...) of a dropdown, or move a slider to <value>
 //   wait <seconds>          let the game run that long
 //   show                    print every active text with its object's path; in battle, then the board:
@@ -38,12 +42,13 @@ public static class Play {
 
     // A fresh start, as a new run of the player: the game's static fields as they first were, the
     // scene built and loaded, and its first half second run.
-    public static void Start() {
+    public static void Start(params (FieldInfo, object)[] switches) {
         var statics = typeof(gameManager).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters)
             .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             .Where(f => !f.IsLiteral && !f.IsInitOnly);
         if (firstStatics == null) firstStatics = statics.ToDictionary(f => f, f => f.GetValue(null));
         else foreach (var (f, v) in firstStatics) f.SetValue(null, v);
+        foreach (var (f, v) in switches) f.SetValue(null, v);
         Host.Reset();
         Scene.Build();
         Host.LoadScene();
@@ -71,6 +76,7 @@ public static class Play {
                 case "rclick": Click(w[1], 1); break;
                 case "drag": Drag(w[1], w[2]); break;
                 case "call": Out.WriteLine(Call(Find(w[1]), w[2], w.Skip(3).ToArray()) ?? "ok"); Host.Step(); break;
+                case "set": Start(w.Skip(1).Chunk(2).Select(Switch).ToArray()); break;
                 case "choose": Choose(Find(w[1]), w[2]); break;
                 case "wait": Host.Run(Num(w[1])); break;
                 case "show": Show(); break;
@@ -220,6 +226,13 @@ public static class Play {
         ParameterInfo[] ps = m.GetParameters();
         object[] values = ps.Select((p, i) => i < args.Length ? Arg(p.ParameterType, args[i]) : p.DefaultValue).ToArray();
         return m.Invoke(c, values)?.ToString();
+    }
+
+    static (FieldInfo, object) Switch(string[] fv) {
+        string[] cf = fv[0].Split('.');
+        FieldInfo f = typeof(gameManager).Assembly.GetType(cf[0])?.GetField(cf[1], BindingFlags.Static | BindingFlags.Public)
+            ?? throw new ArgumentException("no static field " + fv[0]);
+        return (f, Arg(f.FieldType, fv[1]));
     }
 
     static bool Fits(MethodInfo m, string[] args) {

@@ -70,6 +70,9 @@ public class DragCardCommand
             }
             //克隆pref
             string name = game.name;
+            // The template takes the card's runic first, so the clone wakes (Awake) with its kinds
+            // and skill, as the other places that clone it do.
+            if (game.GetComponent<runic>() != null) game.GetComponent<runic>().runicID = instance.GetComponent<cardManager>().runicItemInfo.runicID;
             dragGame = GameObject.Instantiate(game);
             // The clone counts as on the board and is dragged by force rather than picked up.
             dragGame.GetComponent<placeableObject>().inShopOrLibrary = false;
