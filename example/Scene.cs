@@ -560,8 +560,11 @@ public static class Scene {
         ui.volumeSlider.onValueChanged.AddListener(v => gm.shiftVolume(ui.volumeSlider));
         gm.languageChangingDD[1].onValueChanged.AddListener(v => gm.changeLanguage(gm.languageChangingDD[1]));
 
+        // TextMeshPro's dropdown sample; its dropdown with a placeholder starts with nothing chosen.
+        GameObject dropdownSample = Ui<DropdownSample>("dropdownSample", canvas).gameObject;
         foreach (GameObject root in prefabs.Concat(new[] { canvas, tree, runes, line, orb }))
             FillAll(root);
+        dropdownSample.transform.Find("dropdownWithPlaceholder").GetComponent<TMP_Dropdown>().value = -1;
         // The panels that the scene saves closed.
         foreach (GameObject g in new[] { ui.techTreeUI, ui.runeUI, ui.shopUI, ui.timeFlask, ui.enemyFragment, ui.runeEnergy,
             gm.popUpMenu, ui.runicDisplayer, ui.runeDisplayPanel, ui.shopCardPackSelectPanel, ui.cardQuery.gameObject,

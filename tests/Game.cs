@@ -5,7 +5,8 @@ using UnityEngine;
 public static class Game {
     // A first start on this machine: no save and no settings, but the language when one is given.
     public static void Fresh(string language = "ENG") {
-        string dir = Path.Combine(Path.GetTempPath(), "runics-tests");
+        // One folder a checkout, so that test runs of other checkouts on this machine don't meet.
+        string dir = Path.Combine(Path.GetTempPath(), "runics-tests" + Application.streamingAssetsPath.Replace('/', '_'));
         if (Directory.Exists(dir)) Directory.Delete(dir, true);
         Application.persistentDataPath = dir;
         File.Delete(Path.Combine(Application.streamingAssetsPath, "playerData.json"));
