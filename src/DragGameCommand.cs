@@ -68,6 +68,9 @@ public class DragGameCommand
             obj.raycastTarget = false;
             obj.color = new Color(1f, 1f, 1f, 0.5f);
             string name = game.name;
+            // The template takes the item's runic first, so the clone wakes (Awake) with its kinds
+            // and skill, as the other places that clone it do.
+            if (game.GetComponent<runic>() != null) game.GetComponent<runic>().runicID = instance.GetComponent<runicItem>().itemInfo.runicID;
             // The clone carries the prefab's name rather than the "(Clone)" suffix Instantiate
             // adds.
             dragGame = GameObject.Instantiate(game);

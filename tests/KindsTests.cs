@@ -130,7 +130,7 @@ public class KindsTests {
         Assert.True(Game.Get<uiManager>("gameManager").bpSwitch.isOn);
         string id = Play.Find("runicItem(Clone)").GetComponent<runicItem>().itemInfo.runicID;
         Game.Do("drag runicItem(Clone) -15.75,-3.5", "drag equipmentItem(Clone) -15.75,-13.5");
-        Assert.Equal(id, At("grids/grid(Clone)#9").runicID);
+        Assert.Equal((id, ((description)Game.Get<runicsAtlas>("atlasManager").runicTextAtlas[id]).name), (At("grids/grid(Clone)#9").runicID, At("grids/grid(Clone)#9").objectName));
         Assert.NotNull(At("grids/grid(Clone)#44").equipped1);
         Assert.Equal(0, pm.knapsackpanel.contentPanel.contents.transform.childCount);
         Game.Do("click Canvas/battleCanvas/backpack/GameObject/Pages/page0");
