@@ -178,6 +178,7 @@ public static class Scene {
         GameObject g = Keep(Prefab(name));
         g.AddComponent<MeshRenderer>();
         Ball(g, 0.5f);
+        Go("image", g).AddComponent<SpriteRenderer>();
         g.AddComponent<T>();
         return g;
     }
@@ -316,7 +317,8 @@ public static class Scene {
         b.explodeHitbox = damageHitbox;
         b.bounceRange = Go("bounceRange", b.gameObject);
         b.trail = Go("trail", b.gameObject).AddComponent<TrailRenderer>();
-        b.bulletEffectImage = animatedImage;
+        b.bulletEffectImage = Keep(Prefab("bulletEffectImage"));
+        Go("image", b.bulletEffectImage).AddComponent<SpriteRenderer>();
         bulletPrefab = Host.Prefab(b.gameObject, "otherPrefabs/bullet");
         healBullet hb = Bullet<healBullet>("healBullet", 0.3f);
         hb.healingHitBox = healingHitbox;

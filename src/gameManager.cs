@@ -164,7 +164,8 @@ public class gameManager : MonoBehaviour
                 ui.IGWSActivated = false;
                 ui.bpSwitch.isOn = false;
                 ui.wsSwitch.isOn = false;
-                ui.enemyInfoPanel.SetActive(false);
+                // Closed as the I key closes it, so the halt it set is lifted too.
+                if (ui.enemyInfoPanel.activeSelf) ui.enemyPanelActivate();
 
 
             }

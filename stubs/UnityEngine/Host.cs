@@ -67,7 +67,8 @@ namespace UnityEngine {
             foreach (MonoBehaviour b in Behaviours(gs)) if (b.live && b.started && !b.dead) Send(b, "Update");
             foreach (Coroutine c in routines.ToArray()) if (!c.done && c.Ready) c.Advance();
             routines.RemoveAll(c => c.done);
-            List<Collider> cs = objects.Where(g => g.live).SelectMany(g => g.comps.OfType<Collider>()).Where(c => c.enabled).ToList();
+            // Objects made during this frame join the physics next frame, after their Start (as in Unity).
+            List<Collider> cs = gs.Where(g => g.live).SelectMany(g => g.comps.OfType<Collider>()).Where(c => c.enabled).ToList();
             Triggers(cs);
             Mouse(cs);
             foreach (var d in pending.ToArray()) if (d.Item2 <= Time.t) { pending.Remove(d); Kill(d.Item1); }

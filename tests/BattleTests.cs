@@ -1,0 +1,151 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The battle: start, waves, fighting, the end, pause and speed.
+public class BattleTests {
+    static gameManager Gm => Game.Get<gameManager>("gameManager");
+    static playerManager Pm => Gm.playermanager;
+
+    static string Start(params string[] more) {
+        Game.Fresh();
+        return Game.Do(new[] { "call gameManager gameManager.setDifficulty 1", "call gameManager gameManager.onGameStart" }.Concat(more).ToArray());
+    }
+
+    [Fact]
+    public void BattleStartsInBothModes() {
+        string s = Start("show");
+        Assert.Contains("waveText: 1", s);
+        Assert.Contains("waveAttack: 5", s);
+        Assert.Contains("waveHealth: 20", s);
+        Assert.Equal(20, Gm.friendlyGrids.Count);
+        Assert.Equal(5, Gm.shopGrids.Cast<shopGrid>().Count(g => g.inSlotItem != null));
+        Assert.Equal(2, Pm.ownedRunics.Count);
+        Assert.Empty(Host.errors);
+        Game.Fresh();
+        s = Game.Do("click endlessModeToggle", "call gameManager gameManager.setDifficulty 2", "call gameManager gameManager.onGameStart", "wait 3", "show");
+        Assert.Equal(gameMode.endless, Gm.mode);
+        Assert.Contains("board: wave 1", s);
+        Assert.Contains("enemy ", s);
+        Assert.Empty(Host.errors);
+    }
+
+    [Fact]
+    public void WavesSpawnWalkAndBringABoss() {
+        string s = Start("wait 3", "show");
+        Enemy e = Gm.enemiesList.Cast<Enemy>().First();
+        Assert.Equal(20 * e.enemydata.healthMult, e.health);
+        Assert.True(e.transform.position.x > -19.25f - 1 && e.movingDirection.x == 1);
+        Assert.Matches("enemyPopulation: \\d+/16", s);
+        Assert.InRange(Game.Get<uiManager>("gameManager").waveProgressBar.fillAmount, 0.1f, 0.2f);
+        waveManager.waveNumber = 10;
+        Gm.wavemanager.waveTime = 0.1f;
+        Game.Do("wait 0.3");
+        Enemy boss = Gm.enemiesList.Cast<Enemy>().Single(x => x.isBoss);
+        Assert.Equal(7, boss.transform.position.y, 1.5f);
+        Assert.Empty(Host.errors);
+    }
+
+    // Pieces from the bench onto the cells beside the lower path.
+    static string Place = "drag grids/grid(Clone)#44 -15.75,-3.5";
+
+    [Fact]
+    public void RunicsShootAndKillsPay() {
+        string s = Start(Place, "drag grids/grid(Clone)#45 -12.25,-3.5", "wait 8", "show");
+        Assert.True(Pm.score > 0 && Pm.cash > 20, s);
+        Assert.Contains("board: wave 1", s);
+        Assert.Empty(Host.errors);
+    }
+
+    // Shots from the bench Hunter at two enemies side by side, the waves stopped: one crits (x2),
+    // knocks back, freezes and bounces to the other with its crit; then one splashes on both.
+    [Fact]
+    public void ShotsCritBounceKnockBackFreezeAndSplash() {
+        Start("wait 5");
+        Gm.wavemanager.gameEnd();
+        runic h = Pm.ownedRunics.Cast<runic>().First();
+        var es = Gm.enemiesList.Cast<Enemy>().ToList();
+        foreach (Enemy e in es.Skip(2)) e.death(null);
+        foreach (Enemy e in es) { e.currentHealth = e.health = 1000; e.entranceConstraint = null; }
+        es[1].transform.position = es[0].transform.position + new Vector3(0, 3, 0);
+        attackmodifier m = h.getAttackModifier();
+        m.specialAttackChance[0] = 100;
+        m.specialAttackFactor[0] = 200;
+        m.specialAttackGrantee = new float[] { 0, 0, 1, 0, 0, 1 };
+        power f = ScriptableObject.CreateInstance<freeze>();
+        f.stacks = 2;
+        m.powerApplied.Add(f);
+        h.generateBullet(10, m, es[0].gameObject);
+        Game.Do("wait 1.5");
+        Assert.True(es[0].hasPower("Freeze") && es[0].isKnockedBack > 0);
+        Assert.Equal(new[] { 980f, 980f }, es.Take(2).Select(e => e.currentHealth));
+        m = h.getAttackModifier();
+        m.specialAttackGrantee[4] = 1.5f;
+        h.generateBullet(10, m, es[0].gameObject);
+        Game.Do("wait 1.5");
+        Assert.Equal(new[] { 970f, 970f }, es.Take(2).Select(e => e.currentHealth));
+        Assert.Empty(Host.errors);
+    }
+
+    // Mana fills by attacking and casts the skill; an enemy on a runic kills it; it comes back.
+    [Fact]
+    public void ManaCastsEnemiesKillRunicsWhoComeBack() {
+        Start(Place, "wait 3");
+        runic h = Pm.ownedRunics.Cast<runic>().First(r => r.getValidity());
+        float mana = h.currentMana;
+        Game.Do("wait 2");
+        Assert.True(h.currentMana > mana);
+        h.currentMana = h.maxMana - 0.1f;
+        Game.Do("wait 2");
+        Assert.True(h.currentMana < h.maxMana / 2);
+        Enemy e = Gm.enemiesList.Cast<Enemy>().First();
+        e.entranceConstraint = null;
+        e.transform.position = h.transform.position;
+        e.attack = 1000;
+        Game.Do("wait 2");
+        Assert.True(h.isdead);
+        Assert.Equal("98", h.resurrectTimer.text);
+        Gm.wavemanager.gameEnd();
+        foreach (Enemy x in Gm.enemiesList.ToArray()) x.death(null);
+        Gm.gameSpeedMult = 50;
+        Game.Do("call gameManager gameManager.pause false", "wait 2");
+        Assert.False(h.isdead);
+        Assert.Equal(h.health, h.currentHealth);
+        Assert.Empty(Host.errors);
+    }
+
+    [Fact]
+    public void TheEndShowsSpoilsAndGoesBack() {
+        string s = Start("wait 25", "show");
+        Assert.Contains("endGameSituation", s);
+        Assert.False(gameManager.inBattle);
+        s = Game.Do("wait 3", "call gameManager gameManager.backToMenu", "show");
+        Assert.Contains("menuTexts0", s);
+        Assert.Empty(Host.errors);
+    }
+
+    [Fact]
+    public void EscPausesSpeedCyclesPanelsOpenAndClose() {
+        Start();
+        string s = Game.Do("key escape", "show");
+        Assert.Equal(0, Time.timeScale);
+        Assert.True(Gm.inBattleMenu.activeSelf);
+        Assert.Contains("speedIndicate: x0", s);
+        s = Game.Do("key escape", "call gameManager gameManager.shiftGameSpeedMult", "show");
+        Assert.Contains("speedIndicate: x2", s);
+        s = Game.Do("call gameManager gameManager.shiftGameSpeedMult", "show");
+        Assert.Contains("speedIndicate: x3", s);
+        s = Game.Do("call gameManager gameManager.shiftGameSpeedMult", "show");
+        Assert.Contains("speedIndicate: x1", s);
+        uiManager ui = Game.Get<uiManager>("gameManager");
+        bool k = ui.kindSwitch.isOn, a = ui.abilitySwitch.isOn;
+        Game.Do("key k", "key a", "key i");
+        Assert.True(ui.kindSwitch.isOn != k && ui.abilitySwitch.isOn != a && ui.enemyInfoPanel.activeSelf);
+        Game.Do("click 0,20");
+        Assert.False(ui.enemyInfoPanel.activeSelf);
+        Assert.Equal(1, Time.timeScale);
+        Game.Do("key q");
+        Assert.True(ui.runicQueryPanel.activeSelf);
+        Assert.Empty(Host.errors);
+    }
+}
