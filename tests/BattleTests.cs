@@ -114,13 +114,53 @@ public class BattleTests {
         Assert.Empty(Host.errors);
     }
 
+    // Enemies reach the home: the end panel, spoils uncovered one by one, continue to the menu.
     [Fact]
-    public void TheEndShowsSpoilsAndGoesBack() {
-        string s = Start("wait 25", "show");
-        Assert.Contains("endGameSituation", s);
+    public void EnemiesAtHomeEndTheBattleSpoilsAreUncoveredAndKept() {
+        Start("call implicitPlayer playerManager.setSpoil 3", "call gameManager gameManager.shiftGameSpeedMult",
+            "call gameManager gameManager.shiftGameSpeedMult");
+        for (int i = 0; i < 500 && gameManager.inBattle; i++) Host.Step();
         Assert.False(gameManager.inBattle);
-        s = Game.Do("wait 3", "call gameManager gameManager.backToMenu", "show");
-        Assert.Contains("menuTexts0", s);
+        itemPanel spoils = Gm.endGameSpoilsIndicator;
+        int shown = spoils.itemsCount;
+        string s = Game.Do("wait 2", "show");
+        Assert.True(spoils.itemsCount > shown && Pm.numSpoils == 0);
+        Assert.Contains("endGameSituation: Result: Defeat", s);
+        Assert.Contains("endBattleWaveCount: 1", s);
+        Assert.True(Game.Get<uiManager>("gameManager").endGameContinue.interactable);
+        float gained = Pm.soul + Pm.mines.Sum() + Pm.enemyShards + Pm.runeEnergy + Pm.timeFlask;
+        s = Game.Do("call gameManager gameManager.backToMenu", "show");
+        Assert.Contains("menuTexts0: Start", s);
+        Assert.True(gained > 0);
+        Game.Restart();
+        Assert.Equal(gained, Pm.soul + Pm.mines.Sum() + Pm.enemyShards + Pm.runeEnergy + Pm.timeFlask);
+        Assert.Empty(Host.errors);
+    }
+
+    // The boss of wave 20 gives a star and its score; the call ends an endless run doubled, with a
+    // rune for a high score; the boss of wave 50 wins a battle.
+    [Fact]
+    public void BossesGiveStarsAndWinTheCallEndsEndless() {
+        Start(Place, "wait 1");
+        waveManager.waveNumber = 20;
+        Gm.wavemanager.spawnBoss();
+        Game.Do("wait 0.1");
+        Enemy boss = Gm.enemiesList.Cast<Enemy>().Single(e => e.isBoss);
+        boss.takeDamage(1e7f, Pm.ownedRunics.Cast<runic>().First());
+        Assert.Equal(1, Pm.stars[7]);
+        Assert.True(Pm.score >= 200 && Pm.soul > 0);
+        waveManager.waveNumber = 50;
+        Gm.wavemanager.spawnBoss();
+        Game.Do("wait 0.1");
+        Gm.enemiesList.Cast<Enemy>().Single(e => e.isBoss).takeDamage(1e7f);
+        Assert.False(gameManager.inBattle);
+        Assert.DoesNotContain("Defeat", Game.Do("show"));
+        Game.Fresh();
+        Game.Do("click endlessModeToggle", "call gameManager gameManager.onGameStart", "call implicitPlayer playerManager.setScore 600");
+        Pm.unlockedRunes = true;
+        Game.Do("call gameManager gameManager.reactCall", "wait 2");
+        Assert.Equal("1200", Game.Get<uiManager>("gameManager").endBattleScoreIndicate.text);
+        Assert.Single(Pm.ownedRunes);
         Assert.Empty(Host.errors);
     }
 

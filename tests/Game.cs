@@ -5,7 +5,7 @@ using UnityEngine;
 public static class Game {
     // A first start on this machine: no save and no settings, but the language when one is given.
     public static void Fresh(string language = "ENG") {
-        string dir = Path.Combine(Path.GetTempPath(), "runics-tests");
+        string dir = Path.Combine(Path.GetTempPath(), "runics-tests-" + System.Environment.ProcessId);
         if (Directory.Exists(dir)) Directory.Delete(dir, true);
         Application.persistentDataPath = dir;
         File.Delete(Path.Combine(Application.streamingAssetsPath, "playerData.json"));
