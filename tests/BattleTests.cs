@@ -87,6 +87,27 @@ public class BattleTests {
         Assert.Empty(Host.errors);
     }
 
+    // Powers on enemies: poison hurts each second, stun holds still, bleed adds to each hit.
+    [Fact]
+    public void PowersPoisonStunAndBleed() {
+        Start("wait 5");
+        Gm.wavemanager.gameEnd();
+        var es = Gm.enemiesList.Cast<Enemy>().Take(3).ToList();
+        var kinds = new[] { typeof(poison), typeof(stun), typeof(Bleed) };
+        for (int i = 0; i < 3; i++) {
+            es[i].currentHealth = es[i].health = 1000;
+            power p = (power)ScriptableObject.CreateInstance(kinds[i]);
+            p.stacks = 5;
+            es[i].applyPower(p);
+        }
+        float x = es[1].transform.position.x;
+        es[2].takeDamage(10);
+        Game.Do("wait 2");
+        Assert.Equal(new[] { 990f, 1000f, 985f }, es.Select(e => e.currentHealth));
+        Assert.Equal(x, es[1].transform.position.x);
+        Assert.Empty(Host.errors);
+    }
+
     // Mana fills by attacking and casts the skill; an enemy on a runic kills it; it comes back.
     [Fact]
     public void ManaCastsEnemiesKillRunicsWhoComeBack() {
@@ -111,6 +132,20 @@ public class BattleTests {
         Game.Do("call gameManager gameManager.pause false", "wait 2");
         Assert.False(h.isdead);
         Assert.Equal(h.health, h.currentHealth);
+        Assert.Empty(Host.errors);
+    }
+
+    // The front line stops enemies, which wear its defence down until it falls.
+    [Fact]
+    public void EnemiesWearTheFrontLineDown() {
+        Start("call line1 battleFront.rechargeDefence 20", "call gameManager gameManager.shiftGameSpeedMult",
+            "call gameManager gameManager.shiftGameSpeedMult");
+        battleFront line = Gm.theRedLine;
+        for (int i = 0; i < 1000 && line.defence == 20; i++) Host.Step();
+        Assert.Contains(Gm.enemiesList.Cast<Enemy>(), e => e.line == line && e.transform.position.x < 10.5f);
+        Assert.Matches("defenceText: 1\\d", Game.Do("show"));
+        for (int i = 0; i < 1000 && line.defence > 0; i++) Host.Step();
+        Assert.False(line.gameObject.activeSelf);
         Assert.Empty(Host.errors);
     }
 
