@@ -2553,6 +2553,7 @@ public class playerManager : MonoBehaviour
             return;
         }
         planBTriggered = true;
+        StartCoroutine(disablePlanB());
         foreach(baseGrid bg in gm.allHomeGrids) {
             bg.GetComponent<homeGrid>().setCurrentAttackedStatus(0);
             bg.GetComponent<homeGrid>().enableSWIndicate(false);

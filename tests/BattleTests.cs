@@ -172,6 +172,21 @@ public class BattleTests {
         Assert.Empty(Host.errors);
     }
 
+    // Plan B: the first breach of the home sends out a wave that kills every enemy; a later one ends it.
+    [Fact]
+    public void PlanBSavesTheHomeOnce() {
+        Start("call implicitPlayer playerManager.setPlanB true", "call gameManager gameManager.shiftGameSpeedMult",
+            "call gameManager gameManager.shiftGameSpeedMult");
+        for (int i = 0; i < 1000 && !Pm.planBTriggered; i++) Host.Step();
+        Assert.True(Pm.planBTriggered && gameManager.inBattle);
+        var near = Gm.enemiesList.Cast<Enemy>().ToList();
+        Game.Do("wait 1");
+        Assert.All(near, e => Assert.True(e == null));
+        for (int i = 0; i < 2000 && gameManager.inBattle; i++) Host.Step();
+        Assert.False(gameManager.inBattle);
+        Assert.Empty(Host.errors);
+    }
+
     // The boss of wave 20 gives a star and its score; the call ends an endless run doubled, with a
     // rune for a high score; the boss of wave 50 wins a battle.
     [Fact]
