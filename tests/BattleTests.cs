@@ -108,11 +108,18 @@ public class BattleTests {
         Assert.Empty(Host.errors);
     }
 
-    // Mana fills by attacking and casts the skill; an enemy on a runic kills it; it comes back.
+    static System.Collections.Generic.List<bullet> Bullets() =>
+        Host.sceneObjects.Select(g => g.GetComponent<bullet>()).Where(b => b != null && !(b is damageHitBox)).ToList();
+
+    // Multishot fires at two more enemies. Mana fills by attacking and casts the skill; an enemy on a runic kills it; it comes back.
     [Fact]
     public void ManaCastsEnemiesKillRunicsWhoComeBack() {
-        Start(Place, "wait 3");
+        Start(Place, "wait 5");
         runic h = Pm.ownedRunics.Cast<runic>().First(r => r.getValidity());
+        h.specialAttackGrantee[3] = 2;
+        for (int i = 0; i < 100 && Bullets().Count == 0; i++) Host.Step();
+        Assert.Equal(3, Bullets().Select(b => b.target).Distinct().Count());
+        h.specialAttackGrantee[3] = 0;
         float mana = h.currentMana;
         Game.Do("wait 2");
         Assert.True(h.currentMana > mana);
@@ -188,7 +195,7 @@ public class BattleTests {
     }
 
     // The boss of wave 20 gives a star and its score; the call ends an endless run doubled, with a
-    // rune for a high score; the boss of wave 50 wins a battle.
+    // rune for a high score; the boss of wave 50 wins a battle, of wave 100 shows the call in endless.
     [Fact]
     public void BossesGiveStarsAndWinTheCallEndsEndless() {
         Start(Place, "wait 1");
@@ -206,7 +213,14 @@ public class BattleTests {
         Assert.False(gameManager.inBattle);
         Assert.DoesNotContain("Defeat", Game.Do("show"));
         Game.Fresh();
-        Game.Do("click endlessModeToggle", "call gameManager gameManager.onGameStart", "call implicitPlayer playerManager.setScore 600");
+        Game.Do("click endlessModeToggle", "call gameManager gameManager.onGameStart", "wait 0.1");
+        waveManager.waveNumber = 100;
+        Gm.wavemanager.spawnBoss();
+        Game.Do("wait 0.1");
+        Gm.enemiesList.Cast<Enemy>().Single(e => e.isBoss).takeDamage(1e7f);
+        Assert.True(Game.Get<uiManager>("gameManager").callPanel.activeSelf && gameManager.inBattle);
+        Assert.Equal(3, Pm.stars[Gm.difficulty]);
+        Game.Do("call implicitPlayer playerManager.setScore 600");
         Pm.unlockedRunes = true;
         Game.Do("call gameManager gameManager.reactCall", "wait 2");
         Assert.Equal("1200", Game.Get<uiManager>("gameManager").endBattleScoreIndicate.text);
