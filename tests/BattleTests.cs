@@ -12,6 +12,7 @@ public class BattleTests {
         return Game.Do(new[] { "call gameManager gameManager.setDifficulty 1", "call gameManager gameManager.onGameStart" }.Concat(more).ToArray());
     }
 
+    // Grids, the starting runics, the shop and the first wave, in battle and endless mode.
     [Fact]
     public void BattleStartsInBothModes() {
         string s = Start("show");
@@ -30,6 +31,8 @@ public class BattleTests {
         Assert.Empty(Host.errors);
     }
 
+    // Enemies spawn at the entrances with the wave's stats and walk on; the 10th wave ends with a
+    // boss at the third entrance, and the next wave is stronger.
     [Fact]
     public void WavesSpawnWalkAndBringABoss() {
         string s = Start("wait 3", "show");
@@ -43,17 +46,28 @@ public class BattleTests {
         Game.Do("wait 0.3");
         Enemy boss = Gm.enemiesList.Cast<Enemy>().Single(x => x.isBoss);
         Assert.Equal(7, boss.transform.position.y, 1.5f);
+        Gm.wavemanager.waveTime = 0.1f;
+        s = Game.Do("wait 0.3", "show");
+        Assert.Contains("waveText: 11", s);
+        Assert.True(Gm.wavemanager.getWaveAttack() > 5);
         Assert.Empty(Host.errors);
     }
 
-    // Pieces from the bench onto the cells beside the lower path.
+    // The Hunter from the bench onto a cell beside the lower path.
     static string Place = "drag grids/grid(Clone)#44 -15.75,-3.5";
 
+    // Runics on the board shoot; kills pay cash (twice for one with spoils) and score.
     [Fact]
     public void RunicsShootAndKillsPay() {
         string s = Start(Place, "drag grids/grid(Clone)#45 -12.25,-3.5", "wait 8", "show");
         Assert.True(Pm.score > 0 && Pm.cash > 20, s);
-        Assert.Contains("board: wave 1", s);
+        Assert.Contains($"cashText: {Pm.cash}", s);
+        Enemy e = Gm.enemiesList.Cast<Enemy>().First();
+        e.giveSpoils = true;
+        float cash = Pm.cash, score = Pm.score;
+        e.takeDamage(1e6f, Pm.ownedRunics.Cast<runic>().First());
+        Assert.Equal((cash + 2 * e.givenCash, score + 1), (Pm.cash, Pm.score));
+        Assert.Contains("spoilCount: 1", Game.Do("show"));
         Assert.Empty(Host.errors);
     }
 
