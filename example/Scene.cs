@@ -327,7 +327,9 @@ public static class Scene {
         targetlessBullet tb = Bullet<targetlessBullet>("tide", 0.5f);
         tb.explodeHitbox = damageHitbox;
         tidePrefab = Host.Prefab(tb.gameObject, "otherPrefabs/tide");
-        enemyBulletPrefab = Bullet<enemyBullet>("enemyBullet", 0.3f).gameObject;
+        enemyBullet eb = Bullet<enemyBullet>("enemyBullet", 0.3f);
+        eb.bulleteffect = new bulletEffect(Color.red);
+        enemyBulletPrefab = eb.gameObject;
 
         puppetPrefab = Host.Prefab(Piece("Puppet", "FriendlyCreature"), "otherPrefabs/Puppet");
         puppet pu = puppetPrefab.AddComponent<puppet>();

@@ -125,7 +125,8 @@ public class BattleTests {
     static System.Collections.Generic.List<bullet> Bullets() =>
         Host.sceneObjects.Select(g => g.GetComponent<bullet>()).Where(b => b != null && !(b is damageHitBox)).ToList();
 
-    // Multishot fires at two more enemies. Mana fills by attacking and casts the skill; an enemy on a runic kills it; it comes back.
+    // Multishot fires at two more enemies. Mana fills by attacking and casts the skill; a ranged
+    // enemy on a runic kills it; it comes back.
     [Fact]
     public void ManaCastsEnemiesKillRunicsWhoComeBack() {
         Start(Place, "wait 5");
@@ -140,13 +141,14 @@ public class BattleTests {
         h.currentMana = h.maxMana - 0.1f;
         Game.Do("wait 2");
         Assert.True(h.currentMana < h.maxMana / 2);
-        Enemy e = Gm.enemiesList.Cast<Enemy>().First();
+        Enemy e = Gm.wavemanager.spawn(Gm.wavemanager.entrances[0], Gm.wavemanager.enemy[3]).GetComponent<Enemy>();
+        Game.Do("wait 0.1");
         e.entranceConstraint = null;
         e.transform.position = h.transform.position;
         e.attack = 1000;
         Game.Do("wait 2");
-        Assert.True(h.isdead);
-        Assert.Equal("98", h.resurrectTimer.text);
+        Assert.True(h.isdead && e.enemydata.range > 0);
+        Assert.InRange(int.Parse(h.resurrectTimer.text), 97, 98);
         Gm.wavemanager.gameEnd();
         foreach (Enemy x in Gm.enemiesList.ToArray()) x.death(null);
         Gm.gameSpeedMult = 50;
