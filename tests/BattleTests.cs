@@ -244,6 +244,8 @@ public class BattleTests {
         Assert.Empty(Host.errors);
     }
 
+    // Esc pauses with the battle menu; the speed button cycles; K, A, I, Q open their panels (I and
+    // Q halt the game), a click outside closes the enemy panel and lifts its halt.
     [Fact]
     public void EscPausesSpeedCyclesPanelsOpenAndClose() {
         Start();
@@ -265,7 +267,9 @@ public class BattleTests {
         Assert.False(ui.enemyInfoPanel.activeSelf);
         Assert.Equal(1, Time.timeScale);
         Game.Do("key q");
-        Assert.True(ui.runicQueryPanel.activeSelf);
+        Assert.True(ui.runicQueryPanel.activeSelf && Time.timeScale == 0);
+        Game.Do("key q");
+        Assert.True(!ui.runicQueryPanel.activeSelf && Time.timeScale == 1);
         Assert.Empty(Host.errors);
     }
 }
