@@ -182,6 +182,7 @@ public static class Scene {
         g.AddComponent<MeshRenderer>();
         Go("image", g).AddComponent<SpriteRenderer>();
         Ball(g, 0.5f);
+        Go("image", g).AddComponent<SpriteRenderer>();
         g.AddComponent<T>();
         return g;
     }
@@ -330,7 +331,9 @@ public static class Scene {
         targetlessBullet tb = Bullet<targetlessBullet>("tide", 0.5f);
         tb.explodeHitbox = damageHitbox;
         tidePrefab = Host.Prefab(tb.gameObject, "otherPrefabs/tide");
-        enemyBulletPrefab = Bullet<enemyBullet>("enemyBullet", 0.3f).gameObject;
+        enemyBullet eb = Bullet<enemyBullet>("enemyBullet", 0.3f);
+        eb.bulleteffect = new bulletEffect(Color.red);
+        enemyBulletPrefab = eb.gameObject;
 
         puppetPrefab = Host.Prefab(Piece("Puppet", "FriendlyCreature"), "otherPrefabs/Puppet");
         puppet pu = puppetPrefab.AddComponent<puppet>();
