@@ -182,7 +182,6 @@ public static class Scene {
         g.AddComponent<MeshRenderer>();
         Go("image", g).AddComponent<SpriteRenderer>();
         Ball(g, 0.5f);
-        Go("image", g).AddComponent<SpriteRenderer>();
         g.AddComponent<T>();
         return g;
     }
