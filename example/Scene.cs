@@ -526,7 +526,7 @@ public static class Scene {
         ui.runicsInfo = Item<runicsInfo>("runicsInfo");
         ui.minimalRunicsInfo = Item<minimalRunicsInfo>("minimalRunicsInfo");
         ui.lootButton = Item<bonusLoot>("lootButton");
-        ui.lootButton.AddComponent<Button>();
+        OnToggle.Add(ui.lootButton.AddComponent<Button>(), ui.lootButton.GetComponent<bonusLoot>(), "onCollected");
         ui.achievementPanel = Ui("achievementPanel", canvas);
         Ui<iconHolder>("iconHolder", ui.achievementPanel);
         ui.kindDisplayer = Ui("kindDisplayer", battleCanvas);
@@ -795,19 +795,24 @@ public static class Scene {
     }
 }
 
-// A prefab toggle's listener as the inspector holds it: a clone's toggle calls the method of the
+// A prefab toggle's or button's listener as the inspector holds it: a clone's widget calls the method of the
 // clone's own component.
 public class OnToggle : MonoBehaviour {
-    public Toggle toggle;
+    public Selectable widget;
     public MonoBehaviour target;
     public string method;
 
-    public static void Add(Toggle t, MonoBehaviour target, string method) {
+    public static void Add(Selectable t, MonoBehaviour target, string method) {
         OnToggle o = target.gameObject.AddComponent<OnToggle>();
-        o.toggle = t;
+        o.widget = t;
         o.target = target;
         o.method = method;
     }
 
-    void Awake() => toggle.onValueChanged.AddListener(on => target.GetType().GetMethod(method).Invoke(target, null));
+    void Call() => target.GetType().GetMethod(method).Invoke(target, null);
+
+    void Awake() {
+        if (widget is Toggle t) t.onValueChanged.AddListener(on => Call());
+        else ((Button)widget).onClick.AddListener(Call);
+    }
 }

@@ -53,7 +53,7 @@ public class CardModeTests {
         Assert.Contains("playerLevel: L 2", s);
         Assert.Contains("lootText: Boss bonus(1)", s);
         s = Game.Do("call gameManager uiManager.toggleBonusSelect true",
-            "call Canvas/battleCanvas/lootHolder/lootButton(Clone) bonusLoot.onCollected", "show");
+            "click Canvas/battleCanvas/lootHolder/lootButton(Clone)", "show");
         Assert.Equal(3, Regex.Matches(s, "bonusSelectPanel/cardHolder/bonusCard\\(Clone\\)/cardName").Count);
         Assert.All(Game.Get<gameManager>("gameManager").avaliableBonuses, b => Assert.Contains(b, p.atlas.bonusPoolByTier[5]));
         Assert.Contains("to your deck", s);

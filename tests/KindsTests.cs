@@ -75,7 +75,7 @@ public class KindsTests {
     public void LevelUpLootOffersBonusesAndPickingAppliesThem() {
         playerManager pm = Battle();
         Assert.Contains("lootText: Bonus(1)", Game.Do("call implicitPlayer playerManager.upgradePlayer", "show"));
-        string s = Game.Do("click bonusSelect", "call lootButton(Clone) bonusLoot.onCollected", "show");
+        string s = Game.Do("click bonusSelect", "click lootButton(Clone)", "show");
         Assert.Equal(3, s.Split('\n').Count(l => l.Contains("bonusCard(Clone)/cardName")));
         Assert.Equal(0, pm.bonusAvaliable);
         Assert.DoesNotContain("lootButton", Game.Do("click bonusCard(Clone)#1", "show"));
@@ -96,7 +96,7 @@ public class KindsTests {
         // The boss loot of the tiered mode offers tier-6 bonuses.
         gameManager.isSTSMode = true;
         pm.gainEnhancedBonusAvaliable(1);
-        Game.Do("call lootButton(Clone) bonusLoot.onCollected");
+        Game.Do("click lootButton(Clone)");
         Assert.All(Game.Get<gameManager>("gameManager").avaliableBonuses, b => Assert.Equal(6, b.tier));
         Assert.Equal(0, pm.enhancedBonusAvaliable);
         Assert.Empty(Host.errors);
