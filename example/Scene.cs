@@ -476,7 +476,8 @@ public static class Scene {
         pm.ownedRunePage = runes.GetComponent<runePage>();
         pm.equipmentObject = equipmentPrefab;
         pm.planBShockWave = shockWave;
-        pm.tutorialToggle = Ui<Toggle>("tutorialToggle", menuCanvas);
+        // On, as for a new player; the game turns it off once the tutorial is done.
+        (pm.tutorialToggle = Ui<Toggle>("tutorialToggle", menuCanvas)).isOn = true;
         pm.cardPanel = CardPanel("cardPanel", battleCanvas, pm, theAtlas);
         pm.knapsackpanel = Knapsack(battleCanvas);
         pm.baseFacilities = Facilities(pm, gm);

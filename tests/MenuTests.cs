@@ -100,7 +100,7 @@ public class MenuTests {
         pm.cardsBonuses = new[] { 2 };
         pm.ownedRunes.Add(new runeData(50) { equipped = 1 });
         pm.tryCompleteAchievement(3);
-        Game.Do("call implicitPlayer playerManager.toggleTutorialActivation tutorialToggle", "call gameManager uiManager.enableTechTree",
+        Game.Do("click Canvas/menuCanvas/tutorialToggle", "call gameManager uiManager.enableTechTree",
             "click techTree/origin", "call nodeDisplay nodeDisplayManager.upgradeSelectedNode", "call gameManager uiManager.disableTechTree", "wait 1.2");
         string save = File.ReadAllText(Path.Combine(Application.persistentDataPath, "playerData.json"));
         Assert.Contains("\"souls\":440.0,\"mines\":[20.0,", save);

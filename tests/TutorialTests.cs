@@ -47,7 +47,8 @@ public class TutorialTests {
     [Fact]
     public void ToggleTurnsTheTutorialOffAndOn() {
         Game.Fresh();
-        Game.Do("click Canvas/menuCanvas/tutorialToggle", "click Canvas/menuCanvas/tutorialToggle"); // on (from the start), off
+        Assert.True(Game.Get<playerManager>("implicitPlayer").tutorialToggle.isOn);
+        Game.Do("click Canvas/menuCanvas/tutorialToggle");
         Assert.Equal(1000, PlayerPrefs.GetInt("tutorialState"));
         Game.Restart();
         string s = Game.Do("call gameManager gameManager.setDifficulty 0", "call gameManager gameManager.onGameStart", "show");
