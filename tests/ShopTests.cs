@@ -95,7 +95,7 @@ public class ShopTests {
         Assert.Equal(1, P.currentPopulation);
         string shown = Game.Do("drag grids/shopGrid(Clone)#0 grids/grid(Clone)#10", "show");
         Assert.Contains($"grids/grid(Clone)#10 (-12.25, -3.5): {id} star 2", shown);
-        Assert.Single(P.ownedRunics.Cast<runic>().Where(r => r.runicID == id));
+        Assert.Single(P.ownedRunics.Cast<runic>(), r => r.runicID == id);
         Assert.Null(Cell("grid(Clone)#9").placedObject);
         Assert.Null(Cell("grid(Clone)#47").placedObject);
         Assert.Equal(1, P.currentPopulation);
