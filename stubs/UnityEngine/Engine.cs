@@ -81,10 +81,10 @@ namespace UnityEngine {
         class Fields : DefaultContractResolver {
             protected override List<MemberInfo> GetSerializableMembers(Type t) =>
                 Object.FieldsOf(t).Where(f => !typeof(Object).IsAssignableFrom(f.FieldType)).Cast<MemberInfo>().ToList();
-            // As Unity, a class is made without running a constructor when it has no parameterless one.
+            // Made as Instantiate makes a copy: a class without a parameterless constructor runs none.
             protected override JsonObjectContract CreateObjectContract(Type t) {
                 JsonObjectContract c = base.CreateObjectContract(t);
-                if (!t.IsValueType && t.GetConstructor(Type.EmptyTypes) == null) c.DefaultCreator = () => System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
+                if (!t.IsValueType) { c.DefaultCreator = () => Object.New(t); c.DefaultCreatorNonPublic = false; }
                 return c;
             }
             protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization) {

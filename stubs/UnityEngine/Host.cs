@@ -82,19 +82,15 @@ namespace UnityEngine {
             for (int i = (int)Math.Round(seconds / frameLength); i > 0; i--) Step();
         }
 
-        // Input for the next frames: a key or mouse button held or released, the pointer on the screen
-        // (or over a world point, through Camera.main), the scroll wheel for one frame.
+        // Input for the next frames: a key or mouse button held or released, the pointer on the screen,
+        // the scroll wheel for one frame.
         public static void Key(KeyCode key, bool down) { if (down) Input.keys.Add(key); else Input.keys.Remove(key); }
         public static void Key(string name, bool down) => Key(Input.Code(name), down);
         public static void Button(int button, bool down) => Input.buttons[button] = down;
         public static void Pointer(Vector3 screen) => Input.mousePosition = new Vector3(screen.x, screen.y, 0);
-        public static void PointAt(Vector3 world) => Pointer(Camera.main.WorldToScreenPoint(world));
         public static void Scroll(float delta) => Input.scroll = delta;
         // The UI object the pointer is over (what the EventSystem's raycast finds), or null.
         public static void PointerOver(GameObject g) => EventSystems.EventSystem.current.pointerOver = g;
-        // Down for one frame, up for the next.
-        public static void Press(KeyCode key) { Key(key, true); Step(); Key(key, false); Step(); }
-        public static void Click(int button = 0) { Button(button, true); Step(); Button(button, false); Step(); }
 
         static IEnumerable<MonoBehaviour> Behaviours(GameObject[] gs) =>
             gs.SelectMany(g => g.comps.ToArray()).OfType<MonoBehaviour>();
