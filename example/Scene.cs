@@ -85,13 +85,6 @@ public static class Scene {
 
     static string Key(FieldInfo f) => f.DeclaringType.Name + "." + f.Name;
 
-    static IEnumerable<FieldInfo> Serialized(Type t) {
-        for (; t != typeof(MonoBehaviour); t = t.BaseType)
-            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)))
-                    yield return f;
-    }
-
     static bool Fillable(Type t) => t == typeof(GameObject) || widgets.Contains(t)
         || typeof(Component).IsAssignableFrom(t) && t.Assembly == typeof(GameObject).Assembly && t != typeof(Camera) && !typeof(Collider).IsAssignableFrom(t);
 
@@ -100,7 +93,7 @@ public static class Scene {
     // its type (a child named after the field, or under place(field)), its own fields filled too.
     // Fields holding objects come first, so that place can put widgets into their panels.
     static void Fill(Component c, Func<string, GameObject> place = null) {
-        foreach (FieldInfo f in Serialized(c.GetType()).OrderBy(f => f.FieldType == typeof(GameObject) ? 0 : 1)) {
+        foreach (FieldInfo f in UnityEngine.Object.FieldsOf(c.GetType()).OrderBy(f => f.FieldType == typeof(GameObject) ? 0 : 1)) {
             if (f.GetValue(c) != null || runtime.Contains(Key(f))) continue;
             Type t = f.FieldType;
             GameObject parent = place?.Invoke(f.Name) ?? c.gameObject;
