@@ -335,6 +335,7 @@ public static class Scene {
         abstractEquipment eq = Piece<abstractEquipment>("equipment");
         // Drawn over the cell it lies on (a crafted one lies on the result cell), so it is what the mouse finds there.
         eq.GetComponent<BoxCollider>().center = new Vector3(0, 0, -0.05f);
+        eq.transform.localScale = new Vector3(2, 2, 1);
         eq.equipmentSprite = eq.objectImage.GetComponent<SpriteRenderer>();
         eq.hoveredFrame = Ui<textDisplay>("hoveredFrame", At(eq.gameObject, "Canvas"));
         eq.hoveredFrame.transform.parent.gameObject.AddComponent<Canvas>();

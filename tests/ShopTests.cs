@@ -155,12 +155,12 @@ public class ShopTests {
         Game.Do("drag grids/grid(Clone)#44 grids/grid(Clone)#9", "drag grids/grid(Clone)#45 grids/craftingGrid(Clone)#0", "key c", "wait 0.1");
         runic hunter = On("grid(Clone)#9");
         float health = hunter.health;
-        // Vanguard's Round Shield: +30% health at level 1, +45% at level 2.
-        Assert.Contains("Hunter star 1, health", Game.Do("drag equipment(Clone) grids/grid(Clone)#9", "show"));
+        // Vanguard's Round Shield: +30% health at level 1, +45% at level 2. A crafted one lies on the result cell, picked up there.
+        Assert.Contains("Hunter star 1, health", Game.Do("drag -31.5,-4.5 grids/grid(Clone)#9", "show"));
         Assert.Equal("Vanguard", hunter.equipped1.equipmentID);
         Assert.Equal(health * 1.3f, hunter.health, 2);
         Game.Do("call implicitPlayer playerManager.acquireRunic Vanguard 1", "drag grids/grid(Clone)#44 grids/craftingGrid(Clone)#0", "key c", "wait 0.1");
-        Assert.Contains("Vanguard level 2", Game.Do("drag equipment(Clone) grids/grid(Clone)#9", "show"));
+        Assert.Contains("Vanguard level 2", Game.Do("drag -31.5,-4.5 grids/grid(Clone)#9", "show"));
         Assert.Equal(health * 1.45f, hunter.health, 2);
         Assert.Empty(Loose);
         Assert.Empty(Host.errors);
