@@ -100,6 +100,7 @@ public class DragCardCommand
                 g_rune.runedata = instance.GetComponent<runeItem>().runeData;
             }
             usedItem = true;
+            actualUseable = true;
         });
         // drag
         EventTrigger.Entry entry_Drag = new EventTrigger.Entry();
@@ -159,7 +160,7 @@ public class DragCardCommand
         entry_PointerExit.eventID = EventTriggerType.PointerExit;
         entry_PointerExit.callback.RemoveAllListeners();
         entry_PointerExit.callback.AddListener((v) => {
-            usedItem = true;
+            usedItem = dragGame != null;
             if (coroutine != null)
             {
                 IEnumeratorManager.instance.StopCoroutine(coroutine);
@@ -236,7 +237,7 @@ public class DragCardCommand
         entry_PointerExit.eventID = EventTriggerType.PointerExit;
         entry_PointerExit.callback.RemoveAllListeners();
         entry_PointerExit.callback.AddListener((v) => {
-            usedItem = true;
+            usedItem = dragGame != null;
             if (coroutine != null)
             {
                 IEnumeratorManager.instance.StopCoroutine(coroutine);

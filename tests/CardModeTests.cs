@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 
 // Card mode and STS mode, switched on by the example's "set" before the scene loads.
@@ -22,6 +23,8 @@ public class CardModeTests {
         Assert.Contains("drawPileCounts: 4", s);
         string c = "drag Canvas/battleCanvas/cardPanel/cardHolder/card(Clone)#";
         Assert.Contains("cardName#1: Hunter", s);
+        // Too poor the card is kept; with the cash at hand the same card is played after all.
+        Game.Do("call implicitPlayer playerManager.setCash 0", c + "1 -8.75,3.5", "call implicitPlayer playerManager.setCash 20");
         s = Game.Do(c + "1 -8.75,3.5", "show");
         Assert.Contains("(-8.75, 3.5): Hunter star 0", s);
         Assert.Contains("cashText: 16", s);
@@ -31,6 +34,18 @@ public class CardModeTests {
         runic h = p.ownedRunics.Cast<runic>().Single(r => r.runicID == "Hunter" && r.star == 0);
         Assert.Equal(p.atlas.getRunicDataByID("Hunter").skillName, h.inherentSkillID);
         Assert.Equal(3, h.range);
+        // Dragged over the hand, its copy is dropped; let go elsewhere after that, the card is kept
+        // and nothing is paid.
+        EventTrigger card = Game.Get<EventTrigger>("Canvas/battleCanvas/cardPanel/cardHolder/card(Clone)#0");
+        EventTrigger[] hand = Play.Find("Canvas/battleCanvas/cardPanel/cardHolder").GetComponents<EventTrigger>();
+        card.OnBeginDrag(null);
+        foreach (EventTrigger t in hand) t.OnPointerEnter(null);
+        Host.Step();
+        foreach (EventTrigger t in hand) t.OnPointerExit(null);
+        card.OnEndDrag(null);
+        s = Game.Do("show");
+        Assert.Contains("cashText: 16", s);
+        Assert.Equal(3, Cards(s));
         // At x3 speed, the wave's end discards the hand; the next wave draws five (the discards
         // reshuffled) and pays 12.
         s = Game.Do(c + "1 -8.75,-3.5", c + "0 -5.25,3.5", c + "0 -5.25,-3.5", "call gameManager gameManager.shiftGameSpeedMult",
