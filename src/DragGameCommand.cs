@@ -25,7 +25,7 @@ public class DragGameCommand
 
     /// <summary>
     /// Cleared while the cursor is over the bag, so a drop there never consumes the icon; reset to
-    /// true on begin-drag and on pointer exit.
+    /// true on begin-drag, and on pointer exit while the dragged copy still exists.
     /// </summary>
     bool usedItem = true;
     public DragGameCommand(GameObject image, GameObject _game, int _index, Action _dragEnd, bool addListener = true, bool canBack = false)
@@ -165,7 +165,7 @@ public class DragGameCommand
         entry2.callback.RemoveAllListeners();
         entry2.callback.AddListener((v) =>
         {
-            usedItem = true;
+            usedItem = dragGame != null;
             if (coroutine != null)
             {
                 IEnumeratorManager.instance.StopCoroutine(coroutine);
@@ -243,7 +243,7 @@ public class DragGameCommand
         entry2.callback.RemoveAllListeners();
         entry2.callback.AddListener((v) =>
         {
-            usedItem = true;
+            usedItem = dragGame != null;
             if (coroutine != null)
             {
                 IEnumeratorManager.instance.StopCoroutine(coroutine);

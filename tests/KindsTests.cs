@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 
 // Kinds and their abilities, bonuses and relics, card packs, the backpack.
@@ -129,6 +130,16 @@ public class KindsTests {
         Game.Do("click Canvas/battleCanvas/backpack/GameObject/BG/Switch");
         Assert.True(Game.Get<uiManager>("gameManager").bpSwitch.isOn);
         string id = Play.Find("runicItem(Clone)").GetComponent<runicItem>().itemInfo.runicID;
+        // Over the bag its copy is dropped; let go elsewhere after that, the item stays in the bag.
+        EventTrigger item = Game.Get<EventTrigger>("runicItem(Clone)");
+        EventTrigger[] bag = item.transform.parent.parent.parent.GetComponents<EventTrigger>();
+        item.OnBeginDrag(null);
+        foreach (EventTrigger t in bag) t.OnPointerEnter(null);
+        Host.Step();
+        foreach (EventTrigger t in bag) t.OnPointerExit(null);
+        item.OnEndDrag(null);
+        Host.Step();
+        Assert.Equal(2, pm.knapsackpanel.contentPanel.contents.transform.childCount);
         Game.Do("drag runicItem(Clone) -15.75,-3.5", "drag equipmentItem(Clone) -15.75,-13.5");
         Assert.Equal((id, ((description)Game.Get<runicsAtlas>("atlasManager").runicTextAtlas[id]).name), (At("grids/grid(Clone)#9").runicID, At("grids/grid(Clone)#9").objectName));
         Assert.NotNull(At("grids/grid(Clone)#44").equipped1);
