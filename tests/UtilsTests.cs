@@ -12,6 +12,9 @@ public class UtilsTests {
         string text = "12"; int pos = 2;
         Assert.Equal('3', v.Validate(ref text, ref pos, '3'));
         Assert.Equal(('\0', "123", 3), (v.Validate(ref text, ref pos, 'a'), text, pos));
+        pos = 1; // the caret between the first two digits
+        v.Validate(ref text, ref pos, '4');
+        Assert.Equal(("1423", 2), (text, pos));
     }
 
     [Fact]

@@ -15,8 +15,7 @@ namespace TMPro
             // Check for valid characters and if found insert them at the caret position and increment the caret position.
             if (ch >= '0' && ch <= '9')
             {
-                // Appends at the end of text whatever pos is.
-                text += ch;
+                text = text.Insert(pos, ch.ToString());
                 pos += 1;
 
                 return ch;
