@@ -127,10 +127,10 @@ public class placeableObject : MonoBehaviour
     {
         // Picking a piece advances the tutorial only at these states. The general states need
         // doneTutorial false, and some states also need a specific runicID. State 41 with
-        // "Skeleton Archer" advances even after the tutorial is done. The cast to runic throws if
-        // this piece is not a runic when one of the runicID checks is reached.
-        if (((playermanager.tutorialState == (10 + gameManager.statusPrefix)) || (playermanager.tutorialState == (17 + gameManager.statusPrefix) && ((runic)this).runicID == "FrostElemental") || (playermanager.tutorialState == (33 + gameManager.statusPrefix) && ((runic)this).runicID == "Skeleton Archer") || (playermanager.tutorialState == (38 + gameManager.statusPrefix) && ((runic)this).runicID == "Engineer") || playermanager.tutorialState == (26 + gameManager.statusPrefix)) && !playermanager.doneTutorial
-            || (playermanager.tutorialState == (41 + gameManager.statusPrefix)) && ((runic)this).runicID == "Skeleton Archer"
+        // "Skeleton Archer" advances even after the tutorial is done. A piece that is not a runic
+        // has no runicID and matches none of those checks.
+        if (((playermanager.tutorialState == (10 + gameManager.statusPrefix)) || (playermanager.tutorialState == (17 + gameManager.statusPrefix) && (this as runic)?.runicID == "FrostElemental") || (playermanager.tutorialState == (33 + gameManager.statusPrefix) && (this as runic)?.runicID == "Skeleton Archer") || (playermanager.tutorialState == (38 + gameManager.statusPrefix) && (this as runic)?.runicID == "Engineer") || playermanager.tutorialState == (26 + gameManager.statusPrefix)) && !playermanager.doneTutorial
+            || (playermanager.tutorialState == (41 + gameManager.statusPrefix)) && (this as runic)?.runicID == "Skeleton Archer"
             )
         {
             playermanager.narrativeStep();
@@ -143,6 +143,7 @@ public class placeableObject : MonoBehaviour
     public virtual void simulateOnMouseDown()
     {
         mousePos = Input.mousePosition;
+        oriScreenPos = theCamera.WorldToScreenPoint(new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, draggingAltitude));
         bool succ = true;
         if (placedgrid != null)
         {
@@ -262,8 +263,9 @@ public class placeableObject : MonoBehaviour
                 }
             }
         }
-        // If no slot qualifies, the piece drops where it was released. The gameManager drag flags
-        // are left as they were.
+        // If no slot qualifies, the piece drops where it was released. The force-drag lock is
+        // lifted either way; a piece displaced from the chosen slot sets it again.
+        gamemanager.isForceDragging = false;
         if (selectedGrid != null)
         {
             gamemanager.isForceDragging = false;
@@ -302,7 +304,7 @@ public class placeableObject : MonoBehaviour
     }
     /// <summary>
     /// The piece jumps to the cursor and drags without a press. gamemanager.isForceDragging blocks
-    /// OnMouseDown on other pieces until a slot accepts this one.
+    /// OnMouseDown on other pieces until this one is dropped.
     /// </summary>
     public void ForceDragged()
     {

@@ -82,8 +82,9 @@ public class RuneTests {
         a = p.ownedRunePage.allRuneSlots[0].placedRune.runedata;
         Assert.Equal(a.level * runeData.entryAmounts[a.entries[0]], p.ownedRunePage.allRuneBuff.buffs[a.entries[0]]);
 
-        // Selected in a session with no battle yet; too little energy to upgrade.
-        string shown = Game.Do("call gameManager gameManager.enableRunePage", "rclick runePage/slot0/rune(Clone)", "click Canvas/runeUI/runeDisplayPanel/upgradeButton", "show");
+        // Selected in a session with no battle yet (at tutorial step 41, which asks for a runic);
+        // too little energy to upgrade.
+        string shown = Game.Do("call gameManager gameManager.enableRunePage", "call implicitPlayer playerManager.setTutorialState 41", "rclick runePage/slot0/rune(Clone)", "click Canvas/runeUI/runeDisplayPanel/upgradeButton", "show");
         Assert.Contains("upgradeCostDisplay: <sprite=\"runeEnergy\" index=0 color=\"#FF0000\"> 800", shown);
         Assert.Equal((3, 700f), (a.level, p.runeEnergy));
         // Dropped by a shut slot: into the nearest open one; on a taken one: the rune there goes back.
