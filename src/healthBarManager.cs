@@ -15,7 +15,7 @@ public class healthBarManager : MonoBehaviour
     /// Index 0 is replaced with the bar's own colour in init; each later entry colours one more
     /// full bar of health.
     /// </summary>
-    Color[] colorStacks = new Color[] { Color.green,new Color(255,0,211,128), new Color(0, 255, 14,128), Color.yellow, new Color(1, 127f / 255f, 0,128) };
+    Color[] colorStacks = new Color[] { Color.green,new Color32(255,0,211,128), new Color32(0, 255, 14,128), Color.yellow, new Color(1, 127f / 255f, 0,128f / 255f) };
 
     public bool inited=false;
     // Start is called before the first frame update

@@ -42,6 +42,7 @@ public class nodeDisplayManager : displayManager
         {
             Destroy(g.gameObject);
         }
+        this.extraPriceIndicators.Clear();
 
         // Kept so the upgrade button's handler acts on the node last shown.
         selectedNode = n;

@@ -97,6 +97,8 @@ public class runicDisplayManager : displayManager
     public override void updateDisplay(runicData r)
     {
 
+        // Data has no live runic to refresh each frame.
+        this.selectedRunic = null;
         this.icon.sprite = r.image;
 
         this.attack.text = (r.baseAttack * Mathf.Pow(runic.starUpMult, r.star - 1)).ToString();
@@ -107,7 +109,7 @@ public class runicDisplayManager : displayManager
         string stars = utils.generateStarStr(r.star);
 
         this.runicName.text = ((description)this.gamemanager.theAtlas.runicTextAtlas[r.runicID]).name + stars;
-        this.frame.sprite = Resources.Load("runicFrames/" + r.star.ToString(), typeof(Sprite)) as Sprite;
+        this.frame.sprite = Resources.Load("runicFrames/" + Mathf.Min(r.star, 4).ToString(), typeof(Sprite)) as Sprite;
         // tier starts at 1, so tier 1 uses the first quality colour.
         this.frame.color = runic.qualityColors[r.tier - 1];
 

@@ -69,11 +69,14 @@ public class runicsInfo : MonoBehaviour
             counter++;
         }
         generateRunicIcon(r);
-        // A fresh skill is instantiated under this panel on every call; earlier ones are not
-        // removed here.
+        // A fresh skill is instantiated under this panel on every call, in place of the earlier one.
         skill skillHolder = Resources.Load<skill>("skillsPrefab/" + r.skillName);
         if (skillHolder != null)
         {
+            if (holdSkill != null)
+            {
+                Destroy(holdSkill.gameObject);
+            }
             holdSkill = Instantiate(skillHolder, transform.position, Quaternion.identity, transform);
             holdSkill.skillID = r.skillName;
             holdSkill.Init();
