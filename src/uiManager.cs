@@ -1289,9 +1289,7 @@ public class uiManager : MonoBehaviour
         }
         else
         {
-            // Color components are in the 0..1 range, so 240 and 255 both saturate and this
-            // renders as full cyan rather than a tuned shade.
-            waveProgressBar.color = new Color(0, 240, 255);
+            waveProgressBar.color = new Color32(0, 240, 255, 255);
         }
 
         // Values above 1 are clamped to a full bar; negative values are passed through unchanged
@@ -1623,11 +1621,11 @@ public class uiManager : MonoBehaviour
 
     public void onPickedBonus(playerManager player)
     {
-        // Card objects are destroyed but the list keeps their references.
         foreach (GameObject g in bonusCardEntities)
         {
             Destroy(g.gameObject);
         }
+        bonusCardEntities.Clear();
 
         //reactive bonusselect panel
         if (player.bonusAvaliable != 0 || player.enhancedBonusAvaliable != 0)
@@ -1747,6 +1745,7 @@ public class uiManager : MonoBehaviour
         {
             Destroy(g.gameObject);
         }
+        shopCardPackEntities.Clear();
 
         // Resetting the packs lets the next opening generate fresh cards.
         gamemanager.resetCardPackBonus();
@@ -1821,7 +1820,7 @@ public class uiManager : MonoBehaviour
             // Achievement indices run from 0 to lastAchievement, so the total is lastAchievement +
             // 1.
             textGUIs[4].text = runicsAtlas.UITextAtlas[64] + " " + gamemanager.playermanager.calcCompletedAchievements().ToString() + " / " + (playerManager.lastAchievement + 1).ToString();
-            textGUIs[5].text = runicsAtlas.UITextAtlas[65] + " " + gamemanager.playermanager.calcCompletedAchievements().ToString() + "%";
+            textGUIs[5].text = runicsAtlas.UITextAtlas[65] + " " + (gamemanager.playermanager.calcCompletedAchievements() * 100 / (playerManager.lastAchievement + 1)).ToString() + "%";
             Transform holder = achievementCollectionPanel.transform.Find("holder").transform;
             for (int i = holder.transform.childCount - 1; i >= 0; i--)
             {
