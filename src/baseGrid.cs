@@ -242,6 +242,7 @@ public class baseGrid : MonoBehaviour
         // cell actions.
         if (EventSystem.current.IsPointerOverGameObject())
         {
+            isHovered = false;
             return;
         }
         isHovered = true;

@@ -12,6 +12,7 @@ public class narratorManager : MonoBehaviour
     public Image continueImage;
     public Sprite mouse;
     public Sprite wait;
+    Coroutine waiting;
     void Start()
     {
 
@@ -47,7 +48,12 @@ public class narratorManager : MonoBehaviour
             // close it.
             canSetFalse = false;
             narrativeText.text = text;
-            StartCoroutine(setFalse(waitTime));
+            // An earlier message's wait is stopped, so it cannot allow dismissal early.
+            if (waiting != null)
+            {
+                StopCoroutine(waiting);
+            }
+            waiting = StartCoroutine(setFalse(waitTime));
         }
         else
         {
