@@ -653,6 +653,7 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		attackSpeed = (baseAttackSpeed + num) * num4 * num6;
 		// The excess above the cap is passed on as damage scaling. Example: raw speed 15 becomes
 		// speed 10 with conversion 1.5, which attackAttempt passes as extraPowerMult.
+		attackSpeedConversion = 1f;
 		if (attackSpeed >= 10f)
 		{
 			attackSpeedConversion = attackSpeed / 10f;
@@ -1044,9 +1045,8 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		// target.
 		if (this.specialAttackGrantee[3] > 0f && !isSkill || (float)extraMultiShot > 0f & isSkill)
 		{
-			// Damage passes through calculateDamageDealt here, and generateBullet applies it
-			// again, so dealt-damage modifiers apply twice to multishot bullets.
-			float num2 = this.calculateDamageDealt(damage);
+			// generateBullet applies calculateDamageDealt, so the damage is passed on as it is.
+			float num2 = damage;
 			this.doMultiAttack(num2, modifier, Mathf.Max((int)this.specialAttackGrantee[3], extraMultiShot), this.actualRange, isSkill, ignoreOthers, effect);
 		}
 		if (getMana)

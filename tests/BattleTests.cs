@@ -272,4 +272,26 @@ public class BattleTests {
         Assert.True(!ui.runicQueryPanel.activeSelf && Time.timeScale == 1);
         Assert.Empty(Host.errors);
     }
+
+    // The main shot and the multishot carry the damage-dealt powers once; attack speed past the cap
+    // scales the main shot only while it lasts.
+    [Fact]
+    public void ShotsCarryTheDealtDamageOnceAndSpeedOverflowOnlyWhileItLasts() {
+        Start(Place, "wait 5");
+        runic h = Pm.ownedRunics.Cast<runic>().First(r => r.getValidity());
+        power eye = ScriptableObject.CreateInstance<destructionEye>();
+        eye.stacks = 4;
+        h.applyPower(eye);
+        h.baseHaste = 10000;
+        h.resetAllStats();
+        h.baseHaste = 0;
+        h.resetAllStats();
+        h.specialAttackGrantee[3] = 2;
+        var old = Bullets();
+        for (int i = 0; i < 100 && Bullets().Except(old).Count() == 0; i++) Host.Step();
+        var shots = Bullets().Except(old).ToList();
+        Assert.Equal(3, shots.Count);
+        Assert.All(shots, b => Assert.Equal(h.calculateDamageDealt(h.attack), b.damage));
+        Assert.Empty(Host.errors);
+    }
 }
