@@ -662,17 +662,17 @@ public class Enemy : MonoBehaviour, creature
 
         }
 
-        // Children are configured by writing to the prefab before each Instantiate; health is
-        // divided back to the unscaled base so the child's Start rescales it with its own
-        // enemydata.
+        // Children are configured by writing to the prefab before each Instantiate; attack, health
+        // and cash are divided back to the unscaled base so the child's Start rescales them with
+        // its own enemydata.
         if (toSplit != null && isSplitable != 0)
         {
             for (int i = 0; i < isSplitable; i++)
             {
 
-                toSplit.GetComponent<Enemy>().attack = attack;
+                toSplit.GetComponent<Enemy>().attack = attack/enemydata.attackMult;
                 toSplit.GetComponent<Enemy>().health = health/enemydata.healthMult;
-                toSplit.GetComponent<Enemy>().givenCash = givenCash;
+                toSplit.GetComponent<Enemy>().givenCash = givenCash/enemydata.givenCashMult;
                 toSplit.GetComponent<Enemy>().movingDirection = movingDirection;
                 // Each child spawns up to 1 unit away on x and y at random.
                 GameObject summoned = Instantiate(toSplit, transform.position + new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f), 0f), Quaternion.identity);

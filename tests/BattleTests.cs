@@ -294,4 +294,26 @@ public class BattleTests {
         Assert.All(shots, b => Assert.Equal(h.calculateDamageDealt(h.attack), b.damage));
         Assert.Empty(Host.errors);
     }
+
+    // A splitting enemy's child has its parent's attack and cash, not them scaled once more.
+    [Fact]
+    public void SplitChildrenKeepTheirParentsAttackAndCash() {
+        Start("wait 0.5");
+        Gm.wavemanager.gameEnd();
+        GameObject prefab = Gm.wavemanager.enemy[0];
+        enemyData d = Object.Instantiate(prefab.GetComponent<Enemy>().enemydata);
+        d.attackMult = 2;
+        d.givenCashMult = 2;
+        d.isSplitable = 1;
+        d.splitInto = prefab;
+        prefab.GetComponent<Enemy>().enemydata = d;
+        Enemy e = Gm.wavemanager.spawn(Gm.wavemanager.entrances[0], prefab).GetComponent<Enemy>();
+        Game.Do("wait 0.1");
+        var stats = (e.attack, e.givenCash);
+        e.death(null);
+        Game.Do("wait 0.1");
+        Enemy child = Gm.enemiesList.Cast<Enemy>().Last();
+        Assert.Equal(stats, (child.attack, child.givenCash));
+        Assert.Empty(Host.errors);
+    }
 }
