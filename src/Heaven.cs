@@ -77,7 +77,7 @@ public class Heaven : skill
         {
             // Every buff this owner gives a runic also adds one random positive power.
             int index = UnityEngine.Random.Range(0, runicsAtlas.positivePowers.Count);
-            power new_power = runicsAtlas.positivePowers[index];
+            power new_power = runicsAtlas.positivePowers[index].makecopy();
             new_power.stacks = new_power.defaultStacks(Owner.attack);
             print(((runic)c).runicID + " "+ new_power.id);
             new_power.source = Owner;

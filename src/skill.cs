@@ -232,7 +232,10 @@ public class skill : MonoBehaviour, visible
             
         }
 
-        parseDescription();
+        if (runicsAtlas.skillsTextAtlas.ContainsKey(skillID))
+        {
+            parseDescription();
+        }
     }
 
     public GameObject getIcon(Vector3 targetPosition, Transform parent)

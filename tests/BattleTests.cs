@@ -316,4 +316,20 @@ public class BattleTests {
         Assert.Equal(stats, (child.attack, child.givenCash));
         Assert.Empty(Host.errors);
     }
+
+    // Heaven's owner gives each runic around it a copy of a random buff, not the atlas's own; a skill
+    // whose text is missing still takes its level.
+    [Fact]
+    public void HeavenGivesCopiesAndASkillWithoutTextLevels() {
+        Start(Place);
+        Pm.acquireRunic("Archangel", 1);
+        runic a = (runic)Pm.ownedRunics[Pm.ownedRunics.Count - 1];
+        Game.Do($"drag {Play.Handles()[a.placedgrid.gameObject]} -12.25,-3.5", "wait 0.5");
+        a.inherentSkill.activate();
+        Assert.All(runicsAtlas.positivePowers, p => Assert.Null(p.source));
+        runicsAtlas.skillsTextAtlas.Remove("RapidShot");
+        Pm.acquireRunic("Hunter", 2);
+        Game.Do("wait 0.1");
+        Assert.Empty(Host.errors);
+    }
 }
