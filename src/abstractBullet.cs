@@ -67,8 +67,8 @@ public class abstractBullet : MonoBehaviour
         }
         Destroy(this.gameObject,destory_timer);
         if(bulletImage!=null){
-            // When bulletImage is set, bulleteffect must also be set, or this line throws.
-            if(bulleteffect.effectImage != null){
+            // Without a bulleteffect or its image, the mesh is drawn instead.
+            if(bulleteffect != null && bulleteffect.effectImage != null){
                 bulletImage.gameObject.SetActive(true);
                 GetComponent<MeshRenderer>().enabled = false;
                 bulletImage.sprite = bulleteffect.effectImage;
@@ -103,10 +103,10 @@ public class abstractBullet : MonoBehaviour
     }
 
     /// <summary>
-    /// modifier is read before its null check, so a null modifier throws here.
+    /// A null modifier gives no knockback and no powers.
     /// </summary>
     protected virtual void applyModifier(creature e){
-        float knockbackAmount = modifier.specialAttackGrantee[5];
+        float knockbackAmount = modifier != null ? modifier.specialAttackGrantee[5] : 0;
         if(e is Enemy && knockbackAmount > 0){
             ((Enemy)e).applyKnockBack(knockbackAmount,knockbackAmount>=10f);
         }
@@ -126,13 +126,13 @@ public class abstractBullet : MonoBehaviour
     protected virtual void applyNonPowerModifier(){
         // A chance roll uses the larger of factor and guarantee; with no chance, a guarantee above
         // 100% always crits, e.g. 150 gives 1.5x. isCritical keeps either one from applying twice.
-        if(modifier.specialAttackChance[0] >0 && !isCritical){
+        if(modifier != null && modifier.specialAttackChance[0] >0 && !isCritical){
             if(Random.Range(0f,100f)<modifier.specialAttackChance[0])
             {
                 damage *= Mathf.Max(modifier.specialAttackFactor[0],modifier.specialAttackGrantee[0])/100;
                 isCritical = true;
             }
-        }else if (modifier.specialAttackGrantee[0] > 100 && !isCritical){
+        }else if (modifier != null && modifier.specialAttackGrantee[0] > 100 && !isCritical){
             damage *= modifier.specialAttackGrantee[0]/100;
             isCritical = true;
         }

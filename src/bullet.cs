@@ -80,7 +80,7 @@ public class bullet : abstractBullet
                 Vector3 move = (Vector3.Cross(offset.normalized,Vector3.forward).normalized*speed*4+compensation);
                 this.transform.position+=move*Time.deltaTime;
                 dist+= move.magnitude*Time.deltaTime;
-                if(bulletImage!=null && bulleteffect.effectImage!=null){
+                if(bulletImage!=null && bulleteffect!=null && bulleteffect.effectImage!=null){
                     Vector3 lookat = move+this.transform.position;
                 	utils.XYLookat(gameObject,lookat);
                 }
@@ -111,7 +111,7 @@ public class bullet : abstractBullet
                 }
                 // Fixed depth keeps the bullet drawn in front.
                 dir.z =-0.3f; 
-                if(bulletImage!=null && bulleteffect.effectImage!=null ){
+                if(bulletImage!=null && bulleteffect!=null && bulleteffect.effectImage!=null ){
                     Vector3 lookat;
                     if(target!=null){
                         lookat = target.transform.position;
@@ -246,7 +246,7 @@ public class bullet : abstractBullet
     }
 
     protected override void applyModifier(creature r){
-        float knockbackAmount = modifier.specialAttackGrantee[5];
+        float knockbackAmount = modifier != null ? modifier.specialAttackGrantee[5] : 0;
         if(r is Enemy && knockbackAmount > 0){
             ((Enemy)r).applyKnockBack(knockbackAmount,knockbackAmount>=10f);
         }

@@ -47,13 +47,12 @@ public class damageHitBox : bullet
             }
             #endregion
             if (f != null && !f.gameObject.Equals(originalTarget)){
-                // This reward check compares against 1, while bullet.hitEnemy compares against 0.
-                if(modifier != null && modifier.extraRewardMult!=1){
+                if(modifier != null && modifier.extraRewardMult!=0){
                     f.rewardMult += modifier.extraRewardMult;
                 }
                 applyNonPowerModifier();
                 applyModifier(f);
-                f.takeDamage(damage,source,false,false,modifier.canIterate);
+                f.takeDamage(damage,source,false,false,modifier == null || modifier.canIterate);
                 if(modifier != null && modifier.percentageDamage > 0){
                     // Percent damage here is passed with no source.
                     f.takeDamage(modifier.percentageDamage,null,true,false,modifier.canIterate);

@@ -53,7 +53,7 @@ public class targetlessBullet : abstractBullet
 					Instantiate(explodeHitbox, transform.position, Quaternion.identity);
 
 				}
-				if (modifier != null && modifier.extraRewardMult != 1)
+				if (modifier != null && modifier.extraRewardMult != 0)
 				{
 					// extraRewardMult is added to the enemy's reward multiplier, not multiplied
 					// into it.
@@ -121,7 +121,7 @@ public class targetlessBullet : abstractBullet
 			transform.position += orbitalMovement * Time.deltaTime;
 			moveDist += orbitalMovement.magnitude * Time.deltaTime;
 
-			if (bulletImage != null && bulleteffect.effectImage != null)
+			if (bulletImage != null && bulleteffect != null && bulleteffect.effectImage != null)
 			{
 				// The sprite is turned to face the point one velocity-step ahead along its path.
 				Vector3 nextDir = orbitalMovement + transform.position;

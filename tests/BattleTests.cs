@@ -332,4 +332,34 @@ public class BattleTests {
         Game.Do("wait 0.1");
         Assert.Empty(Host.errors);
     }
+
+    // A shot with no bullet effect flies straight or orbits its runic; a burst with no modifier hits
+    // all but its target; a burst's extra reward of 1 reaches the enemies it hits.
+    [Fact]
+    public void ShotsWithoutEffectFlyAndBurstsWithoutModifierHit() {
+        Start("wait 5");
+        Gm.wavemanager.gameEnd();
+        runic h = Pm.ownedRunics.Cast<runic>().First();
+        var es = Gm.enemiesList.Cast<Enemy>().Take(2).ToList();
+        foreach (Enemy e in es) e.currentHealth = e.health = 1000;
+        bullet b = h.generateBullet(10, ScriptableObject.CreateInstance<attackmodifier>(), es[0].gameObject).GetComponent<bullet>();
+        b.bulleteffect = null;
+        Object.Instantiate(b.gameObject, h.transform.position, Quaternion.identity);
+        b.modifier = ScriptableObject.CreateInstance<attackmodifier>();
+        b.modifier.rotateFrom = h.gameObject;
+        b.target = null;
+        b.damage = 0;
+        Object.Instantiate(b.gameObject, h.transform.position, Quaternion.identity);
+        Game.Do("wait 1.5");
+        Assert.Equal(980f, es[0].currentHealth);
+        attackmodifier m = ScriptableObject.CreateInstance<attackmodifier>();
+        m.extraRewardMult = 1;
+        h.hitboxAttack(10, es[1].transform.position - h.transform.position, 1, m);
+        h.damageHitbox.GetComponent<damageHitBox>().modifier = null;
+        Object.Instantiate(h.damageHitbox, es[1].transform.position, Quaternion.identity);
+        Game.Do("wait 1");
+        Assert.Equal(2f, es[1].rewardMult);
+        Assert.Equal(980f, es[1].currentHealth);
+        Assert.Empty(Host.errors);
+    }
 }
