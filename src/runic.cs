@@ -906,6 +906,15 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 			{
 				this.attacked = Time.time + 1f / this.attackSpeed;
 			}
+			else
+			{
+				// No shot was fired, so the modifier and its powers are released.
+				foreach (power power in modifier.powerApplied)
+				{
+					UnityEngine.Object.Destroy(power);
+				}
+				UnityEngine.Object.Destroy(modifier);
+			}
 		}
 	}
 
