@@ -372,8 +372,9 @@ public class Enemy : MonoBehaviour, creature
             else
             {
                 // Percentage damage is reported as absolute health: 10 percent of health 200 with
-                // healthMult 2 reports 10, i.e. relative to the unscaled base.
-                source.onDamageDealt((damage * health) / (100f * enemydata.healthMult), this, isCritical);
+                // healthMult 2 reports 10, i.e. relative to the unscaled base. Bosses report the
+                // capped percentage that loseHealth takes.
+                source.onDamageDealt(((isBoss ? Mathf.Min(damage, enemydata.healthMult) : damage) * health) / (100f * enemydata.healthMult), this, isCritical);
             }
         }
 
@@ -955,6 +956,7 @@ public class Enemy : MonoBehaviour, creature
             powers.Remove((power)i);
             Destroy((power)i);
         }
+        powersToRemove.Clear();
         if (maintainedHealthBar == null)
         {
             initializeHealthBar();

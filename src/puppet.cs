@@ -174,13 +174,12 @@ public class puppet : MonoBehaviour, creature
     }
     public void removeExpiredPowers()
     {
-        // powersToRemove is never cleared here, so powers already removed get Remove and Destroy
-        // called on them again on later seconds.
         foreach (power p in powersToRemove)
         {
             powers.Remove(p);
             Destroy(p);
         }
+        powersToRemove.Clear();
     }
     public void takeDamage(float amount)
     {
@@ -190,7 +189,7 @@ public class puppet : MonoBehaviour, creature
     public void takeDamage(Enemy source, float amount) 
     {
         // Powers may raise, lower or zero the hit; a negative result is clamped to zero.
-        amount = calculateDamageTaken(amount);
+        amount = calculateDamageTaken(amount, source);
         loseHealth(Mathf.Max(amount,0), null);
     }
     public void loseHealth(float health, runic source = null)

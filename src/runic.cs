@@ -834,8 +834,8 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		float num6 = 1.1f;
 		float num7 = postRange * 2f + 1f;
 		rangeIndicator.transform.localScale = new Vector3(num6 * num7, num6 * num7, 0.01f);
-		// The indicator is hidden on every recompute, including while the unit is selected.
-		rangeIndicator.SetActive(false);
+		// The indicator stays shown only while the unit is selected.
+		rangeIndicator.SetActive(selected);
 		actualRange = num7 * 1.75f;
 	}
 
@@ -1272,6 +1272,10 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 	/// </summary>
 	public void death()
 	{
+		if (this.isdead)
+		{
+			return;
+		}
 		this.isdead = true;
 		this.currentMana = 0f;
 		this.updateManaBar();
@@ -1434,7 +1438,7 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 			this.powers[i].triggerEndOfSecond();
 		}
 		// Expired powers are removed here, after all ticks, so that the powers list is never
-		// changed while it is being iterated. powersToRemove is not cleared afterwards.
+		// changed while it is being iterated.
 		this.removeExpiredPowers();
 	}
 
@@ -1616,6 +1620,7 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 			this.powers.Remove(power);
 			UnityEngine.Object.Destroy(power);
 		}
+		this.powersToRemove.Clear();
 	}
 
 	public void generateAnimatedText(string prefix, string content, string postfix, Color color, float stayTime)
