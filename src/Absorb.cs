@@ -40,9 +40,8 @@ public class absorb : power
         }
         amount = owner.getMaxHealth() * 0.1f;
         stacks -= 1;
-        // Removal waits until stacks drop below zero, so a hit that brings stacks to zero is still
-        // capped.
-        if (stacks < 0)
+        // The hit that brings stacks to zero is still capped, and then the power is removed.
+        if (stacks <= 0)
         {
             removePower();
         }

@@ -33,7 +33,7 @@ public class Elemental : abstractKind
     }
 
     public float getVitality(){
-        return vitality;
+        return playermanager.elementVitality;
     }
     public void increseVitality(float amount){
         setVitality(amount + playermanager.elementVitality);

@@ -250,7 +250,10 @@ public class abstractEquipment : placeableObject, visible
         {
             level++;
             Destroy(e.gameObject);
-            appliedSkill.setLevel(level);
+            if (appliedSkill != null)
+            {
+                appliedSkill.setLevel(level);
+            }
             // The tooltip must be rebuilt to show the new level's text.
             hoveredFrameNeedsReset = true;
             return true;

@@ -187,12 +187,12 @@ public class abstractKind : ScriptableObject, visible, System.IComparable<abstra
     }
     /// <summary>
     /// The !X! and !Y! tokens are matched with their surrounding spaces, so the description text
-    /// has to keep those spaces.
+    /// has to keep those spaces; the spaces are put back around the values.
     /// </summary>
     public string parseDescription(){
-        return simpleDescription.Replace("!AMOUNT!", getKindThresholdString(true)).Replace(" !X! ", parseArray(xAmount,kindLevel,xDescriptionMult))
-            .Replace(" !Y! ", parseArray(yAmount,kindLevel,yDescriptionMult))
-            .Replace(" !Y=LV! ", parseArray(baseYAmount,kindLevel,yDescriptionMult));
+        return simpleDescription.Replace("!AMOUNT!", getKindThresholdString(true)).Replace(" !X! ", " " + parseArray(xAmount,kindLevel,xDescriptionMult) + " ")
+            .Replace(" !Y! ", " " + parseArray(yAmount,kindLevel,yDescriptionMult) + " ")
+            .Replace(" !Y=LV! ", " " + parseArray(baseYAmount,kindLevel,yDescriptionMult) + " ");
     }
     public float xDescriptionMult = 1;
     public float yDescriptionMult = 1;

@@ -34,6 +34,6 @@ public class destructionEye : power
         {
             removePower();
         }
-        return amount*(1+0.25f*stacks);
+        return amount*(1+0.25f*Mathf.Max(stacks, 0));
     }
 }

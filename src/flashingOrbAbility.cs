@@ -74,11 +74,12 @@ public class flashingOrbAbility : abstractAbility
         if (skillLevel == 0) {
             return;
         }
-        // Turns on the first yAmount orbs, for example level 2 with extraBonus 1 gives 3 orbs.
+        // Turns on the first yAmount orbs, for example level 2 with extraBonus 1 gives 3 orbs. An
+        // orb already on keeps its running re-roll loop.
         for (int counter = 0; counter < yAmount[skillLevel-1]; counter++)
         {
 
-            if (flashingOrbs[counter] != null)
+            if (flashingOrbs[counter] != null && !flashingOrbs[counter].gameObject.activeSelf)
             {
                 flashingOrbs[counter].gameObject.SetActive(true);
                 flashingOrbs[counter].StartCoroutine(flashingOrbs[counter].changeRandomizedVals());
