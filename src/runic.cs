@@ -653,6 +653,7 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		attackSpeed = (baseAttackSpeed + num) * num4 * num6;
 		// The excess above the cap is passed on as damage scaling. Example: raw speed 15 becomes
 		// speed 10 with conversion 1.5, which attackAttempt passes as extraPowerMult.
+		attackSpeedConversion = 1f;
 		if (attackSpeed >= 10f)
 		{
 			attackSpeedConversion = attackSpeed / 10f;
@@ -833,8 +834,8 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		float num6 = 1.1f;
 		float num7 = postRange * 2f + 1f;
 		rangeIndicator.transform.localScale = new Vector3(num6 * num7, num6 * num7, 0.01f);
-		// The indicator is hidden on every recompute, including while the unit is selected.
-		rangeIndicator.SetActive(false);
+		// The indicator stays shown only while the unit is selected.
+		rangeIndicator.SetActive(selected);
 		actualRange = num7 * 1.75f;
 	}
 
@@ -904,6 +905,15 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 			if (flag)
 			{
 				this.attacked = Time.time + 1f / this.attackSpeed;
+			}
+			else
+			{
+				// No shot was fired, so the modifier and its powers are released.
+				foreach (power power in modifier.powerApplied)
+				{
+					UnityEngine.Object.Destroy(power);
+				}
+				UnityEngine.Object.Destroy(modifier);
 			}
 		}
 	}
@@ -1044,9 +1054,8 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		// target.
 		if (this.specialAttackGrantee[3] > 0f && !isSkill || (float)extraMultiShot > 0f & isSkill)
 		{
-			// Damage passes through calculateDamageDealt here, and generateBullet applies it
-			// again, so dealt-damage modifiers apply twice to multishot bullets.
-			float num2 = this.calculateDamageDealt(damage);
+			// generateBullet applies calculateDamageDealt, so the damage is passed on as it is.
+			float num2 = damage;
 			this.doMultiAttack(num2, modifier, Mathf.Max((int)this.specialAttackGrantee[3], extraMultiShot), this.actualRange, isSkill, ignoreOthers, effect);
 		}
 		if (getMana)
@@ -1263,6 +1272,10 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 	/// </summary>
 	public void death()
 	{
+		if (this.isdead)
+		{
+			return;
+		}
 		this.isdead = true;
 		this.currentMana = 0f;
 		this.updateManaBar();
@@ -1425,7 +1438,7 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 			this.powers[i].triggerEndOfSecond();
 		}
 		// Expired powers are removed here, after all ticks, so that the powers list is never
-		// changed while it is being iterated. powersToRemove is not cleared afterwards.
+		// changed while it is being iterated.
 		this.removeExpiredPowers();
 	}
 
@@ -1607,6 +1620,7 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 			this.powers.Remove(power);
 			UnityEngine.Object.Destroy(power);
 		}
+		this.powersToRemove.Clear();
 	}
 
 	public void generateAnimatedText(string prefix, string content, string postfix, Color color, float stayTime)

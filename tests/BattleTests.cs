@@ -272,4 +272,94 @@ public class BattleTests {
         Assert.True(!ui.runicQueryPanel.activeSelf && Time.timeScale == 1);
         Assert.Empty(Host.errors);
     }
+
+    // The main shot and the multishot carry the damage-dealt powers once; attack speed past the cap
+    // scales the main shot only while it lasts.
+    [Fact]
+    public void ShotsCarryTheDealtDamageOnceAndSpeedOverflowOnlyWhileItLasts() {
+        Start(Place, "wait 5");
+        runic h = Pm.ownedRunics.Cast<runic>().First(r => r.getValidity());
+        power eye = ScriptableObject.CreateInstance<destructionEye>();
+        eye.stacks = 4;
+        h.applyPower(eye);
+        h.baseHaste = 10000;
+        h.resetAllStats();
+        h.baseHaste = 0;
+        h.resetAllStats();
+        h.specialAttackGrantee[3] = 2;
+        var old = Bullets();
+        for (int i = 0; i < 100 && Bullets().Except(old).Count() == 0; i++) Host.Step();
+        var shots = Bullets().Except(old).ToList();
+        Assert.Equal(3, shots.Count);
+        Assert.All(shots, b => Assert.Equal(h.calculateDamageDealt(h.attack), b.damage));
+        Assert.Empty(Host.errors);
+    }
+
+    // A splitting enemy's child has its parent's attack and cash, not them scaled once more.
+    [Fact]
+    public void SplitChildrenKeepTheirParentsAttackAndCash() {
+        Start("wait 0.5");
+        Gm.wavemanager.gameEnd();
+        GameObject prefab = Gm.wavemanager.enemy[0];
+        enemyData d = Object.Instantiate(prefab.GetComponent<Enemy>().enemydata);
+        d.attackMult = 2;
+        d.givenCashMult = 2;
+        d.isSplitable = 1;
+        d.splitInto = prefab;
+        prefab.GetComponent<Enemy>().enemydata = d;
+        Enemy e = Gm.wavemanager.spawn(Gm.wavemanager.entrances[0], prefab).GetComponent<Enemy>();
+        Game.Do("wait 0.1");
+        var stats = (e.attack, e.givenCash);
+        e.death(null);
+        Game.Do("wait 0.1");
+        Enemy child = Gm.enemiesList.Cast<Enemy>().Last();
+        Assert.Equal(stats, (child.attack, child.givenCash));
+        Assert.Empty(Host.errors);
+    }
+
+    // Heaven's owner gives each runic around it a copy of a random buff, not the atlas's own; a skill
+    // whose text is missing still takes its level.
+    [Fact]
+    public void HeavenGivesCopiesAndASkillWithoutTextLevels() {
+        Start(Place);
+        Pm.acquireRunic("Archangel", 1);
+        runic a = (runic)Pm.ownedRunics[Pm.ownedRunics.Count - 1];
+        Game.Do($"drag {Play.Handles()[a.placedgrid.gameObject]} -12.25,-3.5", "wait 0.5");
+        a.inherentSkill.activate();
+        Assert.All(runicsAtlas.positivePowers, p => Assert.Null(p.source));
+        runicsAtlas.skillsTextAtlas.Remove("RapidShot");
+        Pm.acquireRunic("Hunter", 2);
+        Game.Do("wait 0.1");
+        Assert.Empty(Host.errors);
+    }
+
+    // A shot with no bullet effect flies straight or orbits its runic; a burst with no modifier hits
+    // all but its target; a burst's extra reward of 1 reaches the enemies it hits.
+    [Fact]
+    public void ShotsWithoutEffectFlyAndBurstsWithoutModifierHit() {
+        Start("wait 5");
+        Gm.wavemanager.gameEnd();
+        runic h = Pm.ownedRunics.Cast<runic>().First();
+        var es = Gm.enemiesList.Cast<Enemy>().Take(2).ToList();
+        foreach (Enemy e in es) e.currentHealth = e.health = 1000;
+        bullet b = h.generateBullet(10, ScriptableObject.CreateInstance<attackmodifier>(), es[0].gameObject).GetComponent<bullet>();
+        b.bulleteffect = null;
+        Object.Instantiate(b.gameObject, h.transform.position, Quaternion.identity);
+        b.modifier = ScriptableObject.CreateInstance<attackmodifier>();
+        b.modifier.rotateFrom = h.gameObject;
+        b.target = null;
+        b.damage = 0;
+        Object.Instantiate(b.gameObject, h.transform.position, Quaternion.identity);
+        Game.Do("wait 1.5");
+        Assert.Equal(980f, es[0].currentHealth);
+        attackmodifier m = ScriptableObject.CreateInstance<attackmodifier>();
+        m.extraRewardMult = 1;
+        h.hitboxAttack(10, es[1].transform.position - h.transform.position, 1, m);
+        h.damageHitbox.GetComponent<damageHitBox>().modifier = null;
+        Object.Instantiate(h.damageHitbox, es[1].transform.position, Quaternion.identity);
+        Game.Do("wait 1");
+        Assert.Equal(2f, es[1].rewardMult);
+        Assert.Equal(980f, es[1].currentHealth);
+        Assert.Empty(Host.errors);
+    }
 }
