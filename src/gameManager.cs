@@ -872,6 +872,8 @@ public class gameManager : MonoBehaviour
         // Only a type 2 ending actually credits the souls, mines and shards gathered; the entries
         // above only list them in the panel.
         if (endType == 2) {
+            // The entries above are listed again below as they are credited, so they are cleared.
+            endGameSpoilsIndicator.removeAllItems();
 
 
             spoilData soulToGet = new spoilData(spoilKind.soul, playermanager.soulsAquired);
@@ -1650,9 +1652,15 @@ public class gameManager : MonoBehaviour
                     Bonus bno = theAtlas.bonusPoolByTier[chosenTier - 1][indexOfBonus];
                     bool repeatedShop = true;
 
+                    // A tier whose every entry is an owned relic or an offered choice ends the
+                    // choices here, so fewer are offered.
+                    if (theAtlas.bonusPoolByTier[chosenTier - 1].All(b => playermanager.hasRelic(b.id) || avaliableBonuses.Any(bn => bn.id == b.id && bn.otherCompareable == b.otherCompareable)))
+                    {
+                        break;
+                    }
+
                     // Draws are repeated until the bonus is not a duplicate of an offered choice
-                    // and not an owned relic. If every entry in the tier is ruled out, this loop
-                    // never ends.
+                    // and not an owned relic; the check above leaves at least one such entry.
                     while (repeatedShop)
                     {
                         indexOfBonus = UnityEngine.Random.Range(0, numOfBonuses);
