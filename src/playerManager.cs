@@ -599,8 +599,14 @@ public class playerManager : MonoBehaviour
 
 	// Use this function before any purchase, consume specific types and amount of resources. Returns false if player doesn't have enough
 	public bool purchase(float soul, float[] mines, float timeFlask = 0, float enemyShard = 0) {
-		if (this.soul < soul) {
+		// Every amount is checked before any is taken, so a refused purchase takes nothing.
+		if (this.soul < soul || this.timeFlask < timeFlask || enemyShards < enemyShard) {
 			return false;
+		}
+		for (int i = 0; i < this.mines.Length; i++) {
+			if (this.mines[i] < mines[i]) {
+				return false;
+			}
 		}
 
 		this.soul -= soul;
@@ -1492,7 +1498,7 @@ public class playerManager : MonoBehaviour
                     firstFind.placedgrid.loseObject(firstFind);
                     Destroy(firstFind.gameObject);
                     ownedRunics.Remove(target); 
-                    target.placedgrid.loseObject(firstFind);
+                    target.placedgrid.loseObject(target);
                     Destroy(target.gameObject);
 
                     starupAcquired = true;
@@ -1685,6 +1691,7 @@ public class playerManager : MonoBehaviour
             // Bonus items start from a neutral base on every refresh, and each unlocked card pack
             // then adds its items on top.
             playerSpecialBonusItems = new specialBonusItems(0, 0, 1, 0, false, false, false, 0, 1, 0, false, 0, 0, null);
+            unlockedTier6 = new List<int>();
             foreach (int i in cardsBonuses) {
                 //get bonus upgrade by tier 6
                 if (atlas.cardPackBonusPool[i].getUnlockedTierSix() != -1) {
