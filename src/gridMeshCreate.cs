@@ -99,8 +99,8 @@ public class gridMeshCreate : MonoBehaviour
             mapGrids.Add(new List<baseGrid>());
             for (int j = 0; j < mesh.widght; j++) 
             {
-                // This writes x and y on the source prefab, not on the instance. The values reach
-                // the clone only because the fields are copied when it is instantiated.
+                // This writes x and y on the source prefab only; CreateGridInList sets them on each
+                // clone, home and entrance cells too.
                 grid.GetComponent<baseGrid>().y = i;
                 grid.GetComponent<baseGrid>().x = j;
                 CreateGridInList(i, j, isValid, map[i, j]);
@@ -180,6 +180,8 @@ public class gridMeshCreate : MonoBehaviour
 
         GameObject o = Instantiate(grid_prefab, parentTran);
         baseGrid r = o.GetComponent<baseGrid>();
+        r.x = column;
+        r.y = row;
         float posX = startPos.x + r.gridWidght * column;
         float posY = startPos.y + r.girdHeight * row;
         float posZ = startPos.z;
@@ -214,7 +216,7 @@ public class gridMeshCreate : MonoBehaviour
         if (m_grids == null || m_grids.Length == 0) { return; }
         foreach (baseGrid grid in m_grids )
         {
-            if (grid.gameObject != null) { Destroy(grid); }
+            if (grid != null) { Destroy(grid.gameObject); }
         }
         Array.Clear(m_grids, 0, m_grids.Length);
     }

@@ -22,6 +22,11 @@ public class BattleTests {
         Assert.Equal(20, Gm.friendlyGrids.Count);
         Assert.Equal(5, Gm.shopGrids.Cast<shopGrid>().Count(g => g.inSlotItem != null));
         Assert.Equal(2, Pm.ownedRunics.Count);
+        // Every map cell, home and entrance too, knows its place on the map.
+        Assert.All(Gm.allHomeGrids.Concat(Gm.wavemanager.entrances.Select(e => e.GetComponent<baseGrid>())), g => Assert.Same(g, Gm.mapGrids[g.y][g.x]));
+        // Clearing the last build (the shop) takes its cells off the scene.
+        Game.Do("call gameManager gridMeshCreate.ClearMesh", "wait 0.1");
+        Assert.DoesNotContain(Play.Objects(), g => g.name == "shopGrid(Clone)");
         Assert.Empty(Host.errors);
         Game.Fresh();
         s = Game.Do("click endlessModeToggle", "call gameManager gameManager.setDifficulty 2", "call gameManager gameManager.onGameStart", "wait 3", "show");
