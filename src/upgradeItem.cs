@@ -132,7 +132,7 @@ public class upgradeItem : MonoBehaviour {
     public void setStat(float[] statsArr)
     {
         stat = statsArr;
-        maxLevel = stat.Length - 1;
+        maxLevel = cashrequired.Length - 1;
         updateTexts();
     }
 }

@@ -33,6 +33,7 @@ public class WorkshopTests {
         Battle("call implicitPlayer playerManager.getCash 1000");
         upgradeItem attack = Game.Get<upgradeItem>(WS + "attack");
         attack.setPrice(attack.cashrequired); // the sheet's prices handed in after the item started
+        attack.setStat(new float[] { 0, 5, 10, 15, 20, 25, 30, 35, 40, 45, 50, 55 }); // then stats for a level more than priced
         for (int i = 0; i < 11; i++) Assert.Equal("ok\n", Game.Do("call " + WS + "attack upgradeItem.upgrade").Replace("\r", ""));
         string s = Game.Do("show");
         Assert.Contains(WS + "attack/priceText: MAX", s);
