@@ -11,8 +11,7 @@ public class HunterDec3 : abstractNode {
 		maxLevel = 10;
 		soulPrice = 300;
 		float[] stats = {100,0,0,0,0}; minesPrice = stats;
-		// isPercentage is left unset here, unlike the sibling nodes.
-		buffAmount = 0; enemyShardPrice = 50;
+		buffAmount = 0; enemyShardPrice = 50; isPercentage = true;
 	}
 	
 	// Update is called once per frame

@@ -29,6 +29,9 @@ public class MenuShopTests {
         Assert.Equal(100000 - 60, p.soul);
         Assert.Equal(10000 - 20, p.mines[0]);
         Game.Do("click techTree/explore", "click UpgradeButton");
+        // Hunter III grows by 10 % a level, as its sibling nodes do.
+        p.getEnemyShards(100, false);
+        Assert.Contains("nodeBuff: + 10%", Game.Do("click techTree/Hunter3", "click UpgradeButton", "show"));
         Assert.Contains("menuTexts0: Start", Game.Do("call gameManager gameManager.disableTechTree", "show"));
         Assert.False(Play.Find("techTreeUI").activeSelf);
 
