@@ -80,7 +80,7 @@ public class inGameWorkShop : MonoBehaviour
     // All returned elements are strings.
 
     public List<List<string>> loadData(string fileName){
-        FileStream stream = File.Open("Assets/Datas/" + fileName, FileMode.Open, FileAccess.Read);
+        using FileStream stream = File.Open("Assets/Datas/" + fileName, FileMode.Open, FileAccess.Read);
         IExcelDataReader excelReader = ExcelReaderFactory.CreateOpenXmlReader(stream);
         DataSet result = excelReader.AsDataSet();
         int columns = result.Tables[0].Columns.Count;
@@ -97,7 +97,7 @@ public class inGameWorkShop : MonoBehaviour
                 }
             }
         }
-       // The reader is not closed here, only the stream.
+       // The reader is not closed here, only the stream, which is also closed if reading throws.
        stream.Close();
        return loadedData;
     }

@@ -131,10 +131,14 @@ public class shopGrid : baseGrid
     public bool purchase()
     {
         // During the tutorial only the runic the current step asks for can be bought; any other id
-        // refuses the purchase before cash is checked.
+        // refuses the purchase, as does too little cash.
         if (!playermanager.doneTutorial) {
-            // A match moves the tutorial on before the cash and acquire checks, so the step
-            // advances even if those checks then fail.
+            // A match moves the tutorial on before the acquire check, so the step advances even
+            // if that check then fails.
+            if (!playermanager.canUseCash(price))
+            {
+                return false;
+            }
             if (playermanager.tutorialState == 15 && ((runic)placedObject).runicID == "Vanguard")
             {
                 playermanager.narrativeStep();

@@ -119,7 +119,7 @@ public class utils : MonoBehaviour {
   	/// one list per later row.
   	/// </summary>
   	public static List<List<string>> loadData(string fileName) {
-        FileStream streamReader = File.Open(Application.streamingAssetsPath + "/" + fileName, FileMode.Open, FileAccess.Read);
+        using FileStream streamReader = File.Open(Application.streamingAssetsPath + "/" + fileName, FileMode.Open, FileAccess.Read);
         var reader = ExcelReaderFactory.CreateOpenXmlReader(streamReader);
         DataSet result = reader.AsDataSet();
         if (result == null) {
@@ -154,7 +154,7 @@ public class utils : MonoBehaviour {
 		// Projects at the camera's distance from z = 0, which lands on the z = 0 plane for a
 		// camera on the z axis facing it.
 		mousePosition.z = Mathf.Abs( theCamera.transform.position.z );
-		return Camera.main.ScreenToWorldPoint( mousePosition );
+		return theCamera.ScreenToWorldPoint( mousePosition );
 	}
 
 

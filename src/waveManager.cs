@@ -166,7 +166,7 @@ public class waveManager : MonoBehaviour {
         while (waveTime > 0) {
             yield return new WaitForSeconds(0.1f);
             waveTime -= 0.1f;
-            ui.setProgressBar(1 - (waveTime/(maxWaveTime/2)), true);
+            ui.setProgressBar(1 - (waveTime/waitTime), true);
         }
         // Stats grow before the next waveStart so the new wave spawns stronger.
         waveEnd();
