@@ -61,7 +61,7 @@ public class Curse : skill
         {
             // Every debuff this owner lands on an enemy also applies one random negative power.
             int index = UnityEngine.Random.Range(0, runicsAtlas.negativePowers.Count);
-            power new_power = runicsAtlas.negativePowers[index];
+            power new_power = runicsAtlas.negativePowers[index].makecopy();
             new_power.stacks = new_power.defaultStacks(Owner.attack);
             new_power.source = Owner;
             ((Enemy)c).applyPower(new_power, false);

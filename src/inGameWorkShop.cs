@@ -81,7 +81,7 @@ public class inGameWorkShop : MonoBehaviour
 
     public List<List<string>> loadData(string fileName){
         using FileStream stream = File.Open("Assets/Datas/" + fileName, FileMode.Open, FileAccess.Read);
-        IExcelDataReader excelReader = ExcelReaderFactory.CreateOpenXmlReader(stream);
+        using IExcelDataReader excelReader = ExcelReaderFactory.CreateOpenXmlReader(stream);
         DataSet result = excelReader.AsDataSet();
         int columns = result.Tables[0].Columns.Count;
         int rows = result.Tables[0].Rows.Count;
@@ -97,7 +97,7 @@ public class inGameWorkShop : MonoBehaviour
                 }
             }
         }
-       // The reader is not closed here, only the stream, which is also closed if reading throws.
+       // The stream is closed here; it and the reader are also closed if reading throws.
        stream.Close();
        return loadedData;
     }

@@ -403,7 +403,9 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 				}
 			}
 		}
-		// When no cell is found, the unit stays where it is and only the drag flags are cleared.
+		// When no cell is found, the unit stays where it is and only the drag flags and the
+		// force-drag lock are cleared.
+		gamemanager.isForceDragging = false;
 		if (baseGrid != null)
 		{
 			gamemanager.isForceDragging = false;
@@ -484,6 +486,7 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 				}
 			}
 		}
+		gamemanager.isForceDragging = false;
 		if (baseGrid != null)
 		{
 			gamemanager.isForceDragging = false;

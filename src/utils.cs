@@ -120,7 +120,7 @@ public class utils : MonoBehaviour {
   	/// </summary>
   	public static List<List<string>> loadData(string fileName) {
         using FileStream streamReader = File.Open(Application.streamingAssetsPath + "/" + fileName, FileMode.Open, FileAccess.Read);
-        var reader = ExcelReaderFactory.CreateOpenXmlReader(streamReader);
+        using var reader = ExcelReaderFactory.CreateOpenXmlReader(streamReader);
         DataSet result = reader.AsDataSet();
         if (result == null) {
             Debug.Log("result is null.");

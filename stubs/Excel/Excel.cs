@@ -33,7 +33,7 @@ namespace ExcelDataReader {
 }
 
 namespace Excel {
-    public interface IExcelDataReader {
+    public interface IExcelDataReader : System.IDisposable {
         DataSet AsDataSet();
     }
 
@@ -43,6 +43,7 @@ namespace Excel {
 
         class Reader(ExcelDataReader.IExcelDataReader reader) : IExcelDataReader {
             public DataSet AsDataSet() => ExcelDataReader.ExcelDataReaderExtensions.AsDataSet(reader);
+            public void Dispose() => reader.Dispose();
         }
     }
 }
