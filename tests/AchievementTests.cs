@@ -33,7 +33,7 @@ public class AchievementTests {
         Assert.True(Game.Get<playerManager>("implicitPlayer").hasAchievement(9));
     }
 
-    // Issue 3: soul, a mine and a crystal, as their producers make them, are credited; a flat
+    // Soul, a mine and a crystal, as their producers make them, are credited; a flat
     // achievement number is completed once and read back.
     [Fact]
     public void ProducersSpoilsAreCreditedAndAFlatNumberReadsBack() {

@@ -63,7 +63,7 @@ public class RuneTests {
         Assert.Empty(Host.errors);
     }
 
-    // Issue 5: runes as saved and loaded, slots open and taken, energy short.
+    // Runes as saved and loaded, slots open and taken, energy short.
     [Fact]
     public void SavedRunesReturnToTheirSlotsAndSlotsFollowTheRules() {
         Game.Fresh();
