@@ -1387,7 +1387,7 @@ public class uiManager : MonoBehaviour
         }
 
         
-        numericalDifficultyIndicator.text = utils.floatToStr(utils.calcNumbericalDifficulty(actualDifficulty) * 100, true, true, false, 2) + " %";
+        numericalDifficultyIndicator.text = utils.floatToStr(utils.calcNumericalDifficulty(actualDifficulty) * 100, true, true, false, 2) + " %";
         spoilLevelIndicator.text = "LV: " + gamemanager.calcSpoilByDifficulty().ToString();
 
         string rewardText = utils.floatToStr(gamemanager.calcRewardByDifficulty(false), true, false, false, 2);

@@ -65,7 +65,7 @@ public class utils : MonoBehaviour {
         }
 
         int exp = -1;
-        string[] floatLimit = {"K", "M", "B", "T", "q", "Q", "s", "S", "O", "N", "D"};
+        string[] suffixes = {"K", "M", "B", "T", "q", "Q", "s", "S", "O", "N", "D"};
         string toRet = "";
 
         // The sign is stripped first so the loop and suffix choice see a positive value.
@@ -85,8 +85,8 @@ public class utils : MonoBehaviour {
 
         // exp still -1 means the value was below 1000 and takes no suffix.
         if (exp >= 0) {
-            if (exp < floatLimit.Length) {
-                toRet += in1000ToStr(f, !unroundAtHigh) + floatLimit[exp];
+            if (exp < suffixes.Length) {
+                toRet += in1000ToStr(f, !unroundAtHigh) + suffixes[exp];
             } else {
                 toRet += "inf";
             }
@@ -119,8 +119,8 @@ public class utils : MonoBehaviour {
   	/// one list per later row.
   	/// </summary>
   	public static List<List<string>> loadData(string fileName) {
-        using FileStream streamReader = File.Open(Application.streamingAssetsPath + "/" + fileName, FileMode.Open, FileAccess.Read);
-        using var reader = ExcelReaderFactory.CreateOpenXmlReader(streamReader);
+        using FileStream stream = File.Open(Application.streamingAssetsPath + "/" + fileName, FileMode.Open, FileAccess.Read);
+        using var reader = ExcelReaderFactory.CreateOpenXmlReader(stream);
         DataSet result = reader.AsDataSet();
         if (result == null) {
             Debug.Log("result is null.");
@@ -131,18 +131,18 @@ public class utils : MonoBehaviour {
         List<List<string>> returning = new List<List<string>>();
 
         for (int i = 1; i < rows; i++) {
-            string temp = null;
+            string cell = null;
             returning.Add(new List<string>());
             for (int j = 0; j < columns; j++) {
-                temp = result.Tables[0].Rows[i][j].ToString();
+                cell = result.Tables[0].Rows[i][j].ToString();
                 // Empty cells are dropped, so a row with gaps shifts its later cells left.
-                if (temp != "") {
-                    returning[i-1].Add(temp);
+                if (cell != "") {
+                    returning[i-1].Add(cell);
                 }
             }
         }
 
-        streamReader.Close();
+        stream.Close();
         return returning;
     }
     
@@ -230,16 +230,16 @@ public class utils : MonoBehaviour {
     /// </summary>
     public static List<T> GetRandomElements<T>(List<T> list, int count)
     {
-        List<T> run_list = new List<T>(list);
+        List<T> remaining = new List<T>(list);
         if (list.Count < count) {
-            return run_list;
+            return remaining;
         }
         List<T> elements = new List<T>();
         for (int i = 0; i < count; i++)
         {
-            int r = UnityEngine.Random.Range(0, run_list.Count);
-            elements.Add(run_list[r]);
-            run_list.RemoveAt(r);
+            int index = UnityEngine.Random.Range(0, remaining.Count);
+            elements.Add(remaining[index]);
+            remaining.RemoveAt(index);
         }
         return elements;
     }
@@ -292,13 +292,13 @@ public class utils : MonoBehaviour {
     /// </summary>
     public static T GetRandomElement<T>(Dictionary<T, int> elements)
     {
-        int total_chance = 0;
+        int totalChance = 0;
         foreach (int chance in elements.Values)
         {
-            total_chance += chance;
+            totalChance += chance;
         }
 
-        int rng = Random.Range(0, total_chance);
+        int rng = Random.Range(0, totalChance);
 
         foreach (KeyValuePair<T, int> element in elements)
         {
@@ -328,7 +328,7 @@ public class utils : MonoBehaviour {
     /// <summary>
     /// d maps to 2^(d-1): 1 gives 1 and 2 gives 2. Anything under 0.01 gives 0.675.
     /// </summary>
-    public static float calcNumbericalDifficulty(float difficulty) {
+    public static float calcNumericalDifficulty(float difficulty) {
         if (difficulty < 0.01f) {
             return 0.675f;
         }

@@ -246,7 +246,7 @@ public class waveManager : MonoBehaviour {
     }
 
     public void gameStart(float difficulty = 1f, bool startWave = true) {
-        waveDifficulty = utils.calcNumbericalDifficulty(difficulty);
+        waveDifficulty = utils.calcNumericalDifficulty(difficulty);
         waveNumber = 0;
         // The starting stats scale with difficulty: at difficulty 2 they are attack 10 and health
         // 40.
