@@ -103,8 +103,8 @@ public class waveManager : MonoBehaviour {
         } else {
             waveTime = ws.duration;
         }
-        int tik = 0;
-        int ptr = 0;
+        int tick = 0;
+        int nextEntry = 0;
         while (waveTime > 0) {
             yield return new WaitForSeconds(0.1f);
             waveTime -= 0.1f;
@@ -114,9 +114,9 @@ public class waveManager : MonoBehaviour {
                 // spawnrate, so a wave thins as it fills. The same roll picks the row.
                 int rowpos = UnityEngine.Random.Range(0, 100);
                 if (spawnrate > rowpos) {
-                    int rand = UnityEngine.Random.Range(0, enemy.Length);
+                    int enemyIndex = UnityEngine.Random.Range(0, enemy.Length);
                     int rows = entrances.Count;
-                    GameObject spawning = enemy[rand];
+                    GameObject spawning = enemy[enemyIndex];
                     spawning.GetComponent<Enemy>().rowAt = (rowpos%rows);
                     spawn(entrances[rowpos%rows], spawning, gm.decideIfHasSpoil());
                     spawnrate -= spawning.GetComponent<Enemy>().enemydata.population;
@@ -128,13 +128,13 @@ public class waveManager : MonoBehaviour {
             else {
                 // At most one entry is consumed per tick, so a repeated tick value stalls every
                 // later entry.
-                if (ptr < ws.spawnTime.Length && ws.spawnTime[ptr] == tik) {
-                    spawn(entrances[ws.spawnPos[ptr]], enemy[ws.enemies[ptr]], gm.decideIfHasSpoil());
-                    ptr += 1;
+                if (nextEntry < ws.spawnTime.Length && ws.spawnTime[nextEntry] == tick) {
+                    spawn(entrances[ws.spawnPos[nextEntry]], enemy[ws.enemies[nextEntry]], gm.decideIfHasSpoil());
+                    nextEntry += 1;
                 }
             }
             
-            tik += 1;
+            tick += 1;
         }
         // A boss follows the timed phase on every bossPeriod-th wave.
         if (waveNumber % bossPeriod == 0 && basespawnrate != 0) {
