@@ -101,11 +101,9 @@ public class shopGrid : baseGrid
         // random tier's library.
         if (r == null) {
 
-            runicData thisRunic;
             if (gameManager.isSTSMode)
             {
-                thisRunic = playermanager.playerDeck.drawCard();
-                setItem(thisRunic);
+                setItem(playermanager.playerDeck.drawCard());
                 return;
             }
             // decideTier turns a 0-99 roll and the draw chances into a tier from 1 to 5.
@@ -118,9 +116,9 @@ public class shopGrid : baseGrid
             }
 
             // Tiers are 1-based and the library is 0-based, so tier 1 reads index 0.
-            int libindex = theAtlas.runicLibraryByTier[tier - 1].Count;
+            int tierSize = theAtlas.runicLibraryByTier[tier - 1].Count;
 
-            int index = Random.Range(0, libindex);
+            int index = Random.Range(0, tierSize);
             runicData item = theAtlas.runicLibraryByTier[tier - 1][index];
             setItem(item);
         }
@@ -191,8 +189,7 @@ public class shopGrid : baseGrid
     {
         // Taking an item out of the shop counts as buying it; if the purchase fails the object
         // stays.
-        bool purchaseFlag = purchase();
-        if (purchaseFlag == false)
+        if (purchase() == false)
         {
             return false;
         }
