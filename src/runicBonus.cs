@@ -51,21 +51,21 @@ public class runicBonus: Bonus
         {
             // The draw value lies in 0 to 99 and is mapped to a tier through the player's draw
             // chances.
-            int DrawValue = Random.Range(0, 100);
+            int drawValue = Random.Range(0, 100);
             // in case some bonus gets inited before playerManager
             if(player == null)
             {
                 player = GameObject.Find("implicitPlayer").GetComponent<playerManager>();
             }
-            int tier = utils.decideTier(DrawValue, player.drawChance);
+            int tier = utils.decideTier(drawValue, player.drawChance);
             if (tier > 5)
             {
                 Debug.LogError("error: has tier > 5");
                 return;
             }
             // Tiers are 1-based, while runicLibraryByTier is 0-based.
-            int allRunics = theAtlas.runicLibraryByTier[tier - 1].Count;
-            int index = Random.Range(0, allRunics);
+            int tierSize = theAtlas.runicLibraryByTier[tier - 1].Count;
+            int index = Random.Range(0, tierSize);
             // A deep copy is taken so that setting star = 2 does not change the atlas entry.
             runicData result = utils.DeepCopy(theAtlas.runicLibraryByTier[tier - 1][index]);
             result.star = 2;
@@ -82,7 +82,7 @@ public class runicBonus: Bonus
     public override void resetDescription()
     {
         string name = ((description)runicsAtlas.cardsTextAtlas[id]).name;
-        string desription = ((description)runicsAtlas.cardsTextAtlas[id]).simple_description;
+        string descriptionText = ((description)runicsAtlas.cardsTextAtlas[id]).simple_description;
         description runicDescription;
         if (runicGiven != null)
         {
@@ -100,22 +100,22 @@ public class runicBonus: Bonus
         }
 
         // Expands to one runic.starString per star, so 3 stars produce three copies.
-        if (desription.Contains("!STAR!"))
+        if (descriptionText.Contains("!STAR!"))
         {
             string starString = "";
             for (int i = 0; i < runicGiven.star; i++)
             {
                 starString += runic.starString;
             }
-            desription = desription.Replace("!STAR!", starString);
+            descriptionText = descriptionText.Replace("!STAR!", starString);
         }
 
-        if (desription.Contains("!RUNICNAME!"))
+        if (descriptionText.Contains("!RUNICNAME!"))
         {
-            desription = desription.Replace("!RUNICNAME!", runicDescription.name);
+            descriptionText = descriptionText.Replace("!RUNICNAME!", runicDescription.name);
         }
         // The same text fills both description slots.
-        bonusDescription = new description("", name, desription, desription, "");
+        bonusDescription = new description("", name, descriptionText, descriptionText, "");
     }
     public override Sprite getBonusImage()
     {
