@@ -19,7 +19,7 @@ public class runicData : ScriptableObject, visible, IComparable<runicData> {
 
     // set member based on runic info
     // runicStats arrary: [attack, armor, health, range, attackSpeed, maxMana, tier]
-    public void setRunicByInfo(string runicID, float[] runicStats, string[] c, string[] r, string skillName) {
+    public void setRunicByInfo(string runicID, float[] runicStats, string[] classes, string[] races, string skillName) {
         // stats
         Icon = Resources.Load("UIResources/icon") as GameObject;
         // The id and Icon are set before the length check, so a short stats array keeps the new id
@@ -50,19 +50,19 @@ public class runicData : ScriptableObject, visible, IComparable<runicData> {
         }
 
         // runic classes
-        if (c.Length == 2) {
-            runicClass = c;
+        if (classes.Length == 2) {
+            runicClass = classes;
         } else {
             // A single class is padded with an empty second slot so there are always two entries;
             // an empty array throws here.
-            runicClass = new string[] {c[0], ""};
+            runicClass = new string[] {classes[0], ""};
         }
 
         // runic race
-        if (r.Length == 2) {
-            runicRace = r;
+        if (races.Length == 2) {
+            runicRace = races;
         } else {
-            runicRace = new string[] {r[0], ""};
+            runicRace = new string[] {races[0], ""};
         }
 
         // skill
@@ -72,7 +72,7 @@ public class runicData : ScriptableObject, visible, IComparable<runicData> {
     // return all the stats info for saving
     public float[] getRunicStatsInfo() {
         // Same order that setRunicByInfo reads, so saved values load back unchanged.
-        return new float[7] { baseAttack, baseArmor, baseHealth, range, baseAttackSpeed, maxMana, (float) tier };
+        return new float[7] { baseAttack, baseArmor, baseHealth, range, baseAttackSpeed, maxMana, tier };
     }
 
     // return the icon
@@ -82,7 +82,7 @@ public class runicData : ScriptableObject, visible, IComparable<runicData> {
             return null;
         }
 
-        GameObject icon = Instantiate(Icon, targetPosition, Quaternion.identity, parent) as GameObject;
+        GameObject icon = Instantiate(Icon, targetPosition, Quaternion.identity, parent);
 
         // initialize the icon
         icon.GetComponent<iconManager>().setIconInfo(this);
