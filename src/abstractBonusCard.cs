@@ -121,11 +121,11 @@ public class abstractBonusCard : cardManager
             cardName.text = bonus.bonusDescription.name;
             descriptionText.text = bonus.bonusDescription.simple_description;
             cardImage.sprite = bonus.getBonusImage();
-            Sprite check = bonus.getBonusAdditionalImage();
-            if (check != null)
+            Sprite additionalSprite = bonus.getBonusAdditionalImage();
+            if (additionalSprite != null)
             {
                 additionalImage.gameObject.SetActive(true);
-                additionalImage.sprite = check;
+                additionalImage.sprite = additionalSprite;
                 // With a frame overlay present, the card image is shrunk to a third so that it
                 // fits inside the frame.
                 cardImage.gameObject.transform.localScale = new Vector3(0.33f, 0.33f);
@@ -140,7 +140,7 @@ public class abstractBonusCard : cardManager
             {
                 // The frame is only parented to the card and hidden when the bonus is a
                 // runicBonus; for other bonus types it stays at the root, visible.
-                HoveredFrame = GameObject.Instantiate(targetHoveredFrame, transform.position, Quaternion.identity) as GameObject;
+                HoveredFrame = GameObject.Instantiate(targetHoveredFrame, transform.position, Quaternion.identity);
                 if (bonus is runicBonus)
                 {
                     HoveredFrame.GetComponent<runicDisplayManager>().updateDisplay(((runicBonus)bonus).runicGiven);
