@@ -15,7 +15,7 @@ public class backpack : MonoBehaviour
         items = new GameObject[slotnum];
         for (int i = 0; i < slotnum; i++)
         {
-            items[i] = (GameObject)transform.GetChild(i).gameObject;
+            items[i] = transform.GetChild(i).gameObject;
             // Slots are renamed by child order, giving slot0 to slot24 for the default count.
             items[i].name = "slot"+i;
         }
