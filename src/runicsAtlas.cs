@@ -152,7 +152,7 @@ public class runicsAtlas : MonoBehaviour {
 
         if (bonusPool.Count > 0) {
             foreach (spoilData sd in allSpoilsPool) {
-                sd.reloaDescriptions();
+                sd.reloadDescriptions();
             }
             foreach (Bonus b in bonusPool) {
                 b.resetDescription();

@@ -26,7 +26,7 @@ public class spoilData : ScriptableObject, visible
         this.spoilImageColor = imageColor;
 
         spoilID = System.Enum.GetName(typeof(spoilKind), this.spoilKind);
-        reloaDescriptions();
+        reloadDescriptions();
 
         // The default quantity per drop depends on the kind. Every kind not listed here defaults
         // to 1.
@@ -39,7 +39,7 @@ public class spoilData : ScriptableObject, visible
 
     public spoilData(spoilKind kind, float quantity) : this(kind, quantity, Color.white) { }
 
-    public void reloaDescriptions()
+    public void reloadDescriptions()
     {
         // Throws if the atlas has no entry for spoilID.
         spoilDescriptions = (description)runicsAtlas.spoilsTextAtlas[spoilID];
