@@ -324,7 +324,7 @@ public class baseGrid : MonoBehaviour
         
         // A snapshot of kind counts taken before the list is refreshed. Kind text appears only
         // where a count has gone up.
-        var tempPlayerKindsListStore = utils.DeepCopyHashtable(playermanager.kindsList);
+        var kindsBeforeUpdate = utils.DeepCopyHashtable(playermanager.kindsList);
 
         if (isShopGrid == false)
         {
@@ -353,7 +353,7 @@ public class baseGrid : MonoBehaviour
                 foreach (string kind in ((runic)po).runicKinds)
                 {
                     abstractKind universalAbsKind = (abstractKind)playermanager.kindsList[kind];
-                    abstractKind handAbsKind = (abstractKind)tempPlayerKindsListStore[kind];
+                    abstractKind previousAbsKind = (abstractKind)kindsBeforeUpdate[kind];
                     if (universalAbsKind != null)
                     {
                         foreach (runic r in playermanager.ownedRunics)
@@ -362,7 +362,7 @@ public class baseGrid : MonoBehaviour
                             {
                                 if (universalAbsKind.activated())
                                 {
-                                    if (handAbsKind == null || universalAbsKind.getCount() > handAbsKind.getCount())
+                                    if (previousAbsKind == null || universalAbsKind.getCount() > previousAbsKind.getCount())
                                     {
                                         r.generateKindText(universalAbsKind);
                                     }
@@ -487,8 +487,6 @@ public class baseGrid : MonoBehaviour
     public void shiftHoveredFrame()
     {
         Vector3 cursorPos = Input.mousePosition;
-        RectTransform rectTransform = hoveredFrame.transform.GetComponent<RectTransform>();
-        RectTransform gridTransform = transform.GetComponent<RectTransform>();
         // The tip is offset toward the center of the screen. A zero-duration tween with
         // SetUpdate(true) moves it instantly, even while paused.
         if (cursorPos.x > Screen.width/2)
