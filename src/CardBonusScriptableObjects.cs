@@ -90,9 +90,9 @@ public class Bonus : visible, IComparable<Bonus>
 	public GameObject getIcon(Vector3 targetPosition,Transform parent)
 	{ //also used in reading, where cards are only instantiated as needed
 	  //icon is just more generic option
-		GameObject go = gameManager.authorizeInstantiate(Resources.Load("UIResources/icon") as GameObject, targetPosition, Quaternion.identity, parent); //more generic icon
-		go.GetComponent<iconManager>().setIconInfo(this);
-		return go;
+		GameObject icon = gameManager.authorizeInstantiate(Resources.Load("UIResources/icon") as GameObject, targetPosition, Quaternion.identity, parent); //more generic icon
+		icon.GetComponent<iconManager>().setIconInfo(this);
+		return icon;
 
 	}
 	public int CompareTo(Bonus other)//used in sorting, so that the order is fixed throughout the program
@@ -237,7 +237,7 @@ public class specialBonusItems
 			}
 		}
 
-		specialBonusItems sbi = new specialBonusItems(v1.extraMana + v2.extraMana, v1.extraMiningEfficiency + v2.extraMiningEfficiency
+		return new specialBonusItems(v1.extraMana + v2.extraMana, v1.extraMiningEfficiency + v2.extraMiningEfficiency
 			, v1.readingLimitMult * v2.readingLimitMult
 			, v1.extraRunicXP + v2.extraRunicXP
 			, v1.unlockedEnhanceRunic || v2.unlockedEnhanceRunic
@@ -250,6 +250,5 @@ public class specialBonusItems
 			, v1.extraMarks + v2.extraMarks
 			, v1.expandPopulation + v2.expandPopulation
 			, _statsMult);
-		return sbi;
 	}
 }
