@@ -11,10 +11,10 @@ public class RunicDataKey : System.IEquatable<RunicDataKey>
     public string runicID { get; }
     public int runicStar { get; }
 
-    public RunicDataKey(string keyString, int keyInts)
+    public RunicDataKey(string id, int star)
     {
-        runicID = keyString;
-        runicStar = keyInts;
+        runicID = id;
+        runicStar = star;
     }
 
     public bool Equals(RunicDataKey other)
