@@ -50,8 +50,8 @@ public class shopSlot : MonoBehaviour
     {
         int size = theAtlas.library.Count;
         // Uniform pick, duplicates across slots allowed; an empty library throws.
-        int randomi = UnityEngine.Random.Range(0, size);
-        runicData newRunicData = theAtlas.library[randomi];
+        int randomIndex = UnityEngine.Random.Range(0, size);
+        runicData newRunicData = theAtlas.library[randomIndex];
         setItem(newRunicData);
     }
 
