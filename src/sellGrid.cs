@@ -36,8 +36,8 @@ public class sellGrid : baseGrid
         // The template prefab is set up before Instantiate so the clone copies the text values.
         damageText.GetComponent<animatedText>().setDisplayValue(prefix, content,postfix, color);
         // Spawned three units above this grid and parented to it.
-        GameObject t = Instantiate(damageText, transform.position + new Vector3(0, 3, 0), Quaternion.identity, transform);
-        t.transform.localScale = new Vector3(0.2f, 0.2f, 1f);
-        t.GetComponent<animatedText>().movingUp(stayTime);
+        GameObject floatingText = Instantiate(damageText, transform.position + new Vector3(0, 3, 0), Quaternion.identity, transform);
+        floatingText.transform.localScale = new Vector3(0.2f, 0.2f, 1f);
+        floatingText.GetComponent<animatedText>().movingUp(stayTime);
     }
 }
