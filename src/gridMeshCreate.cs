@@ -133,14 +133,14 @@ public class gridMeshCreate : MonoBehaviour
         // The flag is set on gridPre even when g is another prefab, so it only reaches the new
         // cell when g is gridPre.
         gridPre.GetComponent<baseGrid>().isValidGrid = isValid;
-        GameObject o = Instantiate(g, parentTran);
-        baseGrid r = o.GetComponent<baseGrid>();
-        float posX = startPos.x + r.gridWidght * row;
-        float posY = startPos.y + r.girdHeight * column;
-        o.transform.position = new Vector3(posX, posY, startPos.z);
-        m_grids[row, column] = r;
-        r.isSpecialGrid = isSpecial;
-        gridEvent?.Invoke(r);
+        GameObject cellObject = Instantiate(g, parentTran);
+        baseGrid cell = cellObject.GetComponent<baseGrid>();
+        float posX = startPos.x + cell.gridWidght * row;
+        float posY = startPos.y + cell.girdHeight * column;
+        cellObject.transform.position = new Vector3(posX, posY, startPos.z);
+        m_grids[row, column] = cell;
+        cell.isSpecialGrid = isSpecial;
+        gridEvent?.Invoke(cell);
 
     }
     /// <summary>
@@ -178,27 +178,27 @@ public class gridMeshCreate : MonoBehaviour
         grid_prefab.GetComponent<baseGrid>().isSpecialGrid = false;
 
 
-        GameObject o = Instantiate(grid_prefab, parentTran);
-        baseGrid r = o.GetComponent<baseGrid>();
-        r.x = column;
-        r.y = row;
-        float posX = startPos.x + r.gridWidght * column;
-        float posY = startPos.y + r.girdHeight * row;
+        GameObject cellObject = Instantiate(grid_prefab, parentTran);
+        baseGrid cell = cellObject.GetComponent<baseGrid>();
+        cell.x = column;
+        cell.y = row;
+        float posX = startPos.x + cell.gridWidght * column;
+        float posY = startPos.y + cell.girdHeight * row;
         float posZ = startPos.z;
         // Entrances sit at z -0.3, in front of the -0.1 board, so they draw over it and are hit
         // first by mouse rays.
         if (type <= -10) { posZ = -0.3f; }
-        o.transform.position = new Vector3(posX, posY, posZ);
+        cellObject.transform.position = new Vector3(posX, posY, posZ);
         // mapGrids[row] is added when the row starts, so this needs rows to be built in order from
         // 0.
-        mapGrids[row].Add(r);
-        if (type > 0) { friendlyMapGrids.Add(r); }
-        if (type == -1) { allHomeGrids.Add(r); }
-        if (type <= -10) { entrances.Add(r.gameObject); }
-        if (type == 2) { r.specialGridType = specialGridType.water; }
-        if (type == 3) { r.specialGridType = specialGridType.holy; }
-        if (type == 4) { r.specialGridType = specialGridType.lava; }
-        gridEvent?.Invoke(r);
+        mapGrids[row].Add(cell);
+        if (type > 0) { friendlyMapGrids.Add(cell); }
+        if (type == -1) { allHomeGrids.Add(cell); }
+        if (type <= -10) { entrances.Add(cell.gameObject); }
+        if (type == 2) { cell.specialGridType = specialGridType.water; }
+        if (type == 3) { cell.specialGridType = specialGridType.holy; }
+        if (type == 4) { cell.specialGridType = specialGridType.lava; }
+        gridEvent?.Invoke(cell);
     }
 
     public baseGrid CreateSpecialGrid(Vector3 place, bool isValid, GameObject g)
@@ -206,10 +206,10 @@ public class gridMeshCreate : MonoBehaviour
         gridPre.GetComponent<baseGrid>().isValidGrid = isValid;
         gridPre.GetComponent<baseGrid>().isSpecialGrid = true;
 
-        GameObject o = Instantiate(g, parentTran);
-        baseGrid r = o.GetComponent<baseGrid>();
-        o.transform.position = place;
-        return r;
+        GameObject cellObject = Instantiate(g, parentTran);
+        baseGrid cell = cellObject.GetComponent<baseGrid>();
+        cellObject.transform.position = place;
+        return cell;
     }
 
     public void ClearMesh() {
