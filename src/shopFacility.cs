@@ -40,12 +40,12 @@ public class shopFacility : abstractShopGood
     public void initDescription()
     {
         // Requires id to be a key in goodsTextAtlas, or the cast lookup fails on Start.
-        description rd = (description)runicsAtlas.goodsTextAtlas[id];
+        description text = (description)runicsAtlas.goodsTextAtlas[id];
         if(titleText != null)
         {
-            titleText.text = rd.name;
+            titleText.text = text.name;
         }
-        plainDescriptionText = rd.simple_description;
+        plainDescriptionText = text.simple_description;
     }
 
     /// <summary>
