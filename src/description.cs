@@ -34,9 +34,9 @@ public class description : visible
         return result;
     }
 
-    public void setIconInfo(iconManager i, Color c, Sprite s)
+    public void setIconInfo(iconManager icon, Color color, Sprite sprite)
     {
-        i.GetComponent<iconManager>().setIconInfo(this, c, s, false);
+        icon.GetComponent<iconManager>().setIconInfo(this, color, sprite, false);
     }
 }
 
