@@ -59,8 +59,7 @@ public class spoilData : ScriptableObject, visible
     public GameObject getIcon(Vector3 targetPosition, Transform parent)
     {
         GameObject iconImage = Instantiate(Resources.Load("UIResources/icon") as GameObject, targetPosition, Quaternion.identity, parent);
-        iconManager im = iconImage.GetComponent<iconManager>();
-        im.setIconInfo(this);
+        iconImage.GetComponent<iconManager>().setIconInfo(this);
         return iconImage;
     }
 
