@@ -101,12 +101,12 @@ public class utils : MonoBehaviour {
     /// <summary>
     /// null or unparseable input gives 0. Parsing follows the current culture.
     /// </summary>
-    public float StrToFloat(object FloatString) {
-        if (FloatString == null) {
+    public float StrToFloat(object value) {
+        if (value == null) {
             return 0;
         }
         float returning;
-        if (float.TryParse(FloatString.ToString(), out returning)) {
+        if (float.TryParse(value.ToString(), out returning)) {
             return returning;
         } else {
             return 0;
@@ -215,10 +215,10 @@ public class utils : MonoBehaviour {
         return ret;
     }
     
-    private static bool checkIfValidPlot(int[] ret) {
+    private static bool checkIfValidPlot(int[] plot) {
         // The grid is 5 by 10: index 0 runs 0–4 and index 1 runs 0–9. Anything outside returns
         // {-1,-1}.
-        if (ret[0] < 0 || ret[1] < 0 || ret[0] > 4 || ret[1] > 9) {
+        if (plot[0] < 0 || plot[1] < 0 || plot[0] > 4 || plot[1] > 9) {
             return false;
         }
         return true;
