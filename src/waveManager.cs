@@ -112,13 +112,13 @@ public class waveManager : MonoBehaviour {
             if (ws == null) {
                 // Each tick spawns with spawnrate% chance. Every spawn spends its population from
                 // spawnrate, so a wave thins as it fills. The same roll picks the row.
-                int rowpos = UnityEngine.Random.Range(0, 100);
-                if (spawnrate > rowpos) {
+                int roll = UnityEngine.Random.Range(0, 100);
+                if (spawnrate > roll) {
                     int enemyIndex = UnityEngine.Random.Range(0, enemy.Length);
                     int rows = entrances.Count;
                     GameObject spawning = enemy[enemyIndex];
-                    spawning.GetComponent<Enemy>().rowAt = (rowpos%rows);
-                    spawn(entrances[rowpos%rows], spawning, gm.decideIfHasSpoil());
+                    spawning.GetComponent<Enemy>().rowAt = (roll%rows);
+                    spawn(entrances[roll%rows], spawning, gm.decideIfHasSpoil());
                     spawnrate -= spawning.GetComponent<Enemy>().enemydata.population;
                     ui.updateEnemyPopulation(this);
                 }
