@@ -21,11 +21,11 @@ public class shopManager : MonoBehaviour
         Vector3 iteratePoint = startPoint;
         for (int i = itemNumber - 1; i >= 0; i--)
         {
-            shopSlot instantiateSlot = Instantiate(slot, iteratePoint, Quaternion.identity, transform);
-            instantiateSlot.theAtlas = theAtlas;
+            shopSlot newSlot = Instantiate(slot, iteratePoint, Quaternion.identity, transform);
+            newSlot.theAtlas = theAtlas;
             //since instantiating is not immediate,so it needs to manually set the transform.position. Important!
-            instantiateSlot.transform.localPosition = iteratePoint;
-            slots.Add(instantiateSlot);
+            newSlot.transform.localPosition = iteratePoint;
+            slots.Add(newSlot);
             iteratePoint = iteratePoint + new Vector3(18, 0, 0);
         }
         refresh();
