@@ -26,7 +26,7 @@ public class spoilData : ScriptableObject, visible
         this.spoilImageColor = imageColor;
 
         spoilID = System.Enum.GetName(typeof(spoilKind), this.spoilKind);
-        reloaDescriptions();
+        reloadDescriptions();
 
         // The default quantity per drop depends on the kind. Every kind not listed here defaults
         // to 1.
@@ -39,7 +39,7 @@ public class spoilData : ScriptableObject, visible
 
     public spoilData(spoilKind kind, float quantity) : this(kind, quantity, Color.white) { }
 
-    public void reloaDescriptions()
+    public void reloadDescriptions()
     {
         // Throws if the atlas has no entry for spoilID.
         spoilDescriptions = (description)runicsAtlas.spoilsTextAtlas[spoilID];
@@ -59,8 +59,7 @@ public class spoilData : ScriptableObject, visible
     public GameObject getIcon(Vector3 targetPosition, Transform parent)
     {
         GameObject iconImage = Instantiate(Resources.Load("UIResources/icon") as GameObject, targetPosition, Quaternion.identity, parent);
-        iconManager im = iconImage.GetComponent<iconManager>();
-        im.setIconInfo(this);
+        iconImage.GetComponent<iconManager>().setIconInfo(this);
         return iconImage;
     }
 

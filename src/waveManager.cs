@@ -103,8 +103,8 @@ public class waveManager : MonoBehaviour {
         } else {
             waveTime = ws.duration;
         }
-        int tik = 0;
-        int ptr = 0;
+        int tick = 0;
+        int nextEntry = 0;
         while (waveTime > 0) {
             yield return new WaitForSeconds(0.1f);
             waveTime -= 0.1f;
@@ -112,13 +112,13 @@ public class waveManager : MonoBehaviour {
             if (ws == null) {
                 // Each tick spawns with spawnrate% chance. Every spawn spends its population from
                 // spawnrate, so a wave thins as it fills. The same roll picks the row.
-                int rowpos = UnityEngine.Random.Range(0, 100);
-                if (spawnrate > rowpos) {
-                    int rand = UnityEngine.Random.Range(0, enemy.Length);
+                int roll = UnityEngine.Random.Range(0, 100);
+                if (spawnrate > roll) {
+                    int enemyIndex = UnityEngine.Random.Range(0, enemy.Length);
                     int rows = entrances.Count;
-                    GameObject spawning = enemy[rand];
-                    spawning.GetComponent<Enemy>().rowAt = (rowpos%rows);
-                    spawn(entrances[rowpos%rows], spawning, gm.decideIfHasSpoil());
+                    GameObject spawning = enemy[enemyIndex];
+                    spawning.GetComponent<Enemy>().rowAt = (roll%rows);
+                    spawn(entrances[roll%rows], spawning, gm.decideIfHasSpoil());
                     spawnrate -= spawning.GetComponent<Enemy>().enemydata.population;
                     ui.updateEnemyPopulation(this);
                 }
@@ -128,13 +128,13 @@ public class waveManager : MonoBehaviour {
             else {
                 // At most one entry is consumed per tick, so a repeated tick value stalls every
                 // later entry.
-                if (ptr < ws.spawnTime.Length && ws.spawnTime[ptr] == tik) {
-                    spawn(entrances[ws.spawnPos[ptr]], enemy[ws.enemies[ptr]], gm.decideIfHasSpoil());
-                    ptr += 1;
+                if (nextEntry < ws.spawnTime.Length && ws.spawnTime[nextEntry] == tick) {
+                    spawn(entrances[ws.spawnPos[nextEntry]], enemy[ws.enemies[nextEntry]], gm.decideIfHasSpoil());
+                    nextEntry += 1;
                 }
             }
             
-            tik += 1;
+            tick += 1;
         }
         // A boss follows the timed phase on every bossPeriod-th wave.
         if (waveNumber % bossPeriod == 0 && basespawnrate != 0) {
@@ -246,7 +246,7 @@ public class waveManager : MonoBehaviour {
     }
 
     public void gameStart(float difficulty = 1f, bool startWave = true) {
-        waveDifficulty = utils.calcNumbericalDifficulty(difficulty);
+        waveDifficulty = utils.calcNumericalDifficulty(difficulty);
         waveNumber = 0;
         // The starting stats scale with difficulty: at difficulty 2 they are attack 10 and health
         // 40.
