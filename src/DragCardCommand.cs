@@ -46,9 +46,9 @@ public class DragCardCommand
     {
         EventTrigger trigger = instance.gameObject.AddComponent<EventTrigger>();
 
-        EventTrigger.Entry entry_PointerDown = new EventTrigger.Entry();
-        entry_PointerDown.eventID = EventTriggerType.BeginDrag;
-        entry_PointerDown.callback.AddListener((v) => {
+        EventTrigger.Entry entry_BeginDrag = new EventTrigger.Entry();
+        entry_BeginDrag.eventID = EventTriggerType.BeginDrag;
+        entry_BeginDrag.callback.AddListener((v) => {
             // some action to defender item can not be used as player money is not enough
             if (!GameObject.Find("implicitPlayer").GetComponent<playerManager>().canUseCash(instance.GetComponent<cardManager>().cost))
             {
@@ -58,11 +58,11 @@ public class DragCardCommand
             }
             // Turning off raycastTarget stops the card from blocking pointer events while it is
             // being dragged.
-            Image chktran = instance.GetComponent<Image>();
+            Image cardImage = instance.GetComponent<Image>();
             //关闭射线阻挡
-            chktran.raycastTarget = false;
+            cardImage.raycastTarget = false;
             //设置半透明
-            chktran.color = new Color(1,1,1,0.5f);
+            cardImage.color = new Color(1,1,1,0.5f);
 
             foreach(Image ig in instance.GetComponentsInChildren<Image>())
             {
@@ -110,11 +110,11 @@ public class DragCardCommand
         });
 
         //up
-        EventTrigger.Entry entry_PointerUp = new EventTrigger.Entry();
-        entry_PointerUp.eventID = EventTriggerType.EndDrag;
+        EventTrigger.Entry entry_EndDrag = new EventTrigger.Entry();
+        entry_EndDrag.eventID = EventTriggerType.EndDrag;
         // A drop charges the cost only when the card was affordable and was not released over the
         // scroll view.
-        entry_PointerUp.callback.AddListener((v) => {
+        entry_EndDrag.callback.AddListener((v) => {
             dragEnd?.Invoke();
             if (usedItem && actualUseable)
             {
@@ -123,9 +123,9 @@ public class DragCardCommand
                 GameObject.Find("implicitPlayer").GetComponent<playerManager>().useCash(instance.GetComponent<cardManager>().cost);
             }
         });
-        trigger.triggers.Add(entry_PointerDown);
+        trigger.triggers.Add(entry_BeginDrag);
         trigger.triggers.Add(entry_Drag);
-        trigger.triggers.Add(entry_PointerUp);
+        trigger.triggers.Add(entry_EndDrag);
     }
 
     //物体跟随

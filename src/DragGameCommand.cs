@@ -58,15 +58,15 @@ public class DragGameCommand
     {
         EventTrigger trigger = instance.gameObject.AddComponent<EventTrigger>();//获取EventTrigger组件
         #region begin
-        EventTrigger.Entry entry = new EventTrigger.Entry();
-        entry.eventID = EventTriggerType.BeginDrag;
-        entry.callback.AddListener((v) =>
+        EventTrigger.Entry entry_BeginDrag = new EventTrigger.Entry();
+        entry_BeginDrag.eventID = EventTriggerType.BeginDrag;
+        entry_BeginDrag.callback.AddListener((v) =>
         {
-            Image obj = instance.GetComponent<Image>();
+            Image icon = instance.GetComponent<Image>();
             // Turning off raycasts on the icon keeps it from blocking pointer events to the bag
             // underneath while its copy is dragged.
-            obj.raycastTarget = false;
-            obj.color = new Color(1f, 1f, 1f, 0.5f);
+            icon.raycastTarget = false;
+            icon.color = new Color(1f, 1f, 1f, 0.5f);
             string name = game.name;
             // The template takes the item's runic first, so the clone wakes (Awake) with its kinds
             // and skill, as the other places that clone it do.
@@ -97,17 +97,17 @@ public class DragGameCommand
         });
         #endregion
         #region draing
-        EventTrigger.Entry entry1 = new EventTrigger.Entry();
-        entry1.eventID = EventTriggerType.Drag;
-        entry1.callback.AddListener((v) =>
+        EventTrigger.Entry entry_Drag = new EventTrigger.Entry();
+        entry_Drag.eventID = EventTriggerType.Drag;
+        entry_Drag.callback.AddListener((v) =>
         {
             ObjFollowMouse(dragGame);//不断刷新对象
         });
         #endregion
         #region endDrag
-        EventTrigger.Entry entry2 = new EventTrigger.Entry();
-        entry2.eventID = EventTriggerType.EndDrag;
-        entry2.callback.AddListener((v) =>
+        EventTrigger.Entry entry_EndDrag = new EventTrigger.Entry();
+        entry_EndDrag.eventID = EventTriggerType.EndDrag;
+        entry_EndDrag.callback.AddListener((v) =>
         {
             dragEnd?.Invoke();
             // The icon is destroyed only when the drop was not over the bag and the placeable
@@ -120,9 +120,9 @@ public class DragGameCommand
         });
         #endregion
 
-        trigger.triggers.Add(entry);
-        trigger.triggers.Add(entry1);
-        trigger.triggers.Add(entry2);
+        trigger.triggers.Add(entry_BeginDrag);
+        trigger.triggers.Add(entry_Drag);
+        trigger.triggers.Add(entry_EndDrag);
     }
 
     private void ObjFollowMouse(GameObject gameObject)
@@ -141,11 +141,11 @@ public class DragGameCommand
     public void AddCanBackEvent(Transform viewport)
     {
 
-        EventTrigger ask = viewport.gameObject.AddComponent<EventTrigger>();
-        EventTrigger.Entry entry1 = new EventTrigger.Entry();
-        entry1.eventID = EventTriggerType.PointerEnter;
-        entry1.callback.RemoveAllListeners();
-        entry1.callback.AddListener((v) =>
+        EventTrigger trigger = viewport.gameObject.AddComponent<EventTrigger>();
+        EventTrigger.Entry entry_PointerEnter = new EventTrigger.Entry();
+        entry_PointerEnter.eventID = EventTriggerType.PointerEnter;
+        entry_PointerEnter.callback.RemoveAllListeners();
+        entry_PointerEnter.callback.AddListener((v) =>
         {
             if (dragGame != null)
             {
@@ -160,10 +160,10 @@ public class DragGameCommand
             }
         });
 
-        EventTrigger.Entry entry2 = new EventTrigger.Entry();
-        entry2.eventID = EventTriggerType.PointerExit;
-        entry2.callback.RemoveAllListeners();
-        entry2.callback.AddListener((v) =>
+        EventTrigger.Entry entry_PointerExit = new EventTrigger.Entry();
+        entry_PointerExit.eventID = EventTriggerType.PointerExit;
+        entry_PointerExit.callback.RemoveAllListeners();
+        entry_PointerExit.callback.AddListener((v) =>
         {
             usedItem = dragGame != null;
             if (coroutine != null)
@@ -172,8 +172,8 @@ public class DragGameCommand
             }
         });
 
-        ask.triggers.Add(entry1);
-        ask.triggers.Add(entry2);
+        trigger.triggers.Add(entry_PointerEnter);
+        trigger.triggers.Add(entry_PointerExit);
     }
 
 
@@ -220,11 +220,11 @@ public class DragGameCommand
     public void AddOneTimeEvent(Transform viewport)
     {
 
-        EventTrigger ask = viewport.gameObject.AddComponent<EventTrigger>();
-        EventTrigger.Entry entry1 = new EventTrigger.Entry();
-        entry1.eventID = EventTriggerType.PointerEnter;
-        entry1.callback.RemoveAllListeners();
-        entry1.callback.AddListener((v) =>
+        EventTrigger trigger = viewport.gameObject.AddComponent<EventTrigger>();
+        EventTrigger.Entry entry_PointerEnter = new EventTrigger.Entry();
+        entry_PointerEnter.eventID = EventTriggerType.PointerEnter;
+        entry_PointerEnter.callback.RemoveAllListeners();
+        entry_PointerEnter.callback.AddListener((v) =>
         {
             if (dragGame != null)
             {
@@ -238,10 +238,10 @@ public class DragGameCommand
             }
         });
 
-        EventTrigger.Entry entry2 = new EventTrigger.Entry();
-        entry2.eventID = EventTriggerType.PointerExit;
-        entry2.callback.RemoveAllListeners();
-        entry2.callback.AddListener((v) =>
+        EventTrigger.Entry entry_PointerExit = new EventTrigger.Entry();
+        entry_PointerExit.eventID = EventTriggerType.PointerExit;
+        entry_PointerExit.callback.RemoveAllListeners();
+        entry_PointerExit.callback.AddListener((v) =>
         {
             usedItem = dragGame != null;
             if (coroutine != null)
@@ -250,7 +250,7 @@ public class DragGameCommand
             }
         });
 
-        ask.triggers.Add(entry1);
-        ask.triggers.Add(entry2);
+        trigger.triggers.Add(entry_PointerEnter);
+        trigger.triggers.Add(entry_PointerExit);
     }
 }
