@@ -34,19 +34,19 @@ public class cameraManager : MonoBehaviour
 		Vector3 globalPosition = new Vector3(0, 0, 0);
 		if (Input.GetKey(KeyCode.UpArrow))
 		{
-			globalPosition += (transform.up * (float)panSpeed * 0.01f);
+			globalPosition += (transform.up * panSpeed * 0.01f);
 		}
 		if (Input.GetKey(KeyCode.DownArrow))
 		{
-			globalPosition -= (transform.up * (float)panSpeed * 0.01f);
+			globalPosition -= (transform.up * panSpeed * 0.01f);
 		}
 		if (Input.GetKey(KeyCode.RightArrow))
 		{
-			globalPosition += (transform.right * (float)panSpeed * 0.01f);
+			globalPosition += (transform.right * panSpeed * 0.01f);
 		}
 		if (Input.GetKey(KeyCode.LeftArrow))
 		{
-			globalPosition -= (transform.right * (float)panSpeed * 0.01f);
+			globalPosition -= (transform.right * panSpeed * 0.01f);
 		}
 		if (Input.GetMouseButtonDown(2))
 		{
@@ -68,8 +68,8 @@ public class cameraManager : MonoBehaviour
 		// Z is zeroed so panning never changes the camera's depth.
 		globalPosition.z = 0;
 		transform.Translate(globalPosition, Space.World);
-		float order = Input.GetAxis("Mouse ScrollWheel");
-		if (order < 0)
+		float scroll = Input.GetAxis("Mouse ScrollWheel");
+		if (scroll < 0)
 		{
 			if (c.fieldOfView <= maxView)
 			{
@@ -82,7 +82,7 @@ public class cameraManager : MonoBehaviour
 				}
 			}
 		}
-		else if (order > 0)
+		else if (scroll > 0)
 		{
 			if (c.fieldOfView >= minView)
 			{
