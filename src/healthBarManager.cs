@@ -93,11 +93,11 @@ public class healthBarManager : MonoBehaviour
 
             foreach (power p in powers)
             {
-                GameObject power = Instantiate(powersIndicateImage, powersIndicator.transform);
-                allPowerIndicateImages.Add(power);
-                power.GetComponent<Image>().sprite = p.powerSprite;
-                power.GetComponent<Image>().color = p.getPowerIndicatorColor();
-                GameObject stacks = power.transform.Find("stacks").gameObject;
+                GameObject indicator = Instantiate(powersIndicateImage, powersIndicator.transform);
+                allPowerIndicateImages.Add(indicator);
+                indicator.GetComponent<Image>().sprite = p.powerSprite;
+                indicator.GetComponent<Image>().color = p.getPowerIndicatorColor();
+                GameObject stacks = indicator.transform.Find("stacks").gameObject;
                 if (showStacks)
                 {
                     stacks.SetActive(true);

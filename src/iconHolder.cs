@@ -34,8 +34,8 @@ public class iconHolder : MonoBehaviour
         }
         // The prefab is loaded from Resources each call, then spawned at the holder and parented
         // to it.
-        GameObject go = Resources.Load("UIResources/icon") as GameObject;
-        icon = Instantiate(go, transform.position, Quaternion.identity, transform);
+        GameObject iconPrefab = Resources.Load("UIResources/icon") as GameObject;
+        icon = Instantiate(iconPrefab, transform.position, Quaternion.identity, transform);
         icon.GetComponent<iconManager>().icon.sprite = s;
         return icon;
     }

@@ -320,35 +320,35 @@ public class iconManager : MonoBehaviour,IPointerEnterHandler,IPointerExitHandle
         // non-interactive mini icon in the frame's "Holder" child.
         if (k != null)
         {
-            GameObject go = Resources.Load("UIResources/icon") as GameObject;
+            GameObject iconPrefab = Resources.Load("UIResources/icon") as GameObject;
 
             List<runicData> allrunics = runicsAtlas.getAllRunicsOfAKind(k.kindID);
-            GameObject inserted = hoveredFrame.gameObject.transform.Find("Holder").gameObject;
+            GameObject holder = hoveredFrame.gameObject.transform.Find("Holder").gameObject;
             foreach (runicData r in allrunics)
             {
-                GameObject imgObjOut = Instantiate(emptyImage, hoveredFrame.transform.position, Quaternion.identity).gameObject;
-                imgObjOut.GetComponent<Image>().sprite = runicFrame;
-                imgObjOut.GetComponent<Image>().color = runic.qualityColors[r.tier - 1];
-                imgObjOut.transform.SetParent(inserted.transform);
-                imgObjOut.transform.localScale = new Vector3(imgObjOut.transform.localScale.x * 2.75f, imgObjOut.transform.localScale.y *3f, imgObjOut.transform.localScale.z);
-                GameObject g = Instantiate<GameObject>(go, hoveredFrame.transform.position, Quaternion.identity);
+                GameObject frameObject = Instantiate(emptyImage, hoveredFrame.transform.position, Quaternion.identity).gameObject;
+                frameObject.GetComponent<Image>().sprite = runicFrame;
+                frameObject.GetComponent<Image>().color = runic.qualityColors[r.tier - 1];
+                frameObject.transform.SetParent(holder.transform);
+                frameObject.transform.localScale = new Vector3(frameObject.transform.localScale.x * 2.75f, frameObject.transform.localScale.y *3f, frameObject.transform.localScale.z);
+                GameObject g = Instantiate<GameObject>(iconPrefab, hoveredFrame.transform.position, Quaternion.identity);
                 // Child icons get a null k so they never build their own roster.
                 g.GetComponent<iconManager>().k = null;
                 g.GetComponent<iconManager>().interactable = false;
-                g.transform.SetParent(imgObjOut.transform);
+                g.transform.SetParent(frameObject.transform);
                 g.transform.localScale = new Vector3(g.transform.localScale.x * 0.5f, g.transform.localScale.y * 0.5f, g.transform.localScale.z);
                 g.GetComponent<iconManager>().setIconInfo(r);
                 g.GetComponent<iconManager>().title.gameObject.SetActive(false);
 
-                var getKind = (abstractKind)playermanager.kindsList[k.kindID];
+                var ownedKind = (abstractKind)playermanager.kindsList[k.kindID];
 
                 // Runics the player has not collected for this kind are shown faded: frame alpha
                 // 0.8 and icon alpha 0.3.
-                if (getKind == null || !getKind.uniqueRunicIDs.Contains(r.runicID))
+                if (ownedKind == null || !ownedKind.uniqueRunicIDs.Contains(r.runicID))
                 {
                     Color c = runic.qualityColors[r.tier - 1];
                     c.a = 0.8f;
-                    imgObjOut.GetComponent<Image>().color = c;
+                    frameObject.GetComponent<Image>().color = c;
                     g.GetComponent<iconManager>().icon.color = new Color(
                         g.GetComponent<iconManager>().icon.color.r,
                         g.GetComponent<iconManager>().icon.color.g,
