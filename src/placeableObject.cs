@@ -144,14 +144,14 @@ public class placeableObject : MonoBehaviour
     {
         mousePos = Input.mousePosition;
         oriScreenPos = theCamera.WorldToScreenPoint(new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, draggingAltitude));
-        bool succ = true;
+        bool released = true;
         if (placedgrid != null)
         {
             // If the slot refuses to release the piece, the drag never starts and placedgrid is
             // kept.
-            succ = placedgrid.loseObject(this);
+            released = placedgrid.loseObject(this);
         }
-        if (!succ) { return; }
+        if (!released) { return; }
         if (placedgrid != null)
         {
             // Whether the vacated slot was valid is read before placedgrid is cleared.
@@ -171,12 +171,12 @@ public class placeableObject : MonoBehaviour
         // The press-time screen point is taken at draggingAltitude, so drag movement is measured
         // from that depth.
         oriScreenPos = theCamera.WorldToScreenPoint(new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, draggingAltitude));
-        bool succ = true;
+        bool released = true;
         if (placedgrid != null)
         {
-            succ = placedgrid.loseObject(this);
+            released = placedgrid.loseObject(this);
         }
-        if (!succ) { return; }
+        if (!released) { return; }
         if (placedgrid != null)
         {
             leftGridValidity = placedgrid.isValidGrid;
@@ -212,10 +212,10 @@ public class placeableObject : MonoBehaviour
         // empty. The nearest candidate across all three sets wins.
         float minDist = 100000;
         baseGrid selectedGrid = null;
-        var mine_ = gamemanager.friendlyGrids;
-        if (mine_ != null)
+        var friendly = gamemanager.friendlyGrids;
+        if (friendly != null)
         {
-            foreach (baseGrid gr in mine_)
+            foreach (baseGrid gr in friendly)
             {
                 float dist = gr.distanceFrom(transform.position);
                 if (dist < minDist)
@@ -247,18 +247,18 @@ public class placeableObject : MonoBehaviour
                 }
             }
         }
-        var spec = gamemanager.specialGrids;
-        if (spec != null)
+        var specials = gamemanager.specialGrids;
+        if (specials != null)
         {
-            for (int i = 0; i < spec.Count; i++)
+            for (int i = 0; i < specials.Count; i++)
             {
-                if (spec[i] != null && spec[i].canPlace)
+                if (specials[i] != null && specials[i].canPlace)
                 {
-                    float dist = spec[i].distanceFrom(transform.position);
-                    if (dist < minDist && spec[i].isOnGrid(mousePos))
+                    float dist = specials[i].distanceFrom(transform.position);
+                    if (dist < minDist && specials[i].isOnGrid(mousePos))
                     {
                         minDist = dist;
-                        selectedGrid = spec[i];
+                        selectedGrid = specials[i];
                     }
                 }
             }
@@ -374,7 +374,7 @@ public class placeableObject : MonoBehaviour
         }
         else if (placedgrid.mineType >= 0 && placedgrid.mineType <= 4)
         {
-            int m = (int)placedgrid.mineType;
+            int m = placedgrid.mineType;
             Sprite img = placedgrid.mineImage;
             ret.Add(new gridIconInfomation("mine" + (m + 1).ToString(), runic.qualityColors[m], img, ""));
         }
