@@ -129,7 +129,7 @@ public class runicDisplayManager : displayManager
         {
             if (kind == "")
                 continue;
-            this.generateSkillIcon(count, kind, true);
+            this.generateKindIcon(count, kind, true);
             count+=1;
         }
 
@@ -137,14 +137,14 @@ public class runicDisplayManager : displayManager
         {
             if (kind == "")
                 continue;
-            this.generateSkillIcon(count, kind, false);
+            this.generateKindIcon(count, kind, false);
             count += 1;
         }
 
         Sprite s = Resources.Load("skillsImages/" + r.skillName, typeof(Sprite)) as Sprite;
-        iconManager ic_ = this.skillIconHolder.generateIcon(s).GetComponent<iconManager>();
+        iconManager skillIcon = this.skillIconHolder.generateIcon(s).GetComponent<iconManager>();
         description des = (description)runicsAtlas.skillsTextAtlas[r.skillName];
-        ic_.enableTitle(des.name+"--"+des.simple_description);
+        skillIcon.enableTitle(des.name+"--"+des.simple_description);
 
     }
 
@@ -185,44 +185,44 @@ public class runicDisplayManager : displayManager
         }
         foreach (abstractKind kind in r.getRunicClass())
         {
-            this.generateSkillIcon(count, kind);
+            this.generateKindIcon(count, kind);
             count += 1;
         }
 
         foreach (abstractKind kind in r.getRunicRace())
         {
-            this.generateSkillIcon(count, kind);
+            this.generateKindIcon(count, kind);
             count += 1;
         }
 
         if (this.gridIconsHolder != null)
         {
-            int j = this.gridIconsHolder.transform.childCount;
+            int childCount = this.gridIconsHolder.transform.childCount;
 
             // Children are removed from the last index down, so removing one does not shift the
             // indexes still to visit.
-            for (int i = j - 1; i >= 0; i--)
+            for (int i = childCount - 1; i >= 0; i--)
             {
                 GameObject.DestroyImmediate(this.gridIconsHolder.transform.GetChild(i).gameObject);
             }
             foreach (gridIconInfomation info in r.getGridSpecialness())
             {
-                description d = ((description)runicsAtlas.gridsTextAtlas[info.id]);
+                description gridText = ((description)runicsAtlas.gridsTextAtlas[info.id]);
                 // A copy is made so the placeholder replacement below does not change the shared
                 // atlas entry.
-                description d2 = new description(d.key,d.name,d.simple_description,d.full_description,d.favour_description);
+                description shownText = new description(gridText.key,gridText.name,gridText.simple_description,gridText.full_description,gridText.favour_description);
                 //special case "mark"
                 if(info.id == "mark")
                 {
-                    description d3 = (description)this.gamemanager.theAtlas.kindsTextAtlas[info.info];
-                    d2.name = d2.name.Replace(" !KINDNAME! ", d3.name);
-                    d2.simple_description = d2.simple_description.Replace(" !KINDNAME! ", d3.name);
+                    description kindText = (description)this.gamemanager.theAtlas.kindsTextAtlas[info.info];
+                    shownText.name = shownText.name.Replace(" !KINDNAME! ", kindText.name);
+                    shownText.simple_description = shownText.simple_description.Replace(" !KINDNAME! ", kindText.name);
                     
                 }
 
 
-                GameObject g = d2.getIcon(new Vector3(0, 0, 0), this.gridIconsHolder.transform);
-                d2.setIconInfo(g.GetComponent<iconManager>(), info.color, info.iconSprite);
+                GameObject g = shownText.getIcon(new Vector3(0, 0, 0), this.gridIconsHolder.transform);
+                shownText.setIconInfo(g.GetComponent<iconManager>(), info.color, info.iconSprite);
             }
         }
 
@@ -231,7 +231,7 @@ public class runicDisplayManager : displayManager
 
     }
 
-    public void generateSkillIcon(int count, abstractKind kind)
+    public void generateKindIcon(int count, abstractKind kind)
     {
         
         // Only three kind slots, indexes 0 to 2, are used; further kinds are dropped.
@@ -246,7 +246,7 @@ public class runicDisplayManager : displayManager
     /// The icon sprite is loaded from the Classes or Races folder depending on isClass, with
     /// kindName as the file name.
     /// </summary>
-    public void generateSkillIcon(int count, string kindName, bool isClass=true)
+    public void generateKindIcon(int count, string kindName, bool isClass=true)
     {
 
         if (count > 2)

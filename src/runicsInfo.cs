@@ -52,7 +52,7 @@ public class runicsInfo : MonoBehaviour
             simpleDescription.text = ((description)atlas.runicTextAtlas[r.runicID]).simple_description;
         }
         // Classes fill the kind slots first, then races; anything past the third slot is dropped
-        // by generateSkillIcon.
+        // by generateKindIcon.
         int counter = 0;
         foreach (iconHolder ih in kindsIconHolder)
         {
@@ -60,24 +60,24 @@ public class runicsInfo : MonoBehaviour
         }
         foreach (abstractKind kind in getRunicClass(r))
         {
-            generateSkillIcon(counter, kind);
+            generateKindIcon(counter, kind);
             counter++;
         }
         foreach (abstractKind kind in getRunicRace(r))
         {
-            generateSkillIcon(counter, kind);
+            generateKindIcon(counter, kind);
             counter++;
         }
         generateRunicIcon(r);
         // A fresh skill is instantiated under this panel on every call, in place of the earlier one.
-        skill skillHolder = Resources.Load<skill>("skillsPrefab/" + r.skillName);
-        if (skillHolder != null)
+        skill skillPrefab = Resources.Load<skill>("skillsPrefab/" + r.skillName);
+        if (skillPrefab != null)
         {
             if (holdSkill != null)
             {
                 Destroy(holdSkill.gameObject);
             }
-            holdSkill = Instantiate(skillHolder, transform.position, Quaternion.identity, transform);
+            holdSkill = Instantiate(skillPrefab, transform.position, Quaternion.identity, transform);
             holdSkill.skillID = r.skillName;
             holdSkill.Init();
             skillIconHolder.generateIcon(holdSkill).GetComponent<iconManager>().enableTitle(holdSkill.skillName);
@@ -107,7 +107,7 @@ public class runicsInfo : MonoBehaviour
         iconM.title.text = ((description)atlas.runicTextAtlas[rd.runicID]).name;
     }
 
-    public void generateSkillIcon(int count, abstractKind kind)
+    public void generateKindIcon(int count, abstractKind kind)
     {
         // Only three kind slots are used (indices 0 to 2) whatever the length of kindsIconHolder.
         if (count > 2)
