@@ -473,9 +473,9 @@ public class uiManager : MonoBehaviour
         // throws if that grid is not in the scene yet.
         if (longHoldRing == null)
         {
-            GameObject g = GameObject.Find("upgradeGrid(Clone)");
-            print(g);
-            GameObject powerButton = g.transform.Find("Canvas").gameObject;
+            GameObject upgradeGrid = GameObject.Find("upgradeGrid(Clone)");
+            print(upgradeGrid);
+            GameObject powerButton = upgradeGrid.transform.Find("Canvas").gameObject;
             longHoldRing = powerButton.transform.Find("Image").gameObject;
         }
         
@@ -500,7 +500,7 @@ public class uiManager : MonoBehaviour
     /// </summary>
     public void addToggleListeners()
     {
-        RectTransform tf = kindDisplayer.transform.GetComponent<RectTransform>();
+        RectTransform kindRect = kindDisplayer.transform.GetComponent<RectTransform>();
         // The kind and ability panels are mutually exclusive: turning one on turns the other off,
         // and each toggle button travels with its partner panel.
         kindSwitch.onValueChanged.AddListener((arg) =>
@@ -509,8 +509,8 @@ public class uiManager : MonoBehaviour
             // is not yet done.
             if (arg == true)  
             {
-                kindDisplayer.transform.DOLocalMoveX(kindDisplayer.transform.localPosition.x + tf.rect.width, .01f).SetUpdate(true);
-                abilitySwitch.transform.DOLocalMoveX(abilitySwitch.transform.localPosition.x + tf.rect.width, .01f).SetUpdate(true);
+                kindDisplayer.transform.DOLocalMoveX(kindDisplayer.transform.localPosition.x + kindRect.rect.width, .01f).SetUpdate(true);
+                abilitySwitch.transform.DOLocalMoveX(abilitySwitch.transform.localPosition.x + kindRect.rect.width, .01f).SetUpdate(true);
                 abilitySwitch.isOn = false;
                 if (gamemanager.playermanager.tutorialState == 48 && !gamemanager.playermanager.doneTutorial)
                 {
@@ -519,19 +519,19 @@ public class uiManager : MonoBehaviour
             }
             else
             {
-                kindDisplayer.transform.DOLocalMoveX(kindDisplayer.transform.localPosition.x - tf.rect.width, .01f).SetUpdate(true);
-                abilitySwitch.transform.DOLocalMoveX(abilitySwitch.transform.localPosition.x - tf.rect.width, .01f).SetUpdate(true);
+                kindDisplayer.transform.DOLocalMoveX(kindDisplayer.transform.localPosition.x - kindRect.rect.width, .01f).SetUpdate(true);
+                abilitySwitch.transform.DOLocalMoveX(abilitySwitch.transform.localPosition.x - kindRect.rect.width, .01f).SetUpdate(true);
             }
         });
 
 
-        RectTransform tf2 = abilityDisplayer.transform.GetComponent<RectTransform>();
+        RectTransform abilityRect = abilityDisplayer.transform.GetComponent<RectTransform>();
         abilitySwitch.onValueChanged.AddListener((arg) =>
         {
             if (arg == true) 
             {
-                abilityDisplayer.transform.DOLocalMoveX(abilityDisplayer.transform.localPosition.x + tf2.rect.width, .01f).SetUpdate(true);
-                kindSwitch.transform.DOLocalMoveX(kindSwitch.transform.localPosition.x + tf2.rect.width, .01f).SetUpdate(true);
+                abilityDisplayer.transform.DOLocalMoveX(abilityDisplayer.transform.localPosition.x + abilityRect.rect.width, .01f).SetUpdate(true);
+                kindSwitch.transform.DOLocalMoveX(kindSwitch.transform.localPosition.x + abilityRect.rect.width, .01f).SetUpdate(true);
                 kindSwitch.isOn = false;
                 if (gamemanager.playermanager.tutorialState == 62 + gameManager.statusPrefix && !gamemanager.playermanager.doneTutorial)
                 {
@@ -540,8 +540,8 @@ public class uiManager : MonoBehaviour
             }
             else
             {
-                abilityDisplayer.transform.DOLocalMoveX(abilityDisplayer.transform.localPosition.x - tf2.rect.width, .01f).SetUpdate(true);
-                kindSwitch.transform.DOLocalMoveX(kindSwitch.transform.localPosition.x - tf2.rect.width, .01f).SetUpdate(true);
+                abilityDisplayer.transform.DOLocalMoveX(abilityDisplayer.transform.localPosition.x - abilityRect.rect.width, .01f).SetUpdate(true);
+                kindSwitch.transform.DOLocalMoveX(kindSwitch.transform.localPosition.x - abilityRect.rect.width, .01f).SetUpdate(true);
             }
         });
 
@@ -713,7 +713,7 @@ public class uiManager : MonoBehaviour
 
                 // At most 10 kind icons are shown; activated kinds after the tenth shown entry are
                 // not counted in the bubble.
-                if (count >= 10.0)
+                if (count >= 10)
                 {
                     break;
                 }
@@ -1132,15 +1132,15 @@ public class uiManager : MonoBehaviour
         }
 
         runicDeckDisplaying = new List<minimalRunicsInfo>();
-        foreach (KeyValuePair<RunicDataKey, int> g in p.playerDeck.deckPile)
+        foreach (KeyValuePair<RunicDataKey, int> entry in p.playerDeck.deckPile)
         {
-            GameObject rg = Instantiate(minimalRunicsInfo, holder.transform);
+            GameObject infoObject = Instantiate(minimalRunicsInfo, holder.transform);
             // The atlas entry is deep-copied before its star is overwritten, so the shared library
             // data keeps its own star value.
-            runicData r = utils.DeepCopy(theAtlas.getRunicDataByID(g.Key.runicID));
-            r.star = g.Key.runicStar;
-            rg.GetComponent<minimalRunicsInfo>().initializeByRunicData(r, g.Value, gamemanager.playermanager.playerSpecialBonusItems.unlockedQueryPurchase);
-            runicDeckDisplaying.Add(rg.GetComponent<minimalRunicsInfo>());
+            runicData r = utils.DeepCopy(theAtlas.getRunicDataByID(entry.Key.runicID));
+            r.star = entry.Key.runicStar;
+            infoObject.GetComponent<minimalRunicsInfo>().initializeByRunicData(r, entry.Value, gamemanager.playermanager.playerSpecialBonusItems.unlockedQueryPurchase);
+            runicDeckDisplaying.Add(infoObject.GetComponent<minimalRunicsInfo>());
         }
     }
 
@@ -1353,13 +1353,13 @@ public class uiManager : MonoBehaviour
     {
         // The colour at start is restored after each flash; two overlapping flickers can capture
         // the flash colour and leave it in place.
-        Color sto = toFlicker.color;
+        Color originalColor = toFlicker.color;
         for (int i = 0; i < times; i++) {
             toFlicker.color = color;
             // Each cycle lasts 0.2 seconds of scaled time, so five flashes take about one second
             // and stall while the game is paused.
             yield return new WaitForSeconds(.1f);
-            toFlicker.color = sto;
+            toFlicker.color = originalColor;
             yield return new WaitForSeconds(.1f);
         }
     }
@@ -1438,8 +1438,8 @@ public class uiManager : MonoBehaviour
             if (runicsAtlas.runeEntriesTextAtlas.ContainsKey(i.ToString()))
             {
                 description d = runicsAtlas.runeEntriesTextAtlas[i.ToString()];
-                TextMeshProUGUI tg = Instantiate(generalText, runeBuffDisplayPanel.transform).GetComponent<TextMeshProUGUI>();
-                tg.text = d.name + "+ " + buffs.buffs[i].ToString() + d.simple_description;
+                TextMeshProUGUI buffText = Instantiate(generalText, runeBuffDisplayPanel.transform).GetComponent<TextMeshProUGUI>();
+                buffText.text = d.name + "+ " + buffs.buffs[i].ToString() + d.simple_description;
             }
         }
     }
@@ -1827,13 +1827,13 @@ public class uiManager : MonoBehaviour
                 DestroyImmediate(holder.transform.GetChild(i).gameObject);
             }
 
-            int c = 0;
+            int shown = 0;
             foreach (achievement a in runicsAtlas.allAchievementsAtlas)
             {
                 Instantiate(iconHolder, holder).GetComponent<iconHolder>().generateIcon(a).GetComponent<iconManager>().setIconInfo(a, gamemanager.playermanager.hasAchievement(a.getNumericalID()), false);
-                c++;
+                shown++;
                 // Stops after lastAchievement + 1 icons, ignoring any further atlas entries.
-                if (c > playerManager.lastAchievement)
+                if (shown > playerManager.lastAchievement)
                 {
                     break;
                 }
@@ -1875,6 +1875,6 @@ public class uiManager : MonoBehaviour
     {
         // Ceil rounds a fractional spawnrate up and Max keeps a negative value from showing, e.g.
         // spawnrate 2.3 shows as 3 and -1 shows as 0.
-        enemyPopulation.text = Mathf.Max(0, Mathf.Ceil((float)w.spawnrate)).ToString() + "/" + w.actualSpawnRate.ToString();
+        enemyPopulation.text = Mathf.Max(0, Mathf.Ceil(w.spawnrate)).ToString() + "/" + w.actualSpawnRate.ToString();
     }
 }
