@@ -8,7 +8,7 @@ using UnityEngine.EventSystems;
 /// </summary>
 public class cameraManager : MonoBehaviour
 {
-	private Camera c;
+	private Camera cam;
 	private int maxView = 120;
 	private int minView = 30;
 	private float slideSpeed = 20;
@@ -22,12 +22,12 @@ public class cameraManager : MonoBehaviour
 
 	private void Start()
 	{
-		c = GetComponent<Camera>();
+		cam = GetComponent<Camera>();
 	}
 	public void resetPosition()
 	{
-		c.transform.position = new Vector3(0, 0, -22);
-		c.fieldOfView = 90;
+		cam.transform.position = new Vector3(0, 0, -22);
+		cam.fieldOfView = 90;
 	}
 	private void Update()
 	{
@@ -71,25 +71,25 @@ public class cameraManager : MonoBehaviour
 		float scroll = Input.GetAxis("Mouse ScrollWheel");
 		if (scroll < 0)
 		{
-			if (c.fieldOfView <= maxView)
+			if (cam.fieldOfView <= maxView)
 			{
 				// Each scroll notch changes the field of view by 2 degrees, clamped to the 30 to
 				// 120 range.
-				c.fieldOfView += (10) * slideSpeed * 0.01f;
-				if (c.fieldOfView >= maxView)
+				cam.fieldOfView += (10) * slideSpeed * 0.01f;
+				if (cam.fieldOfView >= maxView)
 				{
-					c.fieldOfView = maxView; //make sure it is not too far
+					cam.fieldOfView = maxView; //make sure it is not too far
 				}
 			}
 		}
 		else if (scroll > 0)
 		{
-			if (c.fieldOfView >= minView)
+			if (cam.fieldOfView >= minView)
 			{
-				c.fieldOfView -= (10) * slideSpeed * 0.01f;
-				if (c.fieldOfView <= minView)
+				cam.fieldOfView -= (10) * slideSpeed * 0.01f;
+				if (cam.fieldOfView <= minView)
 				{
-					c.fieldOfView = minView; //make sure it is not too far
+					cam.fieldOfView = minView; //make sure it is not too far
 				}
 			}
 		}
@@ -105,7 +105,7 @@ public class cameraManager : MonoBehaviour
 
 		// The vertical limit loosens when zoomed in; at 90° it is ±30, at 30° about ±81.5, and at
 		// 120° about ±18.2.
-		float looseZoomLimit = Mathf.Exp((90 - c.fieldOfView) / 60);
+		float looseZoomLimit = Mathf.Exp((90 - cam.fieldOfView) / 60);
 		if (transform.position.y > 30 * looseZoomLimit)
 		{
 			transform.position = new Vector3(transform.position.x, 30 * looseZoomLimit, transform.position.z);
