@@ -26,32 +26,32 @@ public class cardPanelManager : MonoBehaviour
     /// </summary>
     public GameObject generateCard(carddata cd, float hoverScale = 2f)
     {
-        GameObject _Card = Instantiate(card,cardHolder.transform);
-        _Card.GetComponent<cardManager>().atlas = theAtlas;
-        _Card.GetComponent<cardManager>().setItem(cd);
-        _Card.GetComponent<cardManager>().player = player;
-        _Card.GetComponent<cardManager>().hoverScale = hoverScale;
+        GameObject newCard = Instantiate(card,cardHolder.transform);
+        newCard.GetComponent<cardManager>().atlas = theAtlas;
+        newCard.GetComponent<cardManager>().setItem(cd);
+        newCard.GetComponent<cardManager>().player = player;
+        newCard.GetComponent<cardManager>().hoverScale = hoverScale;
 
         if(cd is runicCarddata)
         {
-            new DragCardCommand(_Card, runic, cardHolder,0,_dragEnd: () => { }, canBack : false);
+            new DragCardCommand(newCard, runic, cardHolder,0,_dragEnd: () => { }, canBack : false);
         }
         itemscount++;
-        return _Card;
+        return newCard;
     }
     public GameObject generateCard(Bonus bonus, float hoverScale = 2f, bool interactable = true)
     {
         
-        GameObject _Card = Instantiate(bonusCard, cardHolder.transform);
-        _Card.GetComponent<cardManager>().atlas = theAtlas;
+        GameObject newCard = Instantiate(bonusCard, cardHolder.transform);
+        newCard.GetComponent<cardManager>().atlas = theAtlas;
         // setBonus runs before player is assigned, so at that point the card's player reference is
         // still whatever the prefab holds.
-        _Card.GetComponent<abstractBonusCard>().setBonus(bonus);
-        _Card.GetComponent<cardManager>().player = player;
-        _Card.GetComponent<cardManager>().hoverScale = hoverScale;
-        _Card.GetComponent<abstractBonusCard>().interactable = interactable;
+        newCard.GetComponent<abstractBonusCard>().setBonus(bonus);
+        newCard.GetComponent<cardManager>().player = player;
+        newCard.GetComponent<cardManager>().hoverScale = hoverScale;
+        newCard.GetComponent<abstractBonusCard>().interactable = interactable;
         itemscount ++;
-        return _Card;
+        return newCard;
     }
 
     public void clearCards()
