@@ -367,8 +367,8 @@ public class iconManager : MonoBehaviour,IPointerEnterHandler,IPointerExitHandle
             initializeHoveredFrame();
         }
         Vector3 mousePosition = Input.mousePosition;
-        RectTransform text_rect = hoveredFrame.transform.GetComponent<RectTransform>();
-        RectTransform icon_rect = this.transform.GetComponent<RectTransform>();
+        RectTransform frameRect = hoveredFrame.transform.GetComponent<RectTransform>();
+        RectTransform iconRect = this.transform.GetComponent<RectTransform>();
 
         // The tooltip is placed in the corner facing the screen centre, half its size plus half
         // the icon away, so it stays on screen.
@@ -378,20 +378,20 @@ public class iconManager : MonoBehaviour,IPointerEnterHandler,IPointerExitHandle
             {
                 // A zero duration applies the move at once, and SetUpdate(true) makes it run while
                 // timeScale is 0, for example when paused.
-                hoveredFrame.transform.DOLocalMoveX(-text_rect.rect.width * hoveredFrame.transform.localScale.x / 2 - icon_rect.rect.width * this.transform.localScale.x / 2, 0, false).SetUpdate(true);
+                hoveredFrame.transform.DOLocalMoveX(-frameRect.rect.width * hoveredFrame.transform.localScale.x / 2 - iconRect.rect.width * this.transform.localScale.x / 2, 0, false).SetUpdate(true);
             }
             else
             {
-                hoveredFrame.transform.DOLocalMoveX(text_rect.rect.width * hoveredFrame.transform.localScale.x / 2 + icon_rect.rect.width * this.transform.localScale.x / 2, 0, false).SetUpdate(true);
+                hoveredFrame.transform.DOLocalMoveX(frameRect.rect.width * hoveredFrame.transform.localScale.x / 2 + iconRect.rect.width * this.transform.localScale.x / 2, 0, false).SetUpdate(true);
             }
 
             if (mousePosition.y > Screen.height / 2)
             {
-                hoveredFrame.transform.DOLocalMoveY(-text_rect.rect.height * hoveredFrame.transform.localScale.y / 2 - icon_rect.rect.height * this.transform.localScale.y / 2, 0, false).SetUpdate(true);
+                hoveredFrame.transform.DOLocalMoveY(-frameRect.rect.height * hoveredFrame.transform.localScale.y / 2 - iconRect.rect.height * this.transform.localScale.y / 2, 0, false).SetUpdate(true);
             }
             else
             {
-                hoveredFrame.transform.DOLocalMoveY(text_rect.rect.height * hoveredFrame.transform.localScale.y / 2 + icon_rect.rect.height * this.transform.localScale.y / 2, 0, false).SetUpdate(true);
+                hoveredFrame.transform.DOLocalMoveY(frameRect.rect.height * hoveredFrame.transform.localScale.y / 2 + iconRect.rect.height * this.transform.localScale.y / 2, 0, false).SetUpdate(true);
             }
         }
     }

@@ -50,15 +50,15 @@ public class minimalRunicsInfo : MonoBehaviour
     }
     public void generateRunicIcon(runicData rd)
     {
-        var runicIconPool = runicIconHolder.generateIcon(rd);
-        var iconManager = runicIconPool.GetComponent<iconManager>();
+        var runicIcon = runicIconHolder.generateIcon(rd);
+        var iconManager = runicIcon.GetComponent<iconManager>();
         iconManager.title.gameObject.SetActive(true);
         // The title is the atlas name for the runic ID with a star string appended.
         iconManager.title.text = (atlas.runicTextAtlas[rd.runicID] as description).name + utils.generateStarStr(rd.star);
     }
     public void toggleAutoPurchase()
     {
-        var result = autoPurchase.isOn;
+        var toggleOn = autoPurchase.isOn;
         if (atlas == null)
         {
             atlas = GameObject.Find("atlasManager").GetComponent<runicsAtlas>();
@@ -66,7 +66,7 @@ public class minimalRunicsInfo : MonoBehaviour
         // With no managingData, the toggle changes nothing in the atlas.
         if (managingData != null)
         {
-            atlas.setAtlasAutoPurchase(managingData.runicID, managingData.tier, result);
+            atlas.setAtlasAutoPurchase(managingData.runicID, managingData.tier, toggleOn);
         }
 
     }
