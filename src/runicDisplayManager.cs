@@ -221,8 +221,8 @@ public class runicDisplayManager : displayManager
                 }
 
 
-                GameObject g = shownText.getIcon(new Vector3(0, 0, 0), this.gridIconsHolder.transform);
-                shownText.setIconInfo(g.GetComponent<iconManager>(), info.color, info.iconSprite);
+                GameObject gridIcon = shownText.getIcon(new Vector3(0, 0, 0), this.gridIconsHolder.transform);
+                shownText.setIconInfo(gridIcon.GetComponent<iconManager>(), info.color, info.iconSprite);
             }
         }
 
@@ -255,16 +255,16 @@ public class runicDisplayManager : displayManager
             return;
 
         this.kindsIconHolder[count].gameObject.SetActive(true);
-        GameObject g;
+        GameObject kindIcon;
         if (isClass) {
-            g = this.kindsIconHolder[count].generateIcon(Resources.Load("kinds/Classes/" + kindName, typeof(Sprite)) as Sprite);
+            kindIcon = this.kindsIconHolder[count].generateIcon(Resources.Load("kinds/Classes/" + kindName, typeof(Sprite)) as Sprite);
         }
         else
         {
-            g = this.kindsIconHolder[count].generateIcon(Resources.Load("kinds/Races/" + kindName, typeof(Sprite)) as Sprite);
+            kindIcon = this.kindsIconHolder[count].generateIcon(Resources.Load("kinds/Races/" + kindName, typeof(Sprite)) as Sprite);
         }
 
-        iconManager manager = g.GetComponent<iconManager>();
+        iconManager manager = kindIcon.GetComponent<iconManager>();
         manager.title.gameObject.SetActive(true);
         manager.title.text = ((description)this.gamemanager.theAtlas.kindsTextAtlas[kindName]).name;
 
