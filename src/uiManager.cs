@@ -1187,17 +1187,17 @@ public class uiManager : MonoBehaviour
 
         allRunicsInfoHolders.Clear();
 
-        // Tier mode builds 6 holders and kind mode 19; the loops below index holders 0..tier-1, so
+        // Tier mode builds 6 holders and kind mode 19; the loops below index holders 0..holderCount-1, so
         // the atlas must not have more tiers or kinds than this count.
-        int tier = 6;
+        int holderCount = 6;
          if (kindBase)
         {
-            tier = 19;
+            holderCount = 19;
         }
         GameObject runicsInfoHolder = runicQueryPanel.transform.Find("holder").gameObject;
         allRunicsInfoHolders.Add(runicsInfoHolder);
-        // One holder already exists, so tier - 1 clones bring the total to tier.
-        for (int i = 0; i < tier - 1; i++)
+        // One holder already exists, so holderCount - 1 clones bring the total to holderCount.
+        for (int i = 0; i < holderCount - 1; i++)
         {
             GameObject g = Instantiate(runicsInfoHolder, runicQueryPanel.transform);
             allRunicsInfoHolders.Add(g);
@@ -1205,7 +1205,7 @@ public class uiManager : MonoBehaviour
 
         if (!kindBase)
         {
-            for (int count = 0; count < tier; count++)
+            for (int count = 0; count < holderCount; count++)
             {
                 foreach (runicData ra in theAtlas.runicLibraryByTier[count])
                 {
