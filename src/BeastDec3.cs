@@ -10,7 +10,7 @@ public class BeastDec3 : abstractNode {
 		// Cap of 2 with a level-up multiplier of 10, so the price jump to level 2 is steep.
 		maxLevel = 2;
 		soulPrice = 300;
-		float[] stats = {100,100,100,0,0}; minesPrice = stats;
+		minesPrice = new float[] {100,100,100,0,0};
 		buffAmount = 0; enemyShardPrice = 500;
 		levelUpMult = 10f;
 	}

@@ -10,7 +10,7 @@ public class CraftmanDec3 : abstractNode {
 		// Cap of 5 with a price multiplier of 1.4.
 		maxLevel = 5;
 		soulPrice = 300;
-		float[] stats = {200,0,0,0,0}; minesPrice = stats;
+		minesPrice = new float[] {200,0,0,0,0};
 		buffAmount = 0; enemyShardPrice = 100;
 		// The "-" sign marks this buff as a reduction when it is shown.
 		levelUpMult = 1.4f; buffSign = "-";

@@ -12,7 +12,7 @@ public class HunterDec1 : abstractNode {
 		soulPrice = 300;
 		// Only the first ore slot costs anything at first; later slots are added as the node
 		// levels.
-		float[] stats = {100,0,0,0,0}; minesPrice = stats;
+		minesPrice = new float[] {100,0,0,0,0};
 		buffAmount = 0; enemyShardPrice = 50; isPercentage = true;
 	}
 	

@@ -10,7 +10,7 @@ public class HunterDec3 : abstractNode {
 		
 		maxLevel = 10;
 		soulPrice = 300;
-		float[] stats = {100,0,0,0,0}; minesPrice = stats;
+		minesPrice = new float[] {100,0,0,0,0};
 		buffAmount = 0; enemyShardPrice = 50; isPercentage = true;
 	}
 	

@@ -11,7 +11,7 @@ public class JudgerDec1 : abstractNode {
 		maxLevel = 10;
 		soulPrice = 300;
 		// Only the first ore slot is priced at first.
-		float[] stats = {100,0,0,0,0}; minesPrice = stats;
+		minesPrice = new float[] {100,0,0,0,0};
 		buffAmount = 0; enemyShardPrice = 50; isPercentage = true;
 	}
 	

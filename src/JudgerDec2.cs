@@ -10,7 +10,7 @@ public class JudgerDec2 : abstractNode {
 		
 		maxLevel = 10;
 		soulPrice = 300;
-		float[] stats = {100,0,0,0,0}; minesPrice = stats;
+		minesPrice = new float[] {100,0,0,0,0};
 		// No isPercentage flag here, because this buff is a flat amount.
 		buffAmount = 0; enemyShardPrice = 50;
 	}

@@ -13,7 +13,7 @@ public class KnightDec1 : abstractNode {
 		soulPrice = 300;
 		// Ore price per type. Only the first slot costs anything at first; later levels add the
 		// other slots.
-		float[] stats = {100,0,0,0,0}; minesPrice = stats;
+		minesPrice = new float[] {100,0,0,0,0};
 		buffAmount = 0; enemyShardPrice = 50; isPercentage = true;
 	}
 	

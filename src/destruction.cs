@@ -10,7 +10,7 @@ public class destruction : abstractNode {
 		// A single-level unlock priced in the first two ore slots.
 		maxLevel = 1;
 		soulPrice = 300.0f;
-		float[] stats = {100,50,0,0,0}; minesPrice = stats;
+		minesPrice = new float[] {100,50,0,0,0};
 		buffAmount = 0; isBoolean = true;
 	}
 	

@@ -10,7 +10,7 @@ public class explore : abstractNode {
 		// Cap of 2 with a price doubling per level.
 		maxLevel = 2;
 		soulPrice = 160.0f;
-		float[] stats = {40,0,0,0,0}; minesPrice = stats;
+		minesPrice = new float[] {40,0,0,0,0};
 		buffAmount = 0; isPercentage = true; levelUpMult = 2f;
 	}
 	

@@ -11,8 +11,8 @@ public class flight : abstractNode {
 		// level.
 		maxLevel = 99;
 		soulPrice = 100.0f;
-		float[] stats = {40,0,0,0,0}; timeFlaskPrice = 1;  levelUpFlaskAdder = 1; levelUpMult = 1.1f; levelUpFlaskMult = 1.1f;
-		minesPrice = stats;
+		timeFlaskPrice = 1;  levelUpFlaskAdder = 1; levelUpMult = 1.1f; levelUpFlaskMult = 1.1f;
+		minesPrice = new float[] {40,0,0,0,0};
 		buffAmount = 0; buffSign = "- ";
 	}
 	

@@ -10,7 +10,7 @@ public class flow : abstractNode {
 		// A one-level unlock.
 		maxLevel = 1;
 		soulPrice = 365.0f;
-		float[] stats = {60,24,0,0,0}; minesPrice = stats;
+		minesPrice = new float[] {60,24,0,0,0};
 		buffAmount = 0; isBoolean = true;
 	}
 	

@@ -10,7 +10,7 @@ public class force : abstractNode {
 		// Cap of 2 with the price doubling, starting from a high cost in every ore slot.
 		maxLevel = 2; levelUpMult = 2f;
 		soulPrice = 10000f;
-		float[] stats = {1500,1500,1500,1500,1500}; minesPrice = stats;
+		minesPrice = new float[] {1500,1500,1500,1500,1500};
 		buffAmount = 0; isPercentage = true;
 	}
 	

@@ -10,7 +10,7 @@ public class ghost : abstractNode {
 		maxLevel = 5;
 		soulPrice = 3200;
 		// Cap of 5 with a price growing ×1.5 per level.
-		float[] stats = {400,200,100,0,0}; levelUpMult = 1.5f; minesPrice = stats;
+		levelUpMult = 1.5f; minesPrice = new float[] {400,200,100,0,0};
 		buffAmount = 0;
 	}
 	

@@ -10,7 +10,7 @@ public class gigantic : abstractNode {
 		// Cap of 2, priced in four ore slots.
 		maxLevel = 2;
 		soulPrice = 7000;
-		float[] stats = {1200,1200,1200,1200,0}; minesPrice = stats;
+		minesPrice = new float[] {1200,1200,1200,1200,0};
 		buffAmount = 0;
 	}
 	

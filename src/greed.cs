@@ -10,7 +10,7 @@ public class greed : abstractNode {
 		// Cap of 3 with a price growing ×1.5 per level.
 		maxLevel = 3;
 		soulPrice = 800;
-		float[] stats = {500,300,0,0,0}; levelUpMult = 1.5f; minesPrice = stats;
+		levelUpMult = 1.5f; minesPrice = new float[] {500,300,0,0,0};
 		buffAmount = 0;
 	}
 	

@@ -10,7 +10,7 @@ public class growth : abstractNode {
 		// Cap of 5 with the price doubling per level.
 		maxLevel = 5; levelUpMult = 2f;
 		soulPrice = 750f;
-		float[] stats = {150,150,0,0,0}; minesPrice = stats;
+		minesPrice = new float[] {150,150,0,0,0};
 		buffAmount = 0; isPercentage = true;
 
 	}

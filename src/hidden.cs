@@ -12,7 +12,7 @@ public class hidden : abstractNode {
 		maxLevel = 1;
 		soulPrice = 1;
 		// No ore cost, and the soul price is only 1.
-		float[] stats = {0,0,0,0,0}; minesPrice = stats;
+		minesPrice = new float[] {0,0,0,0,0};
 		buffAmount = 0;
 	}
 	

@@ -10,7 +10,7 @@ public class infrastructure : abstractNode {
 		// Cap of 10 with a gain of 0.1 per level.
 		maxLevel = 10;
 		soulPrice = 500f;
-		float[] stats = {250,100,0,0,0}; minesPrice = stats;
+		minesPrice = new float[] {250,100,0,0,0};
 		buffAmount = 0; isPercentage = true;
 	}
 	

@@ -10,7 +10,7 @@ public class infrastructureII : abstractNode {
 		// Cap of 10, with a higher base cost than the first tier.
 		maxLevel = 10;
 		soulPrice = 750f;
-		float[] stats = {300,300,150,0,0}; minesPrice = stats;
+		minesPrice = new float[] {300,300,150,0,0};
 		buffAmount = 0; isPercentage = true;
 	}
 	

@@ -10,7 +10,7 @@ public class infrastructureIII : abstractNode {
 		// Cap of 10, priced in four ore slots.
 		maxLevel = 10;
 		soulPrice = 2500f;
-		float[] stats = {500,500,250,250,0}; minesPrice = stats;
+		minesPrice = new float[] {500,500,250,250,0};
 		buffAmount = 0; isPercentage = true;
 	}
 	

@@ -10,7 +10,7 @@ public class infrastructureIV : abstractNode {
 		// Cap of 10, priced in all five ore slots.
 		maxLevel = 10;
 		soulPrice = 4800;
-		float[] stats = {600,600,600,600,600}; minesPrice = stats;
+		minesPrice = new float[] {600,600,600,600,600};
 		buffAmount = 0; isPercentage = true;
 	}
 	

@@ -10,7 +10,7 @@ public class knowledge : abstractNode {
 		// Cap of 20 with a price growing ×1.4 per level, and no shard price.
 		maxLevel = 20;
 		soulPrice = 1;
-		float[] stats = {300,225,150,0,0}; levelUpMult = 1.4f; minesPrice = stats;
+		levelUpMult = 1.4f; minesPrice = new float[] {300,225,150,0,0};
 		buffAmount = 0; isPercentage = true; buffSign = "+ "; enemyShardPrice = 0;
 	}
 	

@@ -10,7 +10,7 @@ public class light : abstractNode {
 		// A one-level unlock.
 		maxLevel = 1;
 		soulPrice = 500;
-		float[] stats = {100,0,0,0,0}; minesPrice = stats;
+		minesPrice = new float[] {100,0,0,0,0};
 		buffAmount = 0; isBoolean = true;
 	}
 	

@@ -10,7 +10,7 @@ public class mentalFlow : abstractNode {
 		// Cap of 2 with the price doubling per level.
 		maxLevel = 2;
 		soulPrice = 6400;
-		float[] stats = {800,400,200,0,0}; levelUpMult = 2f; minesPrice = stats;
+		levelUpMult = 2f; minesPrice = new float[] {800,400,200,0,0};
 		buffAmount = 0;
 	}
 	

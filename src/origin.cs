@@ -10,7 +10,7 @@ public class origin : abstractNode {
 		maxLevel = 5;
 		// Cap of 5 at a cheap base cost.
 		soulPrice = 60;
-		float[] stats = {20,0,0,0,0}; minesPrice = stats;
+		minesPrice = new float[] {20,0,0,0,0};
 		buffAmount = 0;
 	}
 	

@@ -11,7 +11,7 @@ public class preparation : abstractNode {
 		// A one-level unlock.
 		maxLevel = 1; 
 		soulPrice = 5000;
-		float[] stats = {800,800,800,0,0}; minesPrice = stats;
+		minesPrice = new float[] {800,800,800,0,0};
 		buffAmount = 0;
 	}
 	

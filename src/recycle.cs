@@ -10,7 +10,7 @@ public class recycle : abstractNode {
 		// Cap of 5 with the price doubling per level.
 		maxLevel = 5; levelUpMult = 2f;
 		soulPrice = 600;
-		float[] stats = {300,150,0,0,0}; minesPrice = stats;
+		minesPrice = new float[] {300,150,0,0,0};
 		buffAmount = 0;
 	}
 	

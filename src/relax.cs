@@ -10,7 +10,7 @@ public class relax : abstractNode {
 		// A one-level node with a high price.
 		maxLevel = 1;
 		soulPrice = 6000;
-		float[] stats = {3000,2000,1000,0,0}; levelUpMult = 2f; minesPrice = stats; buffSign = "- ";
+		levelUpMult = 2f; minesPrice = new float[] {3000,2000,1000,0,0}; buffSign = "- ";
 		buffAmount = 0;
 	}
 	

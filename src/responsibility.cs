@@ -10,7 +10,7 @@ public class responsibility : abstractNode {
 		// A one-level node.
 		maxLevel = 1;
 		soulPrice = 300;
-		float[] stats = {100,0,0,0,0}; minesPrice = stats;
+		minesPrice = new float[] {100,0,0,0,0};
 		buffAmount = 0;
 	}
 	

@@ -11,9 +11,8 @@ public class robust : abstractNode {
 		// level.
 		maxLevel = 99;
 		soulPrice = 50f;
-		float[] stats = {20,0,0,0,0}; minesPrice = stats;
-		// minesPrice is assigned the same array again, which changes nothing.
-		timeFlaskPrice = 1;  levelUpFlaskAdder = 1; levelUpMult = 1.1f; levelUpFlaskMult = 1.05f; minesPrice = stats;
+		minesPrice = new float[] {20,0,0,0,0};
+		timeFlaskPrice = 1;  levelUpFlaskAdder = 1; levelUpMult = 1.1f; levelUpFlaskMult = 1.05f;
 		buffAmount = 0; isPercentage = true;
 	}
 	

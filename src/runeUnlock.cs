@@ -11,7 +11,7 @@ public class runeUnlock : abstractNode {
 		// A one-level unlock.
 		maxLevel = 1;
 		soulPrice = 3000;
-		float[] stats = {300,200,100,0,0}; minesPrice = stats;
+		minesPrice = new float[] {300,200,100,0,0};
 		buffAmount = 0; isBoolean = true;
 	}
 	
