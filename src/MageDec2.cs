@@ -12,8 +12,7 @@ public class MageDec2 : abstractNode
         base.Start();
         maxLevel = 3;
         soulPrice = 300;
-        float[] basePrice = { 200, 0, 0, 0, 0 };
-        minesPrice = basePrice;
+        minesPrice = new float[] { 200, 0, 0, 0, 0 };
         buffAmount = 0;
         enemyShardPrice = 100;
         buffSign = "-";

@@ -12,8 +12,7 @@ public class TranscendenceDec3 : abstractNode
         base.Start();
         maxLevel = 1;
         soulPrice = 2000;
-        float[] basePrice = { 1200, 1200, 1200,1000, 0 };
-        minesPrice = basePrice;
+        minesPrice = new float[] { 1200, 1200, 1200,1000, 0 };
         buffAmount = 0;
         enemyShardPrice = 500;
         levelUpMult = 1.4f;

@@ -12,8 +12,7 @@ public class WarriorDec1 : abstractNode
         base.Start();
         maxLevel = 10;
         soulPrice = 300;
-        float[] basePrice = { 100, 0, 0, 0, 0 };
-        minesPrice = basePrice;
+        minesPrice = new float[] { 100, 0, 0, 0, 0 };
         buffAmount = 0;
         enemyShardPrice = 50;
         isPercentage = true;

@@ -16,8 +16,7 @@ public class neutralCoolDown: abstractNode
         base.Start();
         maxLevel = 5;
         soulPrice = 300;
-        float[] basePrice = { 100, 0, 0, 0, 0 };
-        minesPrice = basePrice;
+        minesPrice = new float[] { 100, 0, 0, 0, 0 };
         buffAmount = 0;
         enemyShardPrice = 100;
         levelUpMult = 1.4f;

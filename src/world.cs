@@ -11,9 +11,8 @@ public class world : abstractNode
         // Level-ups here replace the base logic, so the price growth below is the only pricing.
         maxLevel = 11;
         soulPrice = 1200;
-        float[] basePrice = { 100, 100, 100, 0, 0 };
         levelUpMult = 3f;
-        minesPrice = basePrice;
+        minesPrice = new float[] { 100, 100, 100, 0, 0 };
         buffAmount = 0;
     }
 

@@ -11,8 +11,7 @@ public class worldStar : abstractNode
         base.Start();
         maxLevel = 12;
         soulPrice = 6400;
-        float[] basePrice = { 1000, 1000, 1000, 1000, 1000 };
-        minesPrice = basePrice;
+        minesPrice = new float[] { 1000, 1000, 1000, 1000, 1000 };
         buffAmount = 0;
         enemyShardPrice = 100;
         isPercentage = false;
