@@ -22,8 +22,7 @@ public class WSSoulPW : abstractNode
         levelUpMult = 1.15f;
 
 
-        float[] arr = new float[5];
-        minesPrice = arr;
+        minesPrice = new float[5];
 
         buffAmount = 0;
 

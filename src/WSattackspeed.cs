@@ -22,8 +22,7 @@ public class WSattackspeed : abstractNode
         levelUpAdder = 10;
         levelUpMult = 1.1f;
 
-        float[] arr = new float[5];
-        minesPrice = arr;
+        minesPrice = new float[5];
 
 
         buffAmount = 0;

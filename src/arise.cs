@@ -16,8 +16,7 @@ public class arise : abstractNode
         base.Start();
         maxLevel = 1;
         soulPrice = 8000;
-        float[] arr = new float[] { 1500, 1500, 1500, 1500, 0 };
-        minesPrice = arr;
+        minesPrice = new float[] { 1500, 1500, 1500, 1500, 0 };
         buffAmount = 0;
         isBoolean = true;
     }

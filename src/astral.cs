@@ -15,8 +15,7 @@ public class astral : abstractNode
         base.Start();
         maxLevel = 1;
         soulPrice = 1600;
-        float[] arr = new float[] { 300, 300, 0, 0, 0 };
-        minesPrice = arr;
+        minesPrice = new float[] { 300, 300, 0, 0, 0 };
         buffAmount = 0;
         isBoolean = true;
     }

@@ -14,8 +14,7 @@ public class bright : abstractNode
         base.Start();
         maxLevel = 1;
         soulPrice = 6000;
-        float[] arr = new float[] { 1200, 1000, 800, 0, 0 };
-        minesPrice = arr;
+        minesPrice = new float[] { 1200, 1000, 800, 0, 0 };
         buffAmount = 0;
         isBoolean = true;
     }

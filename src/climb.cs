@@ -15,8 +15,7 @@ public class climb : abstractNode
         base.Start();
         maxLevel = 3;
         soulPrice = 400;
-        float[] arr = new float[] { 200, 100, 0, 0, 0 };
-        minesPrice = arr;
+        minesPrice = new float[] { 200, 100, 0, 0, 0 };
         buffAmount = 0;
     }
 
