@@ -88,27 +88,27 @@ public class techtreeManager : MonoBehaviour
 
     public int[] toIntArr()
     {
-        int[] arr = new int[allNodes.Count];
-        for(int i = 0; i < arr.Length; i++)
+        int[] levels = new int[allNodes.Count];
+        for(int i = 0; i < levels.Length; i++)
         {
             // Passing true makes group nodes return their packed child levels instead of 0.
-            arr[i] = allNodes[i].getLevel(true);
+            levels[i] = allNodes[i].getLevel(true);
         }
-        return arr;
+        return levels;
     }
     
-    public void setByIntArr(int[] arr)
+    public void setByIntArr(int[] levels)
     {
         // A null save is treated as empty, leaving every node at its current level.
-        if(arr == null)
+        if(levels == null)
         {
-            arr = new int[0];
+            levels = new int[0];
         }
         // Only the overlap is applied, so a shorter or longer save still loads without going out
         // of range.
-        for(int i = 0; i < Mathf.Min(arr.Length, allNodes.Count); i++)
+        for(int i = 0; i < Mathf.Min(levels.Length, allNodes.Count); i++)
         {
-            allNodes[i].increaseLevelTo(arr[i]);
+            allNodes[i].increaseLevelTo(levels[i]);
         }
     }
 
