@@ -118,26 +118,27 @@ public class nodeDisplayManager : displayManager
             }
 
             // Each non-zero mine price gets a clone of the soul price indicator under the extra
-            // holder; index z maps to sprite "mine" plus z+1 and to runic.qualityColorStrings[z],
-            // so minesPrice must not be longer than that colour list.
-            for(int z = 0; z < n.minesPrice.Length; z++)
+            // holder; index mineType maps to sprite "mine" plus mineType+1 and to
+            // runic.qualityColorStrings[mineType], so minesPrice must not be longer than that
+            // colour list.
+            for(int mineType = 0; mineType < n.minesPrice.Length; mineType++)
             {
-                if (n.minesPrice[z] != 0f)
+                if (n.minesPrice[mineType] != 0f)
                 {
                     // Clones are added to extraPriceIndicators so the next call can destroy them.
-                    GameObject other = Instantiate(this.priceIndicator, this.extraPriceIndicatorHolder.transform);
-                    other.transform.Find("PriceIcon").GetComponent<TextMeshProUGUI>().text = "<sprite=\"mine"+(z+1).ToString()+"\" index=0 color=\"" + runic.qualityColorStrings[z] + "\">";
-                    other.transform.Find("Price").GetComponent<TextMeshProUGUI>().text = utils.floatToStr(n.minesPrice[z], true, true, true, 2);
-                    this.extraPriceIndicators.Add(other);
+                    GameObject indicator = Instantiate(this.priceIndicator, this.extraPriceIndicatorHolder.transform);
+                    indicator.transform.Find("PriceIcon").GetComponent<TextMeshProUGUI>().text = "<sprite=\"mine"+(mineType+1).ToString()+"\" index=0 color=\"" + runic.qualityColorStrings[mineType] + "\">";
+                    indicator.transform.Find("Price").GetComponent<TextMeshProUGUI>().text = utils.floatToStr(n.minesPrice[mineType], true, true, true, 2);
+                    this.extraPriceIndicators.Add(indicator);
                     // Each price is tinted white when affordable and red when not, one check per
                     // currency.
-                    if (n.playerCanAffordMine(z))
+                    if (n.playerCanAffordMine(mineType))
                     {
-                        other.transform.Find("Price").GetComponent<TextMeshProUGUI>().color = Color.white;
+                        indicator.transform.Find("Price").GetComponent<TextMeshProUGUI>().color = Color.white;
                     }
                     else
                     {
-                        other.transform.Find("Price").GetComponent<TextMeshProUGUI>().color = Color.red;
+                        indicator.transform.Find("Price").GetComponent<TextMeshProUGUI>().color = Color.red;
                     }
 
                 }
@@ -146,33 +147,33 @@ public class nodeDisplayManager : displayManager
             // Time flask and enemy shard prices only get an indicator when non-zero.
             if (n.timeFlaskPrice != 0)
             {
-                GameObject other = Instantiate(this.priceIndicator, this.extraPriceIndicatorHolder.transform);
-                other.transform.Find("PriceIcon").GetComponent<TextMeshProUGUI>().text = "<sprite=\"timeFlask\" index=0>";
-                other.transform.Find("Price").GetComponent<TextMeshProUGUI>().text = utils.floatToStr(n.timeFlaskPrice, true, true, true, 2);
-                this.extraPriceIndicators.Add(other);
+                GameObject indicator = Instantiate(this.priceIndicator, this.extraPriceIndicatorHolder.transform);
+                indicator.transform.Find("PriceIcon").GetComponent<TextMeshProUGUI>().text = "<sprite=\"timeFlask\" index=0>";
+                indicator.transform.Find("Price").GetComponent<TextMeshProUGUI>().text = utils.floatToStr(n.timeFlaskPrice, true, true, true, 2);
+                this.extraPriceIndicators.Add(indicator);
                 if (n.playerCanAffordFlask())
                 {
-                    other.transform.Find("Price").GetComponent<TextMeshProUGUI>().color = Color.white;
+                    indicator.transform.Find("Price").GetComponent<TextMeshProUGUI>().color = Color.white;
                 }
                 else
                 {
-                    other.transform.Find("Price").GetComponent<TextMeshProUGUI>().color = Color.red;
+                    indicator.transform.Find("Price").GetComponent<TextMeshProUGUI>().color = Color.red;
                 }
             }
 
             if (n.enemyShardPrice != 0)
             {
-                GameObject other = Instantiate(this.priceIndicator, this.extraPriceIndicatorHolder.transform);
-                other.transform.Find("PriceIcon").GetComponent<TextMeshProUGUI>().text = "<sprite=\"enemyShards\" index=0>";
-                other.transform.Find("Price").GetComponent<TextMeshProUGUI>().text = utils.floatToStr(n.enemyShardPrice, true, true, true, 2);
-                this.extraPriceIndicators.Add(other);
+                GameObject indicator = Instantiate(this.priceIndicator, this.extraPriceIndicatorHolder.transform);
+                indicator.transform.Find("PriceIcon").GetComponent<TextMeshProUGUI>().text = "<sprite=\"enemyShards\" index=0>";
+                indicator.transform.Find("Price").GetComponent<TextMeshProUGUI>().text = utils.floatToStr(n.enemyShardPrice, true, true, true, 2);
+                this.extraPriceIndicators.Add(indicator);
                 if (n.playerCanAffordShard())
                 {
-                    other.transform.Find("Price").GetComponent<TextMeshProUGUI>().color = Color.white;
+                    indicator.transform.Find("Price").GetComponent<TextMeshProUGUI>().color = Color.white;
                 }
                 else
                 {
-                    other.transform.Find("Price").GetComponent<TextMeshProUGUI>().color = Color.red;
+                    indicator.transform.Find("Price").GetComponent<TextMeshProUGUI>().color = Color.red;
                 }
             }
 
