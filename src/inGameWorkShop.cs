@@ -117,35 +117,35 @@ public class inGameWorkShop : MonoBehaviour
 
         // Each item block is a name row ("Attack", "CashPW", and so on) followed by "Stat" and
         // "Price" rows; the name row picks dumpingItem.
-        List<List<string>> datas = utils.loadData("upgrades.xlsx");
+        List<List<string>> rows = utils.loadData("upgrades.xlsx");
 
-        foreach(var data in datas)
+        foreach(var row in rows)
         {
-            if(data.Count > 0 && data[0] == "Attack"){
+            if(row.Count > 0 && row[0] == "Attack"){
                 
                 dumpingItem = upgradeItems[0];
                 dumpmode = "";
-            } else if(data.Count > 0 && data[0] == "Attack Speed") {
+            } else if(row.Count > 0 && row[0] == "Attack Speed") {
                 dumpingItem = upgradeItems[1];
                 dumpmode = "";
-            }else if(data.Count > 0 && data[0] == "Health") {
+            }else if(row.Count > 0 && row[0] == "Health") {
                 dumpingItem = upgradeItems[2];
                 dumpmode = "";
-            }else if(data.Count > 0 && data[0] == "Armor") {
+            }else if(row.Count > 0 && row[0] == "Armor") {
                 dumpingItem = upgradeItems[3];
                 dumpmode = "";
-            }else if(data.Count > 0 && data[0] == "CashPW") {
+            }else if(row.Count > 0 && row[0] == "CashPW") {
                 dumpingItem = upgradeItems[4];
                 dumpmode = "";
-            }else if(data.Count > 0 && data[0] == "SoulPW") {
+            }else if(row.Count > 0 && row[0] == "SoulPW") {
                 dumpingItem = upgradeItems[5];
                 dumpmode = "";
             }else{
-                if(data.Count > 0 && (data[0] == "Stat" || data[0] == "Price")){
+                if(row.Count > 0 && (row[0] == "Stat" || row[0] == "Price")){
                     if(dumpingItem == null){
                         Debug.Log("error: why dumping item is null?");
                     } else {
-                        dumpmode = data[0];
+                        dumpmode = row[0];
                     }
                 } else {
                     dumpmode = "";
@@ -154,9 +154,9 @@ public class inGameWorkShop : MonoBehaviour
             
             // Column 0 holds the row label, so values start at column 1; a non-numeric cell makes
             // float.Parse throw.
-            for(int jj = 1;jj < data.Count;jj++){
+            for(int j = 1;j < row.Count;j++){
                 if(dumpmode != ""){
-                    dumpArray.Add(float.Parse(data[jj]));
+                    dumpArray.Add(float.Parse(row[j]));
                 }
             }
             if(dumpArray.Count != 0){
