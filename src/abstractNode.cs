@@ -180,14 +180,14 @@ public class abstractNode : MonoBehaviour
     /// </summary>
     public virtual void selectOrUnselect() {
 
-        bool initState = selected;
+        bool wasSelected = selected;
 
         foreach (abstractNode node in techtreemanager.allNodes) {
 
             if (node.selected) { node.unselect(); }
         }
 
-        if (initState == false) { 
+        if (wasSelected == false) { 
             select();
         } else
         {
@@ -349,18 +349,18 @@ public class abstractNode : MonoBehaviour
     {
 
         bool result = true;
-        foreach (abstractNode aNode in prevNodes)
+        foreach (abstractNode prevNode in prevNodes)
         {
-            if (!aNode.isrootNode)
+            if (!prevNode.isrootNode)
             { 
-                if (aNode.isSubRootNode && aNode.unlocked())
+                if (prevNode.isSubRootNode && prevNode.unlocked())
                 {
 
                     continue; 
                 
                 }
 
-                if (aNode.level < 1)
+                if (prevNode.level < 1)
                 {
                     result = false;
                 }
