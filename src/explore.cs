@@ -25,9 +25,9 @@ public class explore : abstractNode {
 		buffAmount += 0.05f;
 	}
 
-	public override float[] calcStatsMult(float[] bonusStats){
+	public override float[] calcStatsMult(float[] statsMult){
 		// Adds to multiplier slot 0.
-		bonusStats [0] += buffAmount;
-		return bonusStats;
+		statsMult [0] += buffAmount;
+		return statsMult;
 	}
 }

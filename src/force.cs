@@ -25,9 +25,9 @@ public class force : abstractNode {
 		buffAmount += 0.04f;
 	}
 
-	public override float[] calcStatsMult(float[] bonusStats){
+	public override float[] calcStatsMult(float[] statsMult){
 		// Adds to multiplier slot 0.
-		bonusStats [0] += buffAmount;
-		return bonusStats;
+		statsMult [0] += buffAmount;
+		return statsMult;
 	}
 }

@@ -33,9 +33,9 @@ public class forge : abstractNode {
 		base.increaseLevel ();
 	}
 
-	public override float[] calcStatsMult(float[] bonusStats){
+	public override float[] calcStatsMult(float[] statsMult){
 		// Adds to multiplier slot 1.
-		bonusStats [1] += buffAmount;
-		return bonusStats;
+		statsMult [1] += buffAmount;
+		return statsMult;
 	}
 }

@@ -26,9 +26,9 @@ public class growth : abstractNode {
 		buffAmount += 0.04f;
 	}
 
-	public override float[] calcStatsMult(float[] bonusStats){
+	public override float[] calcStatsMult(float[] statsMult){
 		// Adds to multiplier slot 2.
-		bonusStats [2] += buffAmount;
-		return bonusStats;
+		statsMult [2] += buffAmount;
+		return statsMult;
 	}
 }

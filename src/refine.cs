@@ -33,9 +33,9 @@ public class refine : abstractNode {
 		base.increaseLevel ();
 	}
 
-	public override float[] calcStatsMult(float[] bonusStats){
+	public override float[] calcStatsMult(float[] statsMult){
 		// Adds to multiplier slot 0.
-		bonusStats [0] += buffAmount;
-		return bonusStats;
+		statsMult [0] += buffAmount;
+		return statsMult;
 	}
 }
