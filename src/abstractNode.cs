@@ -423,8 +423,8 @@ public class abstractNode : MonoBehaviour
         return 0;
     }
 
-    public virtual int calcRuneLevelBase(int b) {
-        return b; 
+    public virtual int calcRuneLevelBase(int runeLevelBase) {
+        return runeLevelBase; 
     }
 
     public virtual float calcTickSpeed(float speed) { return speed; }

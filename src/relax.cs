@@ -32,8 +32,8 @@ public class relax : abstractNode {
 		base.increaseLevel ();
 	}
 	
-	public override int calcRuneLevelBase(int l){
+	public override int calcRuneLevelBase(int runeLevelBase){
 		// Lowers the rune base level by the buff, e.g. 5 minus 1 gives 4.
-		return l - (int)buffAmount;
+		return runeLevelBase - (int)buffAmount;
 	}
 }

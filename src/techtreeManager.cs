@@ -201,9 +201,9 @@ public class techtreeManager : MonoBehaviour
         return res;
     }
 
-    public int calcRuneLevelBase(int b)
+    public int calcRuneLevelBase(int runeLevelBase)
     {
-        int res = b;
+        int res = runeLevelBase;
         foreach (abstractNode node in allNodes)
         {
             res = node.calcRuneLevelBase(res);
