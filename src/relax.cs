@@ -10,7 +10,7 @@ public class relax : abstractNode {
 		// A one-level node with a high price.
 		maxLevel = 1;
 		soulPrice = 6000;
-		float[] stats = {3000,2000,1000,0,0}; levelUpMult = 2f; minesPrice = stats; buffSign = "- ";
+		levelUpMult = 2f; minesPrice = new float[] {3000,2000,1000,0,0}; buffSign = "- ";
 		buffAmount = 0;
 	}
 	
@@ -32,8 +32,8 @@ public class relax : abstractNode {
 		base.increaseLevel ();
 	}
 	
-	public override int calcRuneLevelBase(int l){
+	public override int calcRuneLevelBase(int runeLevelBase){
 		// Lowers the rune base level by the buff, e.g. 5 minus 1 gives 4.
-		return l - (int)buffAmount;
+		return runeLevelBase - (int)buffAmount;
 	}
 }
