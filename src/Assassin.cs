@@ -21,40 +21,40 @@ public class Assassin : abstractKind
     }
 
     public override System.Tuple<float[], string[]> calcSpecialAttackChance(float [] specialAttackChance){
-        string [] dumpingStringArr = {""};
+        string [] labels = {""};
         if(kindLevel == 0){
-            return new System.Tuple<float[], string[]>(specialAttackChance, dumpingStringArr);
+            return new System.Tuple<float[], string[]>(specialAttackChance, labels);
         }
         
         // At level 2, 0.35 * 100 = 35 is added to slot 0 and a matching "+ 35%" line is appended.
-        float temp = xAmount[kindLevel - 1] * 100;
-        if(temp != 0){
-            specialAttackChance[0] += temp;
-            dumpingStringArr[0] += "+ " + utils.floatToStr(temp, true, false, false, 2) + "% " + runicsAtlas.UITextAtlas[96] + "\n";
+        float bonus = xAmount[kindLevel - 1] * 100;
+        if(bonus != 0){
+            specialAttackChance[0] += bonus;
+            labels[0] += "+ " + utils.floatToStr(bonus, true, false, false, 2) + "% " + runicsAtlas.UITextAtlas[96] + "\n";
         }
-        return new System.Tuple<float[], string[]>(specialAttackChance, dumpingStringArr);
+        return new System.Tuple<float[], string[]>(specialAttackChance, labels);
     }
     public override System.Tuple<float[], string[]> calcSpecialAttackFactor(float [] specialAttackFactor){
-        string [] dumpingStringArr = {""};
+        string [] labels = {""};
         if(kindLevel == 0){
-            return new System.Tuple<float[], string[]>(specialAttackFactor, dumpingStringArr);
+            return new System.Tuple<float[], string[]>(specialAttackFactor, labels);
         }
-        float temp = yAmount[kindLevel - 1] * 100;
-        if(temp != 0){
-            specialAttackFactor[0] += temp;
-            dumpingStringArr[0] += "+ " + utils.floatToStr(temp, true, false, false, 2) + "% " + runicsAtlas.UITextAtlas[96] + "\n";
+        float bonus = yAmount[kindLevel - 1] * 100;
+        if(bonus != 0){
+            specialAttackFactor[0] += bonus;
+            labels[0] += "+ " + utils.floatToStr(bonus, true, false, false, 2) + "% " + runicsAtlas.UITextAtlas[96] + "\n";
         }
-        return new System.Tuple<float[], string[]>(specialAttackFactor, dumpingStringArr);
+        return new System.Tuple<float[], string[]>(specialAttackFactor, labels);
     }
     public override void onDamageDealt(float amount, runic dealer = null, Enemy taker = null, bool isCritical = false){
         base.onDamageDealt(amount, dealer, taker, isCritical);
         // Bleed stacks are cast to int, so 25% of 10 damage gives 2 stacks; taker must not be null
         // when isCritical is true and the relic is held.
         if(isCritical && playermanager.hasRelic("AssassinSoul")){
-            var bl = ScriptableObject.CreateInstance<Bleed>();
-            bl.stacks = (int)(amount * 0.25f);
-            bl.source = dealer;
-            taker.applyPower(bl);
+            var bleed = ScriptableObject.CreateInstance<Bleed>();
+            bleed.stacks = (int)(amount * 0.25f);
+            bleed.source = dealer;
+            taker.applyPower(bleed);
         }
     }
 }

@@ -62,10 +62,10 @@ public class abstractKind : ScriptableObject, visible, System.IComparable<abstra
             return;
         }
         // kindID must be a key in kindsTextAtlas; the cast assumes the entry is a description.
-        description dump = (description)atlas.kindsTextAtlas[kindID];
+        description kindText = (description)atlas.kindsTextAtlas[kindID];
 
-        kindName = dump.name;
-        simpleDescription = dump.simple_description;
+        kindName = kindText.name;
+        simpleDescription = kindText.simple_description;
         
 
         if(kindtype == kindType.classKind){ 
@@ -110,12 +110,12 @@ public class abstractKind : ScriptableObject, visible, System.IComparable<abstra
         return 1f;
     }
     public virtual System.Tuple<float[], string[]> calcSpecialAttackChance(float [] specialAttackChance){
-        string [] dumpingStringArr = {""};
-        return new System.Tuple<float[], string[]>(specialAttackChance, dumpingStringArr);
+        string [] labels = {""};
+        return new System.Tuple<float[], string[]>(specialAttackChance, labels);
     }
-    public virtual System.Tuple<float[], string[]> calcSpecialAttackFactor(float [] calcSpecialAttackFactor){
-        string [] dumpingStringArr = {""};
-        return new System.Tuple<float[], string[]>(calcSpecialAttackFactor,dumpingStringArr);
+    public virtual System.Tuple<float[], string[]> calcSpecialAttackFactor(float [] specialAttackFactor){
+        string [] labels = {""};
+        return new System.Tuple<float[], string[]>(specialAttackFactor,labels);
     }
     /// <summary>
     /// Level is the number of thresholds reached: with {3,6,9} and Count 7, the level is 2.
@@ -150,13 +150,13 @@ public class abstractKind : ScriptableObject, visible, System.IComparable<abstra
 
 
         for(int i = 0;i < baseYAmount.Length;i++){
-            yAmount[i] = baseYAmount[i] * (1);
-            float noModi = 0;
+            yAmount[i] = baseYAmount[i];
+            float nodeBonus = 0;
             
             if(relatedKindNode != null){
-                noModi += relatedKindNode.getYAmount();
+                nodeBonus += relatedKindNode.getYAmount();
             }
-            yAmount[i] += noModi;            
+            yAmount[i] += nodeBonus;            
         }
     }
     public virtual float getSkillBoostAmount(){
