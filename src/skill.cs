@@ -265,10 +265,10 @@ public class skill : MonoBehaviour, visible
                 float power = minePower * 10 * playermanager.miningEfficiency;
 
                 
-                relicBonus b = playermanager.getRelic("Pickaxe");
-                if (b != null) { 
+                relicBonus pickaxe = playermanager.getRelic("Pickaxe");
+                if (pickaxe != null) { 
 
-                    power *= 1 + b.xAmount;
+                    power *= 1 + pickaxe.xAmount;
                 }
 
                 mineProgress += power;
@@ -345,24 +345,24 @@ public class skill : MonoBehaviour, visible
     /// </summary>
     public virtual void applyGridEffects(int magnitude) { 
         for (int i = 0; i < gridEffects.GetLength(0); i++) {
-            int[] re = new int[2] { gridEffects[i, 0], gridEffects[i, 1]};
-            int[] ogloc = new int[] {Owner.placedgrid.x, Owner.placedgrid.y };
-            int[] usedloc = utils.calculateEffectGrid(re, ogloc);
-            if (usedloc[0] != -1 && usedloc[1] != -1) {
-                applyStatsBonusToGrid(gamemanager.mapGrids[usedloc[0]][usedloc[1]],magnitude,re[0]);
-                applyTerrainEffectToGrid(gamemanager.mapGrids[usedloc[0]][usedloc[1]], magnitude);
+            int[] currentCoord = new int[2] { gridEffects[i, 0], gridEffects[i, 1]};
+            int[] playerCoord = new int[] {Owner.placedgrid.x, Owner.placedgrid.y };
+            int[] effectCoord = utils.calculateEffectGrid(currentCoord, playerCoord);
+            if (effectCoord[0] != -1 && effectCoord[1] != -1) {
+                applyStatsBonusToGrid(gamemanager.mapGrids[effectCoord[0]][effectCoord[1]],magnitude,currentCoord[0]);
+                applyTerrainEffectToGrid(gamemanager.mapGrids[effectCoord[0]][effectCoord[1]], magnitude);
 
                 if (magnitude == 1)
                 {
-                    gamemanager.mapGrids[usedloc[0]][usedloc[1]].tempSetGridColor(Color.blue, 1.0f);
+                    gamemanager.mapGrids[effectCoord[0]][effectCoord[1]].tempSetGridColor(Color.blue, 1.0f);
                 }
 
                 // The rune on the tile recomputes its stats so that the bonus just applied takes
                 // effect.
-                if (gamemanager.mapGrids[usedloc[0]][usedloc[1]].placedObject != null)
+                if (gamemanager.mapGrids[effectCoord[0]][effectCoord[1]].placedObject != null)
                 {
                     
-                    gamemanager.mapGrids[usedloc[0]][usedloc[1]].placedObject.resetBaseStats();
+                    gamemanager.mapGrids[effectCoord[0]][effectCoord[1]].placedObject.resetBaseStats();
                 }
             }
         
