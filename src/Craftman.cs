@@ -43,15 +43,15 @@ public class Craftman : abstractKind
         }
         // Merging can create new equivalent units, so the scan restarts after each merge and stops
         // only on a pass with no merge.
-        bool temp = true;
-        while(temp == true){
-            temp = false;
-            foreach(runic runic in playermanager.ownedRunics)
+        bool merged = true;
+        while(merged == true){
+            merged = false;
+            foreach(runic r in playermanager.ownedRunics)
             {
                 
-                temp = temp || playermanager.findEquivalents(runic);
-                if(temp){
-                    runic.resetStarsByStar();
+                merged = merged || playermanager.findEquivalents(r);
+                if(merged){
+                    r.resetStarsByStar();
                     break;
                 }
             }

@@ -36,10 +36,10 @@ public class EnderShot : skill
             return;
         }
         attackmodifier mod = Owner.getAttackModifier();
-        foreach (power p_ in runicsAtlas.negativePowers)
+        foreach (power negativePower in runicsAtlas.negativePowers)
         {
             // Deep copies give each attack its own power instances instead of the atlas entries.
-            power p = utils.DeepCopy(p_);
+            power p = utils.DeepCopy(negativePower);
             p.stacks = p.defaultStacks(Owner.attack);
             p.source = Owner;
             mod.powerApplied.Add(p);
@@ -53,9 +53,9 @@ public class EnderShot : skill
     public override void activate()
     {
         attackmodifier mod = Owner.getAttackModifier();
-        foreach (power p_ in runicsAtlas.negativePowers)
+        foreach (power negativePower in runicsAtlas.negativePowers)
         {
-            power p = utils.DeepCopy(p_);
+            power p = utils.DeepCopy(negativePower);
             p.stacks = p.defaultStacks(Owner.attack);
             p.source = Owner;
             mod.powerApplied.Add(p);

@@ -26,13 +26,13 @@ public class FireBreathe : skill
 
     public override void activate()
     {
-        float ATK = Owner.attack * damageBonus[level - 1];
+        float damage = Owner.attack * damageBonus[level - 1];
 
         attackmodifier mod = Owner.getAttackModifier();
         power p = ScriptableObject.CreateInstance<burn>();
-        // Burn stacks are a percentage of the skill damage. Attack 10 at level 1 gives ATK 40, so
+        // Burn stacks are a percentage of the skill damage. Attack 10 at level 1 gives damage 40, so
         // 15% gives 6 stacks.
-        p.stacks = (int)(xAmount[level - 1] / 100f * ATK);
+        p.stacks = (int)(xAmount[level - 1] / 100f * damage);
         p.source = Owner;
         mod.powerApplied.Add(p);
 
@@ -40,7 +40,7 @@ public class FireBreathe : skill
         // Raises grantee slot 5 to at least 5 and never lowers it.
         mod.specialAttackGrantee[5] = Mathf.Max(mod.specialAttackGrantee[5], 5f);
 
-        Owner.targetlessAttack(ATK, 5f, 0, mod, true, new bulletEffect(Color.red, 5f));
+        Owner.targetlessAttack(damage, 5f, 0, mod, true, new bulletEffect(Color.red, 5f));
 
         base.activate();
     }

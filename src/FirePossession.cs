@@ -37,11 +37,11 @@ public class FirePossession : skill
     public override List<power> getPowerInAttack()
     {
         List<power> tempPowerApplied = new List<power>();
-        power p_ = ScriptableObject.CreateInstance<burn>();
+        power burnPower = ScriptableObject.CreateInstance<burn>();
         // Burn stacks equal the owner's attack, truncated to an int.
-        p_.stacks = (int)(Owner.attack);
-        p_.source = Owner;
-        tempPowerApplied.Add(p_);
+        burnPower.stacks = (int)(Owner.attack);
+        burnPower.source = Owner;
+        tempPowerApplied.Add(burnPower);
 
         power p = ScriptableObject.CreateInstance<vulnerable>();
         p.stacks = (int)yAmount[level - 1];

@@ -20,11 +20,11 @@ public class Knight : abstractKind
         }
         // At level 2, damage is scaled by 0.6; with KnightSoul, each 50% roll repeats the scaling,
         // so the expected number of extra reductions is 1.
-        float xProb = (1 - xAmount[kindLevel - 1]);
-        amount *= xProb;
+        float damageFactor = (1 - xAmount[kindLevel - 1]);
+        amount *= damageFactor;
         if(playermanager.hasRelic("KnightSoul")){
             while(UnityEngine.Random.Range(0f,1f) < 0.5f){
-                amount *= xProb;
+                amount *= damageFactor;
             }
         }
         return amount;
