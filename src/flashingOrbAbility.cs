@@ -54,10 +54,10 @@ public class flashingOrbAbility : abstractAbility
             }
 
             if (gamemanager.playermanager.hasRelic("BeastAtlas")) {
-                power blead = ScriptableObject.CreateInstance<Bleed>();
+                power bleed = ScriptableObject.CreateInstance<Bleed>();
                 // Truncated to 15% of the damage: 400 damage gives 60 bleed stacks.
-                blead.stacks = (int)(damageToDeal * 0.15f);
-                powersToApply.Add(blead);
+                bleed.stacks = (int)(damageToDeal * 0.15f);
+                powersToApply.Add(bleed);
             }
 
             // Inactive orbs are skipped, even though their powers were already built.

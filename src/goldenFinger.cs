@@ -25,12 +25,12 @@ public class goldenFinger : abstractAbility
         }
 		// Returning before base.activate leaves the cooldown at 0, so activation is retried every
 		// second until an enemy is found.
-		List<Enemy> lowestHPEnemies =gamemanager.pickRandomEnemies(1, new Vector3(0, 0, 0), 1000, null, false);
-        if(lowestHPEnemies.Count ==0)
+		List<Enemy> targets =gamemanager.pickRandomEnemies(1, new Vector3(0, 0, 0), 1000, null, false);
+        if(targets.Count ==0)
         {
             return;
         }
-        if (lowestHPEnemies[0] == null) {
+        if (targets[0] == null) {
             return;
         }
 
@@ -44,7 +44,7 @@ public class goldenFinger : abstractAbility
         }
 
 		GameObject fingerBullet = Resources.Load("otherPrefabs/bullet") as GameObject;
-		fingerBullet.GetComponent<bullet>().target = lowestHPEnemies[0].gameObject;
+		fingerBullet.GetComponent<bullet>().target = targets[0].gameObject;
         fingerBullet.GetComponent<bullet>().setBulletEffect(fingerEffect);
 		fingerBullet.GetComponent<bullet>().setAttackModifier(fingerAttackModifier);
 		// No flat damage; the hit comes from percentageDamage.
@@ -60,8 +60,8 @@ public class goldenFinger : abstractAbility
         // With the special buff, the cooldown ticks twice a second while Golden Board's timer
         // runs. The cast expects that key to hold a goldenBoard.
         if (hasSpecialBuff) {
-            abstractAbility gB = gamemanager.playermanager.getAbility("Golden Board");
-            if (gB != null && ((goldenBoard)gB).timeRemaining > 0) {
+            abstractAbility board = gamemanager.playermanager.getAbility("Golden Board");
+            if (board != null && ((goldenBoard)board).timeRemaining > 0) {
                 doCoolDown(1f);
             }
         }
