@@ -9,8 +9,7 @@ public class AstralBody : skill
     {
         bulletSprite = Resources.Load("bulletEffects/bladeWind", typeof(Sprite)) as Sprite;
         // Arrays are indexed by level - 1, so level must be 1 to 4.
-        float[] xA = { 3, 4, 5, 6 }; //ability increased after this amount times of attack actions
-        xAmount = xA;
+        xAmount = new float[] { 3, 4, 5, 6 }; //ability increased after this amount times of attack actions
         base.Start();
     }
 

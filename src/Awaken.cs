@@ -8,10 +8,8 @@ public class Awaken : skill
     private void Awake()
     {
         bulletSprite = Resources.Load("bulletEffects/bladeWind", typeof(Sprite)) as Sprite;
-        float[] xA = { 50, 75, 100, 125 }; //increase buff effect by xx% after a round
-        xAmount = xA;
-        float[] yA = { 5, 10, 15, 20};   // converts % of x amount into focusing
-        yAmount = yA;
+        xAmount = new float[] { 50, 75, 100, 125 }; //increase buff effect by xx% after a round
+        yAmount = new float[] { 5, 10, 15, 20};   // converts % of x amount into focusing
         type = SkillTriggerType.passive;
         hasStatsBonus = true;
         // Fields are set first because Start reads them; Awake calls Start itself.

@@ -7,9 +7,8 @@ public class Beast : abstractKind
     {
         kindtype = kindType.raceKind;
         kindID = "Beast";
-        float[] mount = {1, 2, 3};
 
-        yAmount = mount;
+        yAmount = new float[]{1, 2, 3};
         
         threshold = new int[]{2,4,6};
 

@@ -9,11 +9,9 @@ public class Befall : skill
     {
         bulletSprite = Resources.Load("bulletEffects/arrow", typeof(Sprite)) as Sprite;
         //increase grantee[] by value, when a round ends, if enemy killed.
-        float[] sAG = { 0, 0, 0, 1, 0, 0 };
-        specialAttackGrantee = sAG;
-        float[] xA = { 2, 3, 4, 5};
+        specialAttackGrantee = new float[] { 0, 0, 0, 1, 0, 0 };
         //damage bonus.
-        xAmount = xA;
+        xAmount = new float[] { 2, 3, 4, 5};
         specialBulletSpeed = 10;
         Start();
         // Set after Start, so Start does not yet see this flag.

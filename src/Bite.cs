@@ -8,10 +8,8 @@ public class Bite : skill
     private void Start()
     {
         bulletSprite = Resources.Load("bulletEffects/claw_twisted", typeof(Sprite)) as Sprite;
-        float[] dB = { 1, 2, 3, 4 }; //attack damage bonus percentage
-        damageBonus = dB;
-        float[] xA = { 10, 15, 20, 25 };//bleed stacks 
-        xAmount = xA;
+        damageBonus = new float[] { 1, 2, 3, 4 }; //attack damage bonus percentage
+        xAmount = new float[] { 10, 15, 20, 25 };//bleed stacks
         specialBulletSpeed = 20;
         base.Start();
     }

@@ -13,8 +13,7 @@ public class Blessing : skill
         // xAmount and healAmount point to one array, so changing one changes both.
         xAmount = hAm;
         //converts healing amount of xAmount to bonus healing
-        float[] hB = {0.01f, 0.01f, 0.01f, 0.01f };
-        healBonus = hB;
+        healBonus = new float[] {0.01f, 0.01f, 0.01f, 0.01f };
         base.Start();
     }
 

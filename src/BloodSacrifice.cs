@@ -8,8 +8,7 @@ public class BloodSacrifice : skill
     private void Awake()
     {
         bulletSprite = Resources.Load("bulletEffects/slash", typeof(Sprite)) as Sprite;
-        float[] xA = { 4, 6, 8, 10 }; //xAmount default = 4 mine count: 4
-        xAmount = xA;
+        xAmount = new float[] { 4, 6, 8, 10 }; //xAmount default = 4 mine count: 4
         // Runs with level still at its default; setLevel resets minePower using level - 1.
         minePower = xAmount[level];
         Start();

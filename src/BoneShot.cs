@@ -8,10 +8,8 @@ public class BoneShot : skill
     void Start()
     {
         bulletSprite = Resources.Load("bulletEffects/arrow", typeof(Sprite)) as Sprite;
-        float[] dB = { 2, 3, 4, 5}; //damage dealt by attack multiplier to power bonus.
-        damageBonus = dB;
-        float[] xA = { 9, 11, 13, 15 }; //number of bullets fired.
-        xAmount = xA;
+        damageBonus = new float[] { 2, 3, 4, 5}; //damage dealt by attack multiplier to power bonus.
+        xAmount = new float[] { 9, 11, 13, 15 }; //number of bullets fired.
         specialBulletSpeed = 15;
         base.Start();
     }

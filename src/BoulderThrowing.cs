@@ -9,10 +9,8 @@ public class BoulderThrowing : skill
     {
         skillID = "BoulderThrowing";
         // Same -0.2 attack speed change at every level.
-        float[] xA = { -0.2f, -0.2f, -0.2f, -0.2f };
-        xAmount = xA;
-        float[] yA = { 4, 5, 6 , 7 };
-        yAmount = yA;
+        xAmount = new float[] { -0.2f, -0.2f, -0.2f, -0.2f };
+        yAmount = new float[] { 4, 5, 6 , 7 };
         type = SkillTriggerType.passive;
         hasStatsBonus = true;
         Start();

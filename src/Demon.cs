@@ -6,14 +6,12 @@ public class Demon : abstractKind
     {
         kindtype = kindType.raceKind;
         kindID = "Demon";
-        int[] tmp = {1}; 
 
-        threshold = tmp;
+        threshold = new int[]{1};
 
         
 
-        float[] tmp2 = {1.1f}; 
-        xAmount = tmp2;
+        xAmount = new float[]{1.1f};
 
         base.Awake();
 

@@ -16,11 +16,9 @@ public class Elemental : abstractKind
     {
         kindtype = kindType.raceKind;
         kindID = "Elemental";
-        int[] tmp = {3,6,9};
-        threshold = tmp;
+        threshold = new int[]{3,6,9};
         
-        float[] tmp2 = {2,3,4};
-        xAmount = tmp2;
+        xAmount = new float[]{2,3,4};
 
         base.Awake();
     }

@@ -4,10 +4,8 @@ public class Human : abstractKind
 {
     protected void Awake()
     {
-        int[] tmp = {3, 6, 8};
-        threshold = tmp;
-        float[] tmp2 = {1, 2, 3};
-        yAmount = tmp2;
+        threshold = new int[]{3, 6, 8};
+        yAmount = new float[]{1, 2, 3};
         
         kindtype = kindType.raceKind;
         kindID = "Human";

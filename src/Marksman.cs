@@ -5,10 +5,8 @@ public class Marksman : abstractKind
     protected void Awake()
     {
         kindID = "Marksman";
-        float[] ymount = {0.3f, 0.6f, 1f};
-        float[] xmount = {0.4f, 0.8f, 1.2f};
-        xAmount = xmount;
-        yAmount = ymount;
+        xAmount = new float[]{0.4f, 0.8f, 1.2f};
+        yAmount = new float[]{0.3f, 0.6f, 1f};
         threshold = new int[]{3,5,7};
         
         xDescriptionMult = 100f;

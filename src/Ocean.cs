@@ -8,8 +8,7 @@ public class Ocean : abstractKind
         yAmount = new float[]{1,2,3};
         kindtype = kindType.raceKind;
         kindID = "Ocean";
-        int[] tmp = {2,4,6};
-        threshold = tmp;
+        threshold = new int[]{2,4,6};
         base.Awake();
     }
 

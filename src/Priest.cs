@@ -6,8 +6,7 @@ public class Priest : abstractKind
     {
         kindID = "Priest";
         xAmount = new float[]{2, 3, 4};
-        int[] tmp = {2,3,4};
-        threshold = tmp;
+        threshold = new int[]{2,3,4};
         
         base.Awake();
     }

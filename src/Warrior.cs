@@ -5,10 +5,8 @@ public class Warrior : abstractKind
     protected void Awake()
     {
         kindID = "Warrior";
-        float[] mount = {3, 6, 12};
-        xAmount = mount;
-        float[] ymount = {0.3f, 0.45f, 0.6f};
-        yAmount = ymount;
+        xAmount = new float[]{3, 6, 12};
+        yAmount = new float[]{0.3f, 0.45f, 0.6f};
         threshold = new int[]{3,5,7};
 
         yDescriptionMult = 100f;

@@ -17,8 +17,7 @@ public class torch : skill
     private void Start()
     {
         xAmount = new float[] { 5, 10, 15, 20 };
-        float[] a = { 0.2f, 0.3f, 0.4f, 0.5f };
-        damageBonus = a;
+        damageBonus = new float[] { 0.2f, 0.3f, 0.4f, 0.5f };
 
         base.Start();
 
