@@ -8,8 +8,7 @@ public class RageFire : skill
     {
         // Start fills the per-level tables before base.Start runs.
         bulletSprite = Resources.Load("bulletEffects/magic", typeof(Sprite)) as Sprite;
-        float[] damageBonusCopy = { 1, 1.5f, 2, 2.5f };
-        damageBonus = damageBonusCopy;
+        damageBonus = new float[] { 1, 1.5f, 2, 2.5f };
         base.Start();
     }
 

@@ -8,8 +8,7 @@ public class RapidShot : skill
     void Start()
     {
         bulletSprite = Resources.Load("bulletEffects/arrow", typeof(Sprite)) as Sprite;
-        float[] damageBonusCopy = { 4, 5, 6, 7 };
-        damageBonus = damageBonusCopy;
+        damageBonus = new float[] { 4, 5, 6, 7 };
         specialBulletSpeed = 30;
         base.Start();
     }

@@ -8,8 +8,7 @@ public class SealedSun : skill
     void Start()
     {
         bulletSprite = Resources.Load("bulletEffects/magic", typeof(Sprite)) as Sprite;
-        float[] damageBonusCopy = { 2, 3, 4, 5 };
-        damageBonus = damageBonusCopy;
+        damageBonus = new float[] { 2, 3, 4, 5 };
         xAmount = new float[] {5, 5, 5, 5 };
         specialBulletSpeed = 30;
         base.Start();

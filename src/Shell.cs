@@ -7,8 +7,7 @@ public class Shell : skill
     // Start is called before the first frame update
     void Start()
     {
-        float[] xAmountCopy = new float[] {50, 60, 70, 80 };
-        xAmount = xAmountCopy ;
+        xAmount = new float[] {50, 60, 70, 80 };
         base.Start();
     }
     

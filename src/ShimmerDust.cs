@@ -7,8 +7,7 @@ public class ShimmerDust : skill
     // Start is called before the first frame update
     void Start()
     {
-        float[] damageBonusCopy = { 0.2f, 0.3f, 0.4f, 0.5f };
-        damageBonus = damageBonusCopy;
+        damageBonus = new float[] { 0.2f, 0.3f, 0.4f, 0.5f };
         xAmount = new float[] { 1f, 2f, 3f, 4f };
         specialBulletSpeed = 20;
         base.Start();

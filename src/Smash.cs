@@ -8,10 +8,8 @@ public class Smash : skill
     void Start()
     {
         bulletSprite = Resources.Load("bulletEffects/bladeWind", typeof(Sprite)) as Sprite;
-        float[] damageBonusCopy = { 4, 5, 6, 7 };
-        damageBonus = damageBonusCopy;
-        float[] xAmountCopy = { 3, 4, 5, 6 };
-        xAmount = xAmountCopy;
+        damageBonus = new float[] { 4, 5, 6, 7 };
+        xAmount = new float[] { 3, 4, 5, 6 };
         specialBulletSpeed = 30;
         base.Start();
     }

@@ -7,11 +7,9 @@ public class SpiritForge : skill
     // Start is called before the first frame update
     void Start()
     {
-        float[] xAmountCopy = new float[] { 30, 35, 40, 45 };
-        xAmount = xAmountCopy ;
+        xAmount = new float[] { 30, 35, 40, 45 };
         // The offsets affect only the cells directly left and right of this unit.
-        int[,] gridEffectsCopy = { { 1, 0 }, { -1, 0 } };
-        gridEffects = gridEffectsCopy;
+        gridEffects = new int[,] { { 1, 0 }, { -1, 0 } };
         base.Start();
     }
     

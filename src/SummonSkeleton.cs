@@ -9,12 +9,9 @@ public class SummonSkeleton : skill
     // Start is called before the first frame update
     void Start()
     {
-        float[] damageBonusCopy = { 1f, 1.2f, 1.4f, 1.6f };
-        damageBonus = damageBonusCopy;
-        float[] healBonusCopy = { 1f, 2f, 3f, 4f };
-        healBonus = healBonusCopy;
-        float[] xAmountCopy = { 1, 2, 3, 4 };
-        xAmount = xAmountCopy;
+        damageBonus = new float[] { 1f, 1.2f, 1.4f, 1.6f };
+        healBonus = new float[] { 1f, 2f, 3f, 4f };
+        xAmount = new float[] { 1, 2, 3, 4 };
         base.Start();
     }
     

@@ -7,8 +7,7 @@ public class TheMist : skill
     // Start is called before the first frame update
     void Start()
     {
-        float[] xAmountCopy = new float[] { 0.25f, 0.5f, 0.75f, 1f };
-        xAmount = xAmountCopy ;
+        xAmount = new float[] { 0.25f, 0.5f, 0.75f, 1f };
         base.Start();
     }
     

@@ -7,12 +7,9 @@ public class WebBuilding : skill
     // Start is called before the first frame update
     void Start()
     {
-        float[] damageBonusCopy = { 3,4,5,6};
-        damageBonus = damageBonusCopy;
-        float[] xAmountCopy = { 3, 6, 9, 12 };
-        xAmount = xAmountCopy;
-        float[] yAmountCopy = { 25, 30, 35, 40 };
-        yAmount = yAmountCopy;
+        damageBonus = new float[] { 3,4,5,6};
+        xAmount = new float[] { 3, 6, 9, 12 };
+        yAmount = new float[] { 25, 30, 35, 40 };
         base.Start();
     }
     

@@ -8,8 +8,7 @@ public class WhirlWind : skill
     void Start()
     {
         bulletSprite = Resources.Load("bulletEffects/bladeWind", typeof(Sprite)) as Sprite;
-        float[] damageBonusCopy = { 2, 3, 4, 5 };
-        damageBonus = damageBonusCopy;
+        damageBonus = new float[] { 2, 3, 4, 5 };
         xAmount = new float[] { 4, 5, 6, 7 };
         specialBulletSpeed = 30;
         base.Start();

@@ -7,13 +7,10 @@ public class WindRider : skill
     // Start is called before the first frame update
     void Start()
     {
-        float[] xAmountCopy = new float[] { 30, 35, 40, 45 };
-        xAmount = xAmountCopy ;
-        float[] yAmountCopy = new float[] { 20, 25, 30, 35 };
-        yAmount = yAmountCopy ;
+        xAmount = new float[] { 30, 35, 40, 45 };
+        yAmount = new float[] { 20, 25, 30, 35 };
         // All eight neighbours plus the unit's own cell.
-        int[,] gridEffectsCopy = { { 1, 0 }, { -1, 0 }, { 1, 1 }, { -1, -1 }, { 0, 1 }, { 0, -1 }, { 1, -1 }, { -1, 1 }, { 0, 0 } };
-        gridEffects = gridEffectsCopy;
+        gridEffects = new int[,] { { 1, 0 }, { -1, 0 }, { 1, 1 }, { -1, -1 }, { 0, 1 }, { 0, -1 }, { 1, -1 }, { -1, 1 }, { 0, 0 } };
         base.Start();
     }
     

@@ -7,8 +7,7 @@ public class WorldFavour : skill
     // Start is called before the first frame update
     void Start()
     {
-        int[,] gridEffectsCopy = { { 1, 0 }, { -1, 0 }, { 1, 1 }, { -1, -1 }, { 0, 1 }, { 0, -1 }, { 1, -1 }, { -1, 1 }, { 0, 0 } };
-        gridEffects = gridEffectsCopy;
+        gridEffects = new int[,] { { 1, 0 }, { -1, 0 }, { 1, 1 }, { -1, -1 }, { 0, 1 }, { 0, -1 }, { 1, -1 }, { -1, 1 }, { 0, 0 } };
         base.Start();
     }
     

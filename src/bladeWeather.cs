@@ -8,8 +8,7 @@ public class bladeWeather : skill
     void Start()
     {
         bulletSprite = Resources.Load("bulletEffects/blade", typeof(Sprite)) as Sprite;
-        float[] damageBonusCopy = { 0.06f, 0.09f, 0.12f, 0.15f };
-        damageBonus = damageBonusCopy;
+        damageBonus = new float[] { 0.06f, 0.09f, 0.12f, 0.15f };
         xAmount = new float[] { 1, 2, 4, 8 };
         yAmount = new float[] { 1, 1, 2, 2 };
         specialBulletSpeed = 10;
