@@ -22,15 +22,15 @@ public class BoulderThrowing : skill
         float totalSkillBonus = Owner.getSkillBoost();
         // Thresholds add 1 each, and above the third the total is set to 10. E.g. level 1 past two
         // thresholds gives 4+2 = 6.
-        if (totalSkillBonus > Elemental.vitalityBuffThresholds[0])
+        if (totalSkillBonus > Elemental.vitalityBuffThresholds[(int)buffLevel.LOW])
         {
             extraStrGrantee += 1;
         }
-        if (totalSkillBonus > Elemental.vitalityBuffThresholds[1])
+        if (totalSkillBonus > Elemental.vitalityBuffThresholds[(int)buffLevel.MEDIUM])
         {
             extraStrGrantee += 1;
         }
-        if (totalSkillBonus > Elemental.vitalityBuffThresholds[2])
+        if (totalSkillBonus > Elemental.vitalityBuffThresholds[(int)buffLevel.MAX])
         {
             extraStrGrantee = 10;
         }

@@ -27,15 +27,15 @@ public class BrilliantLight : skill
         // Each vitality threshold passed adds blind stacks: +1, +1, then +2. Level 2 (3 stacks)
         // above all three thresholds gives 7.
         float vitality = Owner.getSkillBoost();
-        if (vitality > Elemental.vitalityBuffThresholds[0])
+        if (vitality > Elemental.vitalityBuffThresholds[(int)buffLevel.LOW])
         {
             p.stacks += 1;
         }
-        if (vitality > Elemental.vitalityBuffThresholds[1])
+        if (vitality > Elemental.vitalityBuffThresholds[(int)buffLevel.MEDIUM])
         {
             p.stacks += 1;
         }
-        if (vitality > Elemental.vitalityBuffThresholds[2])
+        if (vitality > Elemental.vitalityBuffThresholds[(int)buffLevel.MAX])
         {
             p.stacks += 2;
         }

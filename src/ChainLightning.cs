@@ -34,15 +34,15 @@ public class ChainLightning : skill
         // adds 8 to grantee slot 2.
         int amount = (int)xAmount[this.level - 1];
         float vitality = Owner.getSkillBoost();
-        if (vitality > Elemental.vitalityBuffThresholds[0])
+        if (vitality > Elemental.vitalityBuffThresholds[(int)buffLevel.LOW])
         {
             amount += 1;
         }
-        if (vitality > Elemental.vitalityBuffThresholds[1])
+        if (vitality > Elemental.vitalityBuffThresholds[(int)buffLevel.MEDIUM])
         {
             amount += 1;
         }
-        if (vitality > Elemental.vitalityBuffThresholds[2])
+        if (vitality > Elemental.vitalityBuffThresholds[(int)buffLevel.MAX])
         {
             amount += 2;
         }

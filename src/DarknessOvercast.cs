@@ -26,16 +26,16 @@ public class DarknessOvercast : skill
         p.stacks = (int)xAmount[this.level - 1];
 
         float vitality = Owner.getSkillBoost();
-        if (vitality > Elemental.vitalityBuffThresholds[0])
+        if (vitality > Elemental.vitalityBuffThresholds[(int)buffLevel.LOW])
         {
             p.stacks += 1;
         }
-        if (vitality > Elemental.vitalityBuffThresholds[1])
+        if (vitality > Elemental.vitalityBuffThresholds[(int)buffLevel.MEDIUM])
         {
             p.stacks += 1;
         }
         // Doubling comes after the additions. Level 4: 16 + 1 + 1 = 18, doubled to 36.
-        if (vitality > Elemental.vitalityBuffThresholds[2])
+        if (vitality > Elemental.vitalityBuffThresholds[(int)buffLevel.MAX])
         {
             p.stacks *= 2;
         }

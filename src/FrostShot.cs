@@ -29,15 +29,15 @@ public class FrostShot : skill
         // Vitality adds freeze stacks of +3, +4, then +5. Level 1 above all three thresholds gives
         // 10 + 12 = 22.
         float vitality = Owner.getSkillBoost();
-        if (vitality > Elemental.vitalityBuffThresholds[0])
+        if (vitality > Elemental.vitalityBuffThresholds[(int)buffLevel.LOW])
         {
             p.stacks += 3;
         }
-        if (vitality > Elemental.vitalityBuffThresholds[1])
+        if (vitality > Elemental.vitalityBuffThresholds[(int)buffLevel.MEDIUM])
         {
             p.stacks += 4;
         }
-        if (vitality > Elemental.vitalityBuffThresholds[2])
+        if (vitality > Elemental.vitalityBuffThresholds[(int)buffLevel.MAX])
         {
             p.stacks += 5;
         }
