@@ -30,7 +30,7 @@ public class BreathOfDestruction : skill
     {
         // Adds this level's value to slot 4 of the attack grantees on every attack, e.g. level 2
         // adds 1.5. The four entries map to levels 1–4 through level - 1.
-        modifier.specialAttackGrantee[4] += xAmount[level - 1];
+        modifier.specialAttackGrantee[(int)SpecialAttackGranteeIndex.SPLASH] += xAmount[level - 1];
 
         return modifier;
     }

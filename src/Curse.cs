@@ -40,7 +40,7 @@ public class Curse : skill
             active = true;
         }
         // Raises grantee slot 4 to at least 2 and never lowers a higher value.
-        mod.specialAttackGrantee[4] = Mathf.Max(mod.specialAttackGrantee[4], 2);
+        mod.specialAttackGrantee[(int)SpecialAttackGranteeIndex.SPLASH] = Mathf.Max(mod.specialAttackGrantee[(int)SpecialAttackGranteeIndex.SPLASH], 2);
 
         if (Owner.attackAction(Owner.attack * damageBonus[level - 1], mod, null, true, false, true, new bulletEffect(Color.red, 10f)))
         {
