@@ -20,18 +20,18 @@ public class WorldFavour : skill
     {
         for (int i = 0; i < gridEffects.GetLength(0); i++)
         {
-            int[] currentEffectedGrid = { gridEffects[i, 0], gridEffects[i, 1] };
+            int[] currentCoord = { gridEffects[i, 0], gridEffects[i, 1] };
             // Recomputed on every pass, though the owner's cell does not change inside the loop.
-            int[] currentGrid = { Owner.placedgrid.x, Owner.placedgrid.y};
-            int[] currentEffectOnGrid = utils.calculateEffectGrid(currentEffectedGrid, currentGrid);
+            int[] playerCoord = { Owner.placedgrid.x, Owner.placedgrid.y};
+            int[] effectCoord = utils.calculateEffectGrid(currentCoord, playerCoord);
             // A -1 in either coordinate means the offset falls outside the map.
-            if (currentEffectOnGrid[0] != -1 && currentEffectOnGrid[1] != -1)
+            if (effectCoord[0] != -1 && effectCoord[1] != -1)
             {
-                //currentGrid is valid
-                if (gamemanager.mapGrids[currentEffectOnGrid[0]][currentEffectOnGrid[1]].placedObject != null && gamemanager.mapGrids[currentEffectOnGrid[0]][currentEffectOnGrid[1]].placedObject is runic)
+                //effectCoord is valid
+                if (gamemanager.mapGrids[effectCoord[0]][effectCoord[1]].placedObject != null && gamemanager.mapGrids[effectCoord[0]][effectCoord[1]].placedObject is runic)
                 {
                     //Apply the powers onto stuff
-                    runic r = (runic)gamemanager.mapGrids[currentEffectOnGrid[0]][currentEffectOnGrid[1]].placedObject;
+                    runic r = (runic)gamemanager.mapGrids[effectCoord[0]][effectCoord[1]].placedObject;
                     // Each positive power is deep-copied so every runic gets its own instance.
                     foreach (power p in runicsAtlas.positivePowers)
                     {
