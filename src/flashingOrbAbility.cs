@@ -47,8 +47,7 @@ public class flashingOrbAbility : abstractAbility
             List<power> powersToApply = new List<power>();
 
             if (hasSpecialBuff) {
-                power stun = null;
-                stun = ScriptableObject.CreateInstance<stun>();
+                power stun = ScriptableObject.CreateInstance<stun>();
                 stun.stacks = 1;
                 powersToApply.Add(stun);
             }
