@@ -9,10 +9,8 @@ public class BoulderThrowing : skill
     {
         skillID = "BoulderThrowing";
         // Same -0.2 attack speed change at every level.
-        float[] xA = { -0.2f, -0.2f, -0.2f, -0.2f };
-        xAmount = xA;
-        float[] yA = { 4, 5, 6 , 7 };
-        yAmount = yA;
+        xAmount = new float[] { -0.2f, -0.2f, -0.2f, -0.2f };
+        yAmount = new float[] { 4, 5, 6 , 7 };
         type = SkillTriggerType.passive;
         hasStatsBonus = true;
         Start();
@@ -24,15 +22,15 @@ public class BoulderThrowing : skill
         float totalSkillBonus = Owner.getSkillBoost();
         // Thresholds add 1 each, and above the third the total is set to 10. E.g. level 1 past two
         // thresholds gives 4+2 = 6.
-        if (totalSkillBonus > Elemental.vitalityBuffThresholds[0])
+        if (totalSkillBonus > Elemental.vitalityBuffThresholds[(int)buffLevel.LOW])
         {
             extraStrGrantee += 1;
         }
-        if (totalSkillBonus > Elemental.vitalityBuffThresholds[1])
+        if (totalSkillBonus > Elemental.vitalityBuffThresholds[(int)buffLevel.MEDIUM])
         {
             extraStrGrantee += 1;
         }
-        if (totalSkillBonus > Elemental.vitalityBuffThresholds[2])
+        if (totalSkillBonus > Elemental.vitalityBuffThresholds[(int)buffLevel.MAX])
         {
             extraStrGrantee = 10;
         }

@@ -47,17 +47,16 @@ public class flashingOrbAbility : abstractAbility
             List<power> powersToApply = new List<power>();
 
             if (hasSpecialBuff) {
-                power stun = null;
-                stun = ScriptableObject.CreateInstance<stun>();
+                power stun = ScriptableObject.CreateInstance<stun>();
                 stun.stacks = 1;
                 powersToApply.Add(stun);
             }
 
             if (gamemanager.playermanager.hasRelic("BeastAtlas")) {
-                power blead = ScriptableObject.CreateInstance<Bleed>();
+                power bleed = ScriptableObject.CreateInstance<Bleed>();
                 // Truncated to 15% of the damage: 400 damage gives 60 bleed stacks.
-                blead.stacks = (int)(damageToDeal * 0.15f);
-                powersToApply.Add(blead);
+                bleed.stacks = (int)(damageToDeal * 0.15f);
+                powersToApply.Add(bleed);
             }
 
             // Inactive orbs are skipped, even though their powers were already built.
