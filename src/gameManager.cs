@@ -62,7 +62,7 @@ public class gameManager : MonoBehaviour
     public runic runic;
 
     float longPressSecs = 2f;
-    float longPressSecsAlready = 2f;
+    float longPressSecsLeft = 2f;
 
     public static string selectedLanguage = "CNS";
     public Dropdown[] languageChangingDD;
@@ -341,21 +341,21 @@ public class gameManager : MonoBehaviour
 
     public void fHold()
     {
-        longPressSecsAlready -= Time.unscaledDeltaTime;
+        longPressSecsLeft -= Time.unscaledDeltaTime;
         // Holding F for more than 0.4 s shows the hold indicator. Once the countdown passes zero,
         // XP is bought every frame, scaled by the time held and the player level, until fUp resets
         // the countdown.
-        if (longPressSecs - longPressSecsAlready > 0.4f)
+        if (longPressSecs - longPressSecsLeft > 0.4f)
         {
            
-            ui.onFLongHold(longPressSecs - longPressSecsAlready, longPressSecs);
+            ui.onFLongHold(longPressSecs - longPressSecsLeft, longPressSecs);
             
         }
-        if (longPressSecsAlready < 0f)
+        if (longPressSecsLeft < 0f)
         {
 
 
-            playermanager.buyXP((longPressSecs - longPressSecsAlready) * playermanager.playerLevel);
+            playermanager.buyXP((longPressSecs - longPressSecsLeft) * playermanager.playerLevel);
            
         }
     }
@@ -368,7 +368,7 @@ public class gameManager : MonoBehaviour
             playermanager.buyXP(4f);
         }
      
-        longPressSecsAlready = longPressSecs;
+        longPressSecsLeft = longPressSecs;
         ui.onFLongHold(0f, longPressSecs);
     }
 
@@ -637,17 +637,17 @@ public class gameManager : MonoBehaviour
             {
                 // One index from 0–17: 0–8 apply a class kind and 9–17 a race kind, so kindsIDs
                 // must hold at least 18 entries in that order.
-                int i = UnityEngine.Random.Range(0, 18);
+                int kindIndex = UnityEngine.Random.Range(0, 18);
 
-                if (i < 9)
+                if (kindIndex < 9)
                 {
-                    bg.kindApplied = theAtlas.kindsIDs[i];
+                    bg.kindApplied = theAtlas.kindsIDs[kindIndex];
                     bg.kindAppliedType = kindType.classKind;
 
                 }
                 else
                 {
-                    bg.kindApplied = theAtlas.kindsIDs[i];
+                    bg.kindApplied = theAtlas.kindsIDs[kindIndex];
                     bg.kindAppliedType = kindType.raceKind;
 
                 }
@@ -969,9 +969,9 @@ public class gameManager : MonoBehaviour
 
         }
 
-        int Number = UnityEngine.Random.Range(0, spoilsPool.Count);
+        int index = UnityEngine.Random.Range(0, spoilsPool.Count);
         //store the random chosen one
-        spoilData toReceive = spoilsPool[Number];
+        spoilData toReceive = spoilsPool[index];
         if (spoilLevel < 0)
         {
             spoilLevel = calcSpoilByDifficulty();
@@ -1211,10 +1211,10 @@ public class gameManager : MonoBehaviour
             int N = enemiesInRange.Count;
             foreach (Enemy e in enemiesInRange)
             {
-                double randomNumbers = UnityEngine.Random.Range(0f, 1f);
+                double roll = UnityEngine.Random.Range(0f, 1f);
                 float probability = (float)n / (float)N;
                 
-                if (randomNumbers < probability)
+                if (roll < probability)
                 {
                     result.Add(e);
                     n -= 1;
@@ -1367,14 +1367,14 @@ public class gameManager : MonoBehaviour
                 // Random.Range with ints excludes the upper bound, hence the +1. The result tier
                 // lies between the lower and higher input tier plus one. Two tier-2 inputs always
                 // give tier 3, and tiers 1 and 3 give tier 2, 3 or 4.
-                int numOftier = 1 + UnityEngine.Random.Range(Mathf.Min(((runic)gridObjects[0]).tier, ((runic)gridObjects[1]).tier), Mathf.Max(((runic)gridObjects[0]).tier, ((runic)gridObjects[1]).tier) + 1);
+                int resultTier = 1 + UnityEngine.Random.Range(Mathf.Min(((runic)gridObjects[0]).tier, ((runic)gridObjects[1]).tier), Mathf.Max(((runic)gridObjects[0]).tier, ((runic)gridObjects[1]).tier) + 1);
 
 
                 // Library lists are indexed from zero by tier, so tier t uses runicLibraryByTier[t
                 // - 1].
-                int numOfRunics = theAtlas.runicLibraryByTier[numOftier - 1].Count;
+                int numOfRunics = theAtlas.runicLibraryByTier[resultTier - 1].Count;
                 int indexOfRunics = UnityEngine.Random.Range(0, numOfRunics);
-                runicData runicToBuild = theAtlas.runicLibraryByTier[numOftier - 1][indexOfRunics];
+                runicData runicToBuild = theAtlas.runicLibraryByTier[resultTier - 1][indexOfRunics];
 
 
 
@@ -1408,15 +1408,15 @@ public class gameManager : MonoBehaviour
             && gridObjects[2] is runic)
             {
 
-                List<string> idA = new List<string>();
-                idA.Add(((runic)gridObjects[0]).runicID);
-                idA.Add(((runic)gridObjects[1]).runicID);
-                idA.Add(((runic)gridObjects[2]).runicID);
+                List<string> ingredientIDs = new List<string>();
+                ingredientIDs.Add(((runic)gridObjects[0]).runicID);
+                ingredientIDs.Add(((runic)gridObjects[1]).runicID);
+                ingredientIDs.Add(((runic)gridObjects[2]).runicID);
 
                 // Sorting makes the match independent of the order the three runics sit in the
                 // crafting grids; the recipe lists are compared position by position against this
                 // sorted list.
-                idA.Sort();
+                ingredientIDs.Sort();
 
                 bool canBuild = false;
 
@@ -1437,7 +1437,7 @@ public class gameManager : MonoBehaviour
 
                             // Any position that differs clears canBuild for this recipe; one
                             // mismatch is enough.
-                            if (recipe[k] != idA[k])
+                            if (recipe[k] != ingredientIDs[k])
                             {
                                 canBuild = false;
 
@@ -1489,13 +1489,13 @@ public class gameManager : MonoBehaviour
             {
                 if (resultingGrids.placedObject is runic)
                 {
-                    foreach (placeableObject go in gridObjects)
+                    foreach (placeableObject ingredient in gridObjects)
                     {
-                        if (go is runic)
+                        if (ingredient is runic)
                         {
                             // Each runic in the crafting grids gives all of its experience plus a
                             // flat 10 to the runic in the result slot.
-                            resultingGrids.placedObject.GetComponent<runic>().absorbXP((runic)go, 1.0f, true);
+                            resultingGrids.placedObject.GetComponent<runic>().absorbXP((runic)ingredient, 1.0f, true);
                             resultingGrids.placedObject.GetComponent<runic>().gainXP(10);
                         }
                     }
@@ -1571,8 +1571,8 @@ public class gameManager : MonoBehaviour
 
     public bool decideIfHasSpoil()
     {
-        float RollPercentile = Random.Range(0f, 100f);
-        if (playermanager.spoilsDropRate > RollPercentile)
+        float roll = Random.Range(0f, 100f);
+        if (playermanager.spoilsDropRate > roll)
         {
             return true;
         }
@@ -1649,8 +1649,8 @@ public class gameManager : MonoBehaviour
 
                     int numOfBonuses = theAtlas.bonusPoolByTier[chosenTier - 1].Count;
                     int indexOfBonus = 0;
-                    Bonus bno = theAtlas.bonusPoolByTier[chosenTier - 1][indexOfBonus];
-                    bool repeatedShop = true;
+                    Bonus candidate = theAtlas.bonusPoolByTier[chosenTier - 1][indexOfBonus];
+                    bool isDuplicate = true;
 
                     // A tier whose every entry is an owned relic or an offered choice ends the
                     // choices here, so fewer are offered.
@@ -1661,34 +1661,34 @@ public class gameManager : MonoBehaviour
 
                     // Draws are repeated until the bonus is not a duplicate of an offered choice
                     // and not an owned relic; the check above leaves at least one such entry.
-                    while (repeatedShop)
+                    while (isDuplicate)
                     {
                         indexOfBonus = UnityEngine.Random.Range(0, numOfBonuses);
-                        bno = theAtlas.bonusPoolByTier[chosenTier - 1][indexOfBonus];
+                        candidate = theAtlas.bonusPoolByTier[chosenTier - 1][indexOfBonus];
 
-                        repeatedShop = false;
+                        isDuplicate = false;
 
-                        bno.randomDecide();
+                        candidate.randomDecide();
 
                         foreach (Bonus bn in avaliableBonuses)
                         {
 
-                            if (bn.id == bno.id && bn.otherCompareable == bno.otherCompareable)
+                            if (bn.id == candidate.id && bn.otherCompareable == candidate.otherCompareable)
                             {
-                                repeatedShop = true;
+                                isDuplicate = true;
 
                             }
 
                         }
-                        if (playermanager.hasRelic(bno.id))
+                        if (playermanager.hasRelic(candidate.id))
                         {
-                            repeatedShop = true;
+                            isDuplicate = true;
                         }
 
 
 
                     }
-                    avaliableBonuses.Add(bno);
+                    avaliableBonuses.Add(candidate);
 
 
                 }
@@ -1910,14 +1910,14 @@ public class gameManager : MonoBehaviour
 
     public void refreshLanguageDD(bool changeCurrVal = true)
     {
-        int toChange;
+        int languageIndex;
         if (languageIndexMap.ContainsKey(selectedLanguage))
         {
-            toChange = languageIndexMap[selectedLanguage];
+            languageIndex = languageIndexMap[selectedLanguage];
         }
         else
         {
-            toChange = 0;
+            languageIndex = 0;
         }
         // refresh all dropdowns
         foreach (Dropdown d in languageChangingDD)
@@ -1925,14 +1925,14 @@ public class gameManager : MonoBehaviour
             // Detach the listener while setting the value so that syncing every dropdown does not
             // fire changeLanguage again and reload all texts and libraries for each dropdown; the
             // saved listener is put back afterwards.
-            Dropdown.DropdownEvent x = d.onValueChanged;
+            Dropdown.DropdownEvent savedListener = d.onValueChanged;
             d.onValueChanged = new Dropdown.DropdownEvent();
             if (changeCurrVal)
             {
-                d.value = toChange;
+                d.value = languageIndex;
             }
 
-            d.onValueChanged = x;
+            d.onValueChanged = savedListener;
         }
 
     }
