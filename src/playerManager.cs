@@ -210,7 +210,7 @@ public class playerManager : MonoBehaviour
 		// Waits briefly before loading, so that scene objects this depends on have finished their
 		// own Start.
 		yield return new WaitForSeconds(time);
-        loadPlyaerData();
+        loadPlayerData();
 		ownedTechTree.gameObject.SetActive(false);
         reInitializePlayer();
 		if (!gm.hasRunePageInitialized) {
@@ -323,13 +323,13 @@ public class playerManager : MonoBehaviour
         // key would make Add throw.
         Hashtable ht = new Hashtable();
         activatedKindCount = 0;
-        foreach (string bns in kindsList.Keys) {
-            ((abstractKind)kindsList[bns]).calculateKindLevel();
-            allkinds.Add((abstractKind)kindsList[bns]);
-            if (((abstractKind)kindsList[bns]).activated()) {
+        foreach (string kindID in kindsList.Keys) {
+            ((abstractKind)kindsList[kindID]).calculateKindLevel();
+            allkinds.Add((abstractKind)kindsList[kindID]);
+            if (((abstractKind)kindsList[kindID]).activated()) {
                 activatedKindCount++;
             }
-            AbilityBonusData abd = ((abstractKind)kindsList[bns]).getCorrespondingAbilityData();
+            AbilityBonusData abd = ((abstractKind)kindsList[kindID]).getCorrespondingAbilityData();
             if (abd != null) {
                 ht.Add(abd.abilityKey, abd);
             }
@@ -347,8 +347,8 @@ public class playerManager : MonoBehaviour
         // Starts from a copy of the base each time, so repeated calls do not stack earlier kind
         // bonuses.
         globalStatsFromKind = (float[])baseGlobalStatsFromKind.Clone();
-        foreach (string bns in kindsList.Keys) {
-            abstractKind currKind = (abstractKind)kindsList[bns];
+        foreach (string kindID in kindsList.Keys) {
+            abstractKind currKind = (abstractKind)kindsList[kindID];
             tempOverHeal = currKind.calculateOverhealAmount(tempOverHeal);
             if(currKind.getCorrespondingAbilityData() != null) {
                 allAbilityBonusData.Add(currKind.getCorrespondingAbilityData());
@@ -410,8 +410,8 @@ public class playerManager : MonoBehaviour
         } else	{
             // Seconds since the Unix epoch in UTC. This is the clock for both idle collectors
             // below and it is saved across sessions.
-            System.TimeSpan diff = System.DateTime.UtcNow - new System.DateTime(1970, 1, 1, 0, 0, 0);
-            currTime = System.Convert.ToInt64(diff.TotalSeconds);
+            System.TimeSpan sinceEpoch = System.DateTime.UtcNow - new System.DateTime(1970, 1, 1, 0, 0, 0);
+            currTime = System.Convert.ToInt64(sinceEpoch.TotalSeconds);
 			if (baseEnabled) {
                 // A value of 0 or less means the base has never collected. The first collection
                 // starts the clock and grants 250 charges at once.
@@ -433,14 +433,14 @@ public class playerManager : MonoBehaviour
                     timeFlaskCollectedTime = currTime;
                 } else {
                     // Only whole flasks are granted. With 1200 ticks and 3000 seconds elapsed,
-                    // ftick is 2 and the timestamp advances by 2400, so the remaining 600 seconds
+                    // flasksGained is 2 and the timestamp advances by 2400, so the remaining 600 seconds
                     // carry over to the next flask.
-                    int ftick = (int)((currTime - timeFlaskCollectedTime) / timeFlaskTicks);
-                    if (ftick != 0) {
-                        getTimeFlask(ftick);
+                    int flasksGained = (int)((currTime - timeFlaskCollectedTime) / timeFlaskTicks);
+                    if (flasksGained != 0) {
+                        getTimeFlask(flasksGained);
                         // The timestamp advances by the ticks actually consumed rather than
                         // jumping to now, so partial progress is kept.
-                        timeFlaskCollectedTime += (long)(ftick * timeFlaskTicks);
+                        timeFlaskCollectedTime += (long)(flasksGained * timeFlaskTicks);
                     }
                 }
             }
@@ -949,12 +949,12 @@ public class playerManager : MonoBehaviour
                 return toReturn;
             }
             int poolsize = pool.Count;
-            int randval = UnityEngine.Random.Range(0, poolsize);
-            runicData rd2 = pool[randval];
+            int index = UnityEngine.Random.Range(0, poolsize);
+            runicData picked = pool[index];
             // Every pick is forced to star 1 before it is granted.
-            rd2.star = 1;
-            toReturn.Add(rd2);
-            acquireRunic(rd2.runicID, 1);
+            picked.star = 1;
+            toReturn.Add(picked);
+            acquireRunic(picked.runicID, 1);
 
         }
         return toReturn;
@@ -1529,13 +1529,13 @@ public class playerManager : MonoBehaviour
     /// Reads the per-user save first, then the copy under streamingAssets, and otherwise starts
     /// from a new playerData.
     /// </summary>
-    public void loadPlyaerData() {
-        string filePath1 = Application.persistentDataPath + "/playerData.json";
-        string filePath2 = Application.streamingAssetsPath + "/playerData.json";
+    public void loadPlayerData() {
+        string persistentFilePath = Application.persistentDataPath + "/playerData.json";
+        string streamingFilePath = Application.streamingAssetsPath + "/playerData.json";
         playerData data = null;
-        if (System.IO.File.Exists(filePath1)) {
+        if (System.IO.File.Exists(persistentFilePath)) {
             data = JsonUtility.FromJson<playerData>(utils.ReadJsonData("playerData.json", Application.persistentDataPath + "/"));
-        } else if (System.IO.File.Exists(filePath2)) {
+        } else if (System.IO.File.Exists(streamingFilePath)) {
             data = JsonUtility.FromJson<playerData>(utils.ReadJsonData("playerData.json", ""));
         } else {
             data = new playerData();
@@ -1660,17 +1660,17 @@ public class playerManager : MonoBehaviour
         data.playerStats = JsonUtility.ToJson(playerStats);
 
 
-        // The same JSON is written to both locations that loadPlyaerData reads.
-        string keyPhrases = JsonUtility.ToJson(data);
+        // The same JSON is written to both locations that loadPlayerData reads.
+        string json = JsonUtility.ToJson(data);
 
         using (System.IO.StreamWriter sWriter = new System.IO.StreamWriter(Application.streamingAssetsPath + "/playerData.json")) {
-            sWriter.WriteLine(keyPhrases);
+            sWriter.WriteLine(json);
             sWriter.Close();
             sWriter.Dispose();
         }
 
         using (System.IO.StreamWriter sWriter = new System.IO.StreamWriter(Application.persistentDataPath + "/playerData.json")) {
-            sWriter.WriteLine(keyPhrases);
+            sWriter.WriteLine(json);
             sWriter.Close();
             sWriter.Dispose();
         }
@@ -1807,16 +1807,16 @@ public class playerManager : MonoBehaviour
 
     public void getRandomRunicInBP() {
         int size = theAtlas.library.Count;
-        int r = UnityEngine.Random.Range(0, size);
-        runicData rd = theAtlas.library[r];
+        int index = UnityEngine.Random.Range(0, size);
+        runicData rd = theAtlas.library[index];
         knapsackpanel.getItem(rd);
     }
 
     public void getRandomEquipmentInBP(int repeat = 1) {
         int size = theAtlas.allEquipmentsLibrary.Count;
         for (int i = 0; i < repeat; i++) {
-            int r = UnityEngine.Random.Range(0, size);
-            equipmentData ed = theAtlas.allEquipmentsLibrary[r];
+            int index = UnityEngine.Random.Range(0, size);
+            equipmentData ed = theAtlas.allEquipmentsLibrary[index];
             knapsackpanel.getItem(ed);
         }
     }
@@ -1824,8 +1824,8 @@ public class playerManager : MonoBehaviour
     public void getRandomEquipmentInGame(int repeat = 1) {
         int size = theAtlas.allEquipmentsLibrary.Count;
         for (int i = 0; i < repeat; i++) {
-            int r = UnityEngine.Random.Range(0, size);
-            equipmentData ed = theAtlas.allEquipmentsLibrary[r];
+            int index = UnityEngine.Random.Range(0, size);
+            equipmentData ed = theAtlas.allEquipmentsLibrary[index];
             abstractEquipment ae = UnityEngine.Object.Instantiate(equipmentObject, new UnityEngine.Vector3(0, 0, -0.2f), Quaternion.identity).GetComponent<abstractEquipment>();
             if (ae != null) {
                 ae.applyEquipmentData(ed);
@@ -2206,9 +2206,9 @@ public class playerManager : MonoBehaviour
                     // Runes record their slot as 1-based, and 0 means unequipped. A rune whose
                     // slot is past the unlocked count (3 + extra) is unequipped here.
                     rune = ui.ownedRunesDisplayPanel.getItem(ownedRunes[i], true, true);
-                    GameObject tempobj = Instantiate(rune);
-                    tempobj.GetComponent<rune>().runedata = ownedRunes[i];
-                    ownedRunePage.allRuneSlots[ownedRunes[i].equipped - 1].acceptRune(tempobj.GetComponent<rune>());
+                    GameObject runeObject = Instantiate(rune);
+                    runeObject.GetComponent<rune>().runedata = ownedRunes[i];
+                    ownedRunePage.allRuneSlots[ownedRunes[i].equipped - 1].acceptRune(runeObject.GetComponent<rune>());
                 }
             }
         }
@@ -2315,9 +2315,9 @@ public class playerManager : MonoBehaviour
 		// A relic that is already owned only stacks its xAmount. On-collect effects run once, on
 		// the first copy.
 		bool redundant = false;
-		foreach (relicBonus x in collectedRelics) {
-			if (x.id == rb.id) {
-				x.xAmount += rb.xAmount;
+		foreach (relicBonus owned in collectedRelics) {
+			if (owned.id == rb.id) {
+				owned.xAmount += rb.xAmount;
 				redundant = true;
 			}
 		}
@@ -2340,18 +2340,18 @@ public class playerManager : MonoBehaviour
 		} else if (rb.id == "AncientMark") {
             // Chooses random friendly grids until it finds one with no kind applied. If none
             // exist, this never ends.
-            int kindCount = gm.friendlyGrids.Count;
+            int gridCount = gm.friendlyGrids.Count;
             baseGrid bg;
             do {
-                bg = gm.friendlyGrids[UnityEngine.Random.Range(0, kindCount)];
+                bg = gm.friendlyGrids[UnityEngine.Random.Range(0, gridCount)];
             } while (bg.kindApplied != "");
-            int realIndex = UnityEngine.Random.Range(0, 18);
+            int kindIndex = UnityEngine.Random.Range(0, 18);
             // Kind indices 0 to 8 are class kinds and 9 to 17 are race kinds.
-            if (realIndex < 9) {
-                bg.kindApplied = theAtlas.kindsIDs[realIndex];
+            if (kindIndex < 9) {
+                bg.kindApplied = theAtlas.kindsIDs[kindIndex];
                 bg.kindAppliedType = kindType.classKind;
             } else {
-                bg.kindApplied = theAtlas.kindsIDs[realIndex];
+                bg.kindApplied = theAtlas.kindsIDs[kindIndex];
                 bg.kindAppliedType = kindType.raceKind;
             }
             bg.updateApplyKindVisual();
@@ -2441,18 +2441,18 @@ public class playerManager : MonoBehaviour
     public int getCurrentStars() {
         int ret = getTotalStars();
         int count = cardsBonuses.Length;
-        int setsOfStars = 1;
-        int starsPerSet = 16;
+        int starsPerPack = 1;
+        int packsPerSet = 16;
         // Each pass uses up one full set, or whatever packs are left over, and then raises the
         // per-pack price for the next set.
         while (count > 0) {
-            if (count <= starsPerSet) {
-                ret -= count * setsOfStars;
+            if (count <= packsPerSet) {
+                ret -= count * starsPerPack;
                 count = 0;
             } else {
-                ret -= starsPerSet * setsOfStars;
-                count -= starsPerSet;
-                setsOfStars++;
+                ret -= packsPerSet * starsPerPack;
+                count -= packsPerSet;
+                starsPerPack++;
             }
         }
         return ret;
@@ -2572,10 +2572,10 @@ public class playerManager : MonoBehaviour
         effect.GetComponent<damageHitBox>().canHeal = true;
         effect.GetComponent<damageHitBox>().range = 20;
         effect.GetComponent<damageHitBox>().bulleteffect = planbBBulletEffect;
-        attackmodifier pbam = ScriptableObject.CreateInstance<attackmodifier>();
-        pbam.percentageDamage = 1000;
-        pbam.specialAttackGrantee[5] = 97.5f;
-        effect.GetComponent<damageHitBox>().setAttackModifier(pbam);
+        attackmodifier planBModifier = ScriptableObject.CreateInstance<attackmodifier>();
+        planBModifier.percentageDamage = 1000;
+        planBModifier.specialAttackGrantee[5] = 97.5f;
+        effect.GetComponent<damageHitBox>().setAttackModifier(planBModifier);
     }
 
     private IEnumerator disablePlanB() {
