@@ -321,7 +321,7 @@ public class playerManager : MonoBehaviour
         List<abstractKind> allkinds = new List<abstractKind>();
         // Collects ability data by key for refreshOwnedAbilities. Two kinds with the same ability
         // key would make Add throw.
-        Hashtable ht = new Hashtable();
+        Hashtable abilityDataByKey = new Hashtable();
         activatedKindCount = 0;
         foreach (string kindID in kindsList.Keys) {
             ((abstractKind)kindsList[kindID]).calculateKindLevel();
@@ -331,32 +331,32 @@ public class playerManager : MonoBehaviour
             }
             AbilityBonusData abd = ((abstractKind)kindsList[kindID]).getCorrespondingAbilityData();
             if (abd != null) {
-                ht.Add(abd.abilityKey, abd);
+                abilityDataByKey.Add(abd.abilityKey, abd);
             }
         }
         ui.updateKindsDisplayer(allkinds);
         // Global effects depend on the new kindsList, so they must be recalculated before
         // abilities are refreshed.
         calculateGlobalEffect();
-        refreshOwnedAbilities(ht);
+        refreshOwnedAbilities(abilityDataByKey);
     }
 
     public void calculateGlobalEffect() {
-        float tempOverHeal = 1;
+        float overHeal = 1;
         List<AbilityBonusData> allAbilityBonusData = new List<AbilityBonusData>();
         // Starts from a copy of the base each time, so repeated calls do not stack earlier kind
         // bonuses.
         globalStatsFromKind = (float[])baseGlobalStatsFromKind.Clone();
         foreach (string kindID in kindsList.Keys) {
             abstractKind currKind = (abstractKind)kindsList[kindID];
-            tempOverHeal = currKind.calculateOverhealAmount(tempOverHeal);
+            overHeal = currKind.calculateOverhealAmount(overHeal);
             if(currKind.getCorrespondingAbilityData() != null) {
                 allAbilityBonusData.Add(currKind.getCorrespondingAbilityData());
             }
             globalStatsFromKind = currKind.calcGlobalStatsBonus(globalStatsFromKind);
         }
         // Each kind folds its overheal into the running value, starting from 1.
-        overHealMax = tempOverHeal;
+        overHealMax = overHeal;
     }
 
     // do things at the end of each wave 
@@ -1513,13 +1513,13 @@ public class playerManager : MonoBehaviour
     /// Battle mode shifts the difficulty by 6 so that both modes share one stars array. A star only
     /// ever rises, yet the game is saved either way.
     /// </summary>
-    public void getStar(int difficulty, int index, bool isBattleMode) {
+    public void getStar(int difficulty, int starCount, bool isBattleMode) {
         if (isBattleMode) {
             difficulty += 6;
         }
-        if(stars[difficulty] < index) {
-            ui.updateStars(stars[difficulty], index);
-            stars[difficulty] = index;
+        if(stars[difficulty] < starCount) {
+            ui.updateStars(stars[difficulty], starCount);
+            stars[difficulty] = starCount;
             ui.updateStarTotalDisplay(this, false); 
         }
         savePlayerData();
@@ -1951,12 +1951,12 @@ public class playerManager : MonoBehaviour
 	/// Abilities whose key is not among the active kinds are reset to level 0 and deactivated.
 	/// Active ones get card-pack level and special buffs added to their data.
 	/// </summary>
-	public void refreshOwnedAbilities(Hashtable ht) {
+	public void refreshOwnedAbilities(Hashtable abilityDataByKey) {
         foreach (abstractAbility oa in ownedAbilities)
         {
-            if (ht.ContainsKey(oa.abilityID))
+            if (abilityDataByKey.ContainsKey(oa.abilityID))
             {
-                AbilityBonusData abd = (AbilityBonusData)ht[oa.abilityID];
+                AbilityBonusData abd = (AbilityBonusData)abilityDataByKey[oa.abilityID];
                 if (abilityLevelBuff.ContainsKey(oa.abilityID)) {
                     abd.abilityLevel += abilityLevelBuff[oa.abilityID];
                 }
