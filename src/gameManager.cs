@@ -726,11 +726,11 @@ public class gameManager : MonoBehaviour
 
         // The fixed tutorial shop appears only on a first run with difficulty 0 in mode 0; every
         // other start gets a normal free refresh.
-        if (playermanager.doneTutorial || difficulty != 0 || mode != 0)
+        if (playermanager.doneTutorial || difficulty != 0 || mode != gameMode.battle)
         {
             refreshShop();
         }
-        else if (!playermanager.doneTutorial && difficulty == 0 && mode == 0)
+        else if (!playermanager.doneTutorial && difficulty == 0 && mode == gameMode.battle)
         {
             List<runicData> runicsToBeShown = new List<runicData>();
             runicsToBeShown.Add(theAtlas.runicLibraryByTier[0][0]);
@@ -976,7 +976,7 @@ public class gameManager : MonoBehaviour
         {
             spoilLevel = calcSpoilByDifficulty();
         }
-        if(canVariate && (int)toReceive.spoilKind >= 1 && (int)toReceive.spoilKind <= 5)
+        if(canVariate && toReceive.spoilKind >= spoilKind.mine1 && toReceive.spoilKind <= spoilKind.mine5)
         {
             // Only spoil kinds 1–5 can vary. The chance is 10% plus 1% per 10 spoil levels, so
             // spoil level 50 gives 15%.
@@ -1212,7 +1212,7 @@ public class gameManager : MonoBehaviour
             foreach (Enemy e in enemiesInRange)
             {
                 double roll = UnityEngine.Random.Range(0f, 1f);
-                float probability = (float)n / (float)N;
+                float probability = (float)n / N;
                 
                 if (roll < probability)
                 {
@@ -1284,8 +1284,7 @@ public class gameManager : MonoBehaviour
     // reward multiplier
     public float getRewardMultiplier(float ret, bool isCash = false)
     {
-        ret = playermanager.getRewardMultiplier(ret, isCash) * calcRewardByDifficulty(isCash);
-        return ret;
+        return playermanager.getRewardMultiplier(ret, isCash) * calcRewardByDifficulty(isCash);
 
 
     }

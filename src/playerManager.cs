@@ -752,8 +752,7 @@ public class playerManager : MonoBehaviour
 
 
 	public float calculateStartingCash(float basestartingCash) {
-		basestartingCash = ownedTechTree.calculateStartingCash(basestartingCash);
-		return basestartingCash;
+		return ownedTechTree.calculateStartingCash(basestartingCash);
 	}
 
 	public float calculateStartingCash() {
@@ -948,8 +947,7 @@ public class playerManager : MonoBehaviour
                 Debug.LogError("error: pool size is 0.");
                 return toReturn;
             }
-            int poolsize = pool.Count;
-            int index = UnityEngine.Random.Range(0, poolsize);
+            int index = UnityEngine.Random.Range(0, pool.Count);
             runicData picked = pool[index];
             // Every pick is forced to star 1 before it is granted.
             picked.star = 1;
@@ -2001,11 +1999,10 @@ public class playerManager : MonoBehaviour
         } else {
             ret *= (1 + ownedRunePage.allRuneBuff.buffs[12] / 100f);
             float mult = 1;
-            string tempString = "Container";
             // Each of Container1 to Container6 adds 6%, so three of them give 1.18. ContainerNull
             // adds 66% more.
             for (int i = 1; i <= 6; i++) {
-                if (hasRelic(tempString + i)) {
+                if (hasRelic("Container" + i)) {
                     mult += 0.06f;
                 }
             }
