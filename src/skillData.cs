@@ -1,5 +1,5 @@
 using UnityEngine;
-using unityExcel;
+using Excel;
 
 /// <summary>
 /// Plain data class; Start and Update are not called, since it is not a MonoBehaviour.

@@ -1873,8 +1873,7 @@ public class uiManager : MonoBehaviour
 
     public void updateEnemyPopulation(waveManager w)
     {
-        // Ceil rounds a fractional spawnrate up and Max keeps a negative value from showing, e.g.
-        // spawnrate 2.3 shows as 3 and -1 shows as 0.
+        // Max keeps a negative value from showing, e.g. spawnrate -1 shows as 0.
         enemyPopulation.text = Mathf.Max(0, Mathf.Ceil(w.spawnrate)).ToString() + "/" + w.actualSpawnRate.ToString();
     }
 }

@@ -3,4 +3,3 @@ namespace UnityEngine.UIElements { class Placeholder { } }
 namespace UnityEngine.Rendering { class Placeholder { } }
 namespace UnityEngine.PlayerLoop { class Placeholder { } }
 namespace Unity.Jobs { class Placeholder { } }
-namespace unityExcel { class Placeholder { } }
