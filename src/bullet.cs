@@ -170,11 +170,11 @@ public class bullet : abstractBullet
         }
         // Explodes for the guaranteed range or on burning targets; the hitbox gets its own
         // modifier copy.
-        if((modifier != null && modifier.specialAttackGrantee[4] > 0)||
+        if((modifier != null && modifier.specialAttackGrantee[(int)SpecialAttackGranteeIndex.SPLASH] > 0)||
             (modifier.explodeOnBurntTarget > 0 && e.hasPower("Burn"))){
             explodeHitbox.GetComponent<damageHitBox>().originalTarget = e.gameObject;
             explodeHitbox.GetComponent<damageHitBox>().damage = damage;
-            explodeHitbox.GetComponent<damageHitBox>().range = Mathf.Max(modifier.specialAttackGrantee[4],modifier.explodeOnBurntTarget);
+            explodeHitbox.GetComponent<damageHitBox>().range = Mathf.Max(modifier.specialAttackGrantee[(int)SpecialAttackGranteeIndex.SPLASH],modifier.explodeOnBurntTarget);
             explodeHitbox.GetComponent<damageHitBox>().source = source;
             explodeHitbox.GetComponent<damageHitBox>().modifier = modifier.makecopy();
             explodeHitbox.GetComponent<damageHitBox>().bulleteffect = bulleteffect;
@@ -246,7 +246,7 @@ public class bullet : abstractBullet
     }
 
     protected override void applyModifier(creature r){
-        float knockbackAmount = modifier != null ? modifier.specialAttackGrantee[5] : 0;
+        float knockbackAmount = modifier != null ? modifier.specialAttackGrantee[(int)SpecialAttackGranteeIndex.DOUBLE_STRIKE] : 0;
         if(r is Enemy && knockbackAmount > 0){
             ((Enemy)r).applyKnockBack(knockbackAmount,knockbackAmount>=10f);
         }

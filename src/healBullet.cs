@@ -96,11 +96,11 @@ public class healBullet : abstractBullet
 	{
 		// The explosion fires on an unconditional explosion grant or on a burning target; its
 		// radius is the larger of the two values.
-		if (modifier != null && (modifier.specialAttackGrantee[4] > 0 || (modifier.explodeOnBurntTarget > 0 && c.hasPower("Burn"))))
+		if (modifier != null && (modifier.specialAttackGrantee[(int)SpecialAttackGranteeIndex.SPLASH] > 0 || (modifier.explodeOnBurntTarget > 0 && c.hasPower("Burn"))))
 		{
 			healingHitBox.GetComponent<healingHitBox>().originalTarget = onHit;
 			healingHitBox.GetComponent<healingHitBox>().damage = damage;
-			healingHitBox.GetComponent<healingHitBox>().range = Mathf.Max(modifier.specialAttackGrantee[4], modifier.explodeOnBurntTarget);
+			healingHitBox.GetComponent<healingHitBox>().range = Mathf.Max(modifier.specialAttackGrantee[(int)SpecialAttackGranteeIndex.SPLASH], modifier.explodeOnBurntTarget);
 			healingHitBox.GetComponent<healingHitBox>().source = source;
 			// The hit box gets its own copy of the modifier.
 			healingHitBox.GetComponent<healingHitBox>().setAttackModifier(modifier.makecopy());

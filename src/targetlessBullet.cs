@@ -41,11 +41,11 @@ public class targetlessBullet : abstractBullet
 					damage *= 1 + (modifier.dpm - 1) * distTraveled / 3.5f;
 					distTraveled = 0;
 				}
-				if ((modifier != null && modifier.specialAttackGrantee[4] > 0) || (modifier.explodeOnBurntTarget > 0 && _e.hasPower("Burn")))
+				if ((modifier != null && modifier.specialAttackGrantee[(int)SpecialAttackGranteeIndex.SPLASH] > 0) || (modifier.explodeOnBurntTarget > 0 && _e.hasPower("Burn")))
 				{
 					explodeHitbox.GetComponent<damageHitBox>().originalTarget = _e.gameObject;
 					explodeHitbox.GetComponent<damageHitBox>().damage = damage;
-					explodeHitbox.GetComponent<damageHitBox>().range = Mathf.Max(modifier.specialAttackGrantee[4], modifier.explodeOnBurntTarget);
+					explodeHitbox.GetComponent<damageHitBox>().range = Mathf.Max(modifier.specialAttackGrantee[(int)SpecialAttackGranteeIndex.SPLASH], modifier.explodeOnBurntTarget);
 
 					explodeHitbox.GetComponent<damageHitBox>().source = source;
 					explodeHitbox.GetComponent<damageHitBox>().modifier = modifier.makecopy();
