@@ -61,11 +61,11 @@ public class abstractBullet : MonoBehaviour
         }else{
             speed = defaultSpeed;
         }
-        float destory_timer = 10f;
+        float lifetime = 10f;
         if(this.modifier!=null && this.modifier.rotateFrom!= null){
-            destory_timer += 5;
+            lifetime += 5;
         }
-        Destroy(this.gameObject,destory_timer);
+        Destroy(this.gameObject,lifetime);
         if(bulletImage!=null){
             // Without a bulleteffect or its image, the mesh is drawn instead.
             if(bulleteffect != null && bulleteffect.effectImage != null){

@@ -140,17 +140,17 @@ public class bullet : abstractBullet
     protected override void OnTriggerEnter(Collider other){
         base.OnTriggerEnter(other);
         #region gettingEnemyClass
-        Enemy f = null;
+        Enemy enemy = null;
         if(other.tag =="Enemy"){
-            f = other.GetComponent<Enemy>();
-            onHit = f;
+            enemy = other.GetComponent<Enemy>();
+            onHit = enemy;
             if(ignoreOthers == true && !other.gameObject.Equals(target)){
                 return;
             }
         }
         #endregion
-        if (f != null){
-            hitEnemy(f);
+        if (enemy != null){
+            hitEnemy(enemy);
         }
     }
     public void hitEnemy(Enemy e){
@@ -163,10 +163,10 @@ public class bullet : abstractBullet
         }
         // 尾随图
         if(bulleteffect!=null && bulleteffect.effectImage!=null && bulleteffect.movetype == bulletMoveType.instantArrive){
-            GameObject bea = Instantiate(bulletEffectImage,e.gameObject.transform.position,Quaternion.identity);
-            bea.GetComponentInChildren<SpriteRenderer>().sprite =  bulleteffect.effectImage;
-            bea.GetComponentInChildren<SpriteRenderer>().color = bulleteffect.trailColor;
-            Destroy(bea,1);
+            GameObject effect = Instantiate(bulletEffectImage,e.gameObject.transform.position,Quaternion.identity);
+            effect.GetComponentInChildren<SpriteRenderer>().sprite =  bulleteffect.effectImage;
+            effect.GetComponentInChildren<SpriteRenderer>().color = bulleteffect.trailColor;
+            Destroy(effect,1);
         }
         // Explodes for the guaranteed range or on burning targets; the hitbox gets its own
         // modifier copy.
@@ -181,15 +181,15 @@ public class bullet : abstractBullet
             Instantiate(explodeHitbox,this.transform.position,Quaternion.identity);
             
         }
-        bool flag = false;
+        bool bounced = false;
         // Bounce counts live on the modifier and are used up on each bounce; burn bounces are
         // tried first.
         if(modifier.bounceOnBurntTarget >0 && e.hasPower("Burn")){
                 modifier.bounceOnBurntTarget--;
-                flag = findBounceTarget();
+                bounced = findBounceTarget();
         }else if(modifier != null && modifier.specialAttackGrantee[2] > 0 ){
             modifier.specialAttackGrantee[2]--;
-            flag= findBounceTarget();
+            bounced= findBounceTarget();
             
         }
         if(modifier != null && modifier.extraRewardMult!=0){
@@ -204,7 +204,7 @@ public class bullet : abstractBullet
             e.takeDamage(modifier.percentageDamage,source,true,false,modifier.canIterate);
         }
         // A bullet stays alive only when it found a bounce target.
-        if(!flag){
+        if(!bounced){
             Destroy(this.gameObject);
         }
     }
@@ -225,17 +225,17 @@ public class bullet : abstractBullet
         this.modifier = modifier;
     }
     public Enemy selectTarget(){
-        ArrayList a = gamemanager.enemiesList;
-        float r = 100;
+        ArrayList enemies = gamemanager.enemiesList;
+        float closestDistance = 100;
         Enemy target = null;
-        Vector3 gmPos = this.transform.position;
-        for(int i=0;i< a.Count ;i++){
-            float t = utils.distanceFrom(gmPos,((Enemy)a[i]).transform.position);
+        Vector3 bulletPos = this.transform.position;
+        for(int i=0;i< enemies.Count ;i++){
+            float distance = utils.distanceFrom(bulletPos,((Enemy)enemies[i]).transform.position);
             // Picks the nearest enemy within 100, leaving out the one just hit and anything under
             // 1 unit away.
-            if (t<r && !((Enemy)a[i]).Equals(onHit) && t>=1){
-                r = t;
-                target = (Enemy)a[i];
+            if (distance<closestDistance && !((Enemy)enemies[i]).Equals(onHit) && distance>=1){
+                closestDistance = distance;
+                target = (Enemy)enemies[i];
             }
         }
         if(target != null){

@@ -41,37 +41,37 @@ public class damageHitBox : bullet
         if(canDamage){
             
             #region gettingEnemyClass
-            Enemy f = null;
+            Enemy enemy = null;
             if(other.tag =="Enemy"){
-                f = other.GetComponent<Enemy>();
+                enemy = other.GetComponent<Enemy>();
             }
             #endregion
-            if (f != null && !f.gameObject.Equals(originalTarget)){
+            if (enemy != null && !enemy.gameObject.Equals(originalTarget)){
                 if(modifier != null && modifier.extraRewardMult!=0){
-                    f.rewardMult += modifier.extraRewardMult;
+                    enemy.rewardMult += modifier.extraRewardMult;
                 }
                 applyNonPowerModifier();
-                applyModifier(f);
-                f.takeDamage(damage,source,false,false,modifier == null || modifier.canIterate);
+                applyModifier(enemy);
+                enemy.takeDamage(damage,source,false,false,modifier == null || modifier.canIterate);
                 if(modifier != null && modifier.percentageDamage > 0){
                     // Percent damage here is passed with no source.
-                    f.takeDamage(modifier.percentageDamage,null,true,false,modifier.canIterate);
+                    enemy.takeDamage(modifier.percentageDamage,null,true,false,modifier.canIterate);
                 }
                 
             }
         }
         if(canHeal){
-            creature f= null;
+            creature ally= null;
             if(other.tag =="FriendlyCreature"){
-                f = other.GetComponent<creature>();
+                ally = other.GetComponent<creature>();
             }
-            if(f!=null){
-                applyModifier(f);
-                f.heal(damage);
+            if(ally!=null){
+                applyModifier(ally);
+                ally.heal(damage);
 
                 if(modifier != null && modifier.percentageDamage > 0){
                     // percentageDamage heals that percent of max health.
-                    f.heal(f.getMaxHealth()*modifier.percentageDamage/100);
+                    ally.heal(ally.getMaxHealth()*modifier.percentageDamage/100);
                 }
             }
         }

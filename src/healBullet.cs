@@ -130,10 +130,10 @@ public class healBullet : abstractBullet
 			{
 				if (_p.isDebuff) //buff or debuff
 				{
-					power _debuff = _p.mirror();
-					if (!(_debuff == null) /** is it convertable to a buff (i.e. is a debuff) */)
+					power _buff = _p.mirror();
+					if (!(_buff == null) /** is it convertable to a buff (i.e. is a debuff) */)
 					{
-						r.applyPower(_debuff);
+						r.applyPower(_buff);
 					}
 				}
 				else //not a debuff

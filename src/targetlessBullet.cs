@@ -99,25 +99,25 @@ public class targetlessBullet : abstractBullet
 		float moveDist = 0;
 		if (modifier.rotateFrom != null)
 		{
-			Vector3 detlaOrigin = transform.position - modifier.rotateFrom.transform.position;
-			detlaOrigin.z = 0;
+			Vector3 deltaOrigin = transform.position - modifier.rotateFrom.transform.position;
+			deltaOrigin.z = 0;
 			// Guards against normalising a zero vector when the bullet sits on the orbit centre.
-			if (detlaOrigin.magnitude < 0.01f)
+			if (deltaOrigin.magnitude < 0.01f)
 			{
-				detlaOrigin = new Vector3(0.01f, 0, 0);
+				deltaOrigin = new Vector3(0.01f, 0, 0);
 			}
 			// The orbit radius is half the source's range.
 			float radius = source.actualRange * 0.5f; //initial radius
-			float currRadius = detlaOrigin.magnitude;
+			float currRadius = deltaOrigin.magnitude;
 			float radiusDelta = radius - currRadius;
 
 			// The radial term pulls the bullet toward the target radius in proportion to its
 			// distance from it, so the orbit settles there.
-			Vector3 moveRadiusMagnitude = detlaOrigin.normalized * ((radiusDelta) * speed * 0.6f);
+			Vector3 moveRadiusMagnitude = deltaOrigin.normalized * ((radiusDelta) * speed * 0.6f);
 			float orbitalSpeed = speed;
 			// The tangent comes from the cross product with forward, which keeps the motion in the
 			// XY plane.
-			Vector3 orbitalMovement = Vector3.Cross(detlaOrigin.normalized, Vector3.forward).normalized * (orbitalSpeed * radius) * 0.8f + moveRadiusMagnitude;
+			Vector3 orbitalMovement = Vector3.Cross(deltaOrigin.normalized, Vector3.forward).normalized * (orbitalSpeed * radius) * 0.8f + moveRadiusMagnitude;
 			transform.position += orbitalMovement * Time.deltaTime;
 			moveDist += orbitalMovement.magnitude * Time.deltaTime;
 
