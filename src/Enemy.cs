@@ -39,7 +39,7 @@ public class Enemy : MonoBehaviour, creature
 
     public bool attacking = false;
     public homeGrid homeAttacking;
-    float attacked;
+    float nextAttackTime;
 
     public battleFront line = null;
 
@@ -173,10 +173,10 @@ public class Enemy : MonoBehaviour, creature
             transform.Translate(movingDirection * speed * Time.deltaTime * getMovementSpeed());
         }
         else if(tauntedBy!= null && targetCreature == null){
-            var destiny = Vector3.MoveTowards(transform.position, tauntedBy.transform.position, speed * Time.deltaTime * getMovementSpeed());
+            var destination = Vector3.MoveTowards(transform.position, tauntedBy.transform.position, speed * Time.deltaTime * getMovementSpeed());
             // Keeps the enemy on the same depth plane the bullets use.
-            destiny.z = -.3f; 
-            transform.position = destiny;
+            destination.z = -.3f; 
+            transform.position = destination;
         }
         else if (attacking)
         {
@@ -256,7 +256,7 @@ public class Enemy : MonoBehaviour, creature
     }
 
     /// <summary>
-    /// Called each frame while attacking; the attacked timestamp limits hits to attackSpeed times
+    /// Called each frame while attacking; the nextAttackTime timestamp limits hits to attackSpeed times
     /// movement multiplier per second.
     /// </summary>
     public void attackAttempt()
@@ -268,11 +268,11 @@ public class Enemy : MonoBehaviour, creature
         if (line != null || targetCreature != null)
         {
             
-            if (attacked < Time.time)
+            if (nextAttackTime < Time.time)
             {
                 // Cooldown is 1 / attackSpeed / movement multiplier: attackSpeed 0.5 and inspire
                 // halo (x2) gives one hit per second.
-                attacked = Time.time + (1f / attackSpeed/getMovementSpeed());
+                nextAttackTime = Time.time + (1f / attackSpeed/getMovementSpeed());
                 float damageDealt = calculateDamageDealt(attack);
                 if (line != null)
                 {
@@ -427,16 +427,16 @@ public class Enemy : MonoBehaviour, creature
         loseHealth(0, null);
     }
 
-    public void loseHealth(float health, runic source)
+    public void loseHealth(float amount, runic source)
     {
-        loseHealth(health, source, false, false);
+        loseHealth(amount, source, false, false);
     }
 
-    public void loseHealth(float health, runic source, bool ispercentage=false, bool isCritical =false)
+    public void loseHealth(float amount, runic source, bool ispercentage=false, bool isCritical =false)
     {
         if (!ispercentage)
         {
-            currentHealth -= health;
+            currentHealth -= amount;
         }
         else
         {
@@ -444,12 +444,12 @@ public class Enemy : MonoBehaviour, creature
             // percent of their scaled health per hit.
             if (isBoss)
             {
-                health = Mathf.Min(health, enemydata.healthMult);
+                amount = Mathf.Min(amount, enemydata.healthMult);
             }
             // Percentage is of the unscaled base health: 10 with health 200 and healthMult 2
             // removes 10.
-            health = (health * this.health) / (100f * enemydata.healthMult);
-            currentHealth -= health;
+            amount = (amount * this.health) / (100f * enemydata.healthMult);
+            currentHealth -= amount;
         }
 
         if (currentHealth <= 0)
@@ -462,30 +462,30 @@ public class Enemy : MonoBehaviour, creature
             // arriving within 3 seconds.
             if (maintainedText == null)
             {
-                if (health > 0)
+                if (amount > 0)
                 {
                     if (!isCritical)
                     {
                         // The damageText prefab itself is configured before being instantiated, so
                         // the copy inherits the value.
-                        damageText.GetComponent<animatedText>().setDisplayValue("-", utils.floatToStr(health, true, true, false) ,Color.yellow);
+                        damageText.GetComponent<animatedText>().setDisplayValue("-", utils.floatToStr(amount, true, true, false) ,Color.yellow);
                     }
                     else
                     {
-                        damageText.GetComponent<animatedText>().setDisplayValue("-", utils.floatToStr(health, true, true, false), "!", Color.red);
+                        damageText.GetComponent<animatedText>().setDisplayValue("-", utils.floatToStr(amount, true, true, false), "!", Color.red);
                     }
                     maintainedText = Instantiate(damageText, transform.position + new Vector3(0, 1.5f, 0), Quaternion.identity, transform);
                     maintainedText.transform.localScale = new Vector3(.5f, .5f, 1f);
                     // Starting the counter coroutine only when a new text is created keeps one
                     // running per text.
-                    damageCounter = health;
+                    damageCounter = amount;
                     damageCountTimer = damageCountTimeMax;
                     StartCoroutine(damageCounting());
                 }
             }
             else
             {
-                damageCounter += health;
+                damageCounter += amount;
                 damageCountTimer = damageCountTimeMax;
                 if (!isCritical)
                 {
@@ -556,8 +556,7 @@ public class Enemy : MonoBehaviour, creature
 
     public float calculateRewardMult(bool isCash = false)
     {
-        float mult = rewardMult;
-        mult = gamemanager.getRewardMultiplier(mult, isCash);
+        float mult = gamemanager.getRewardMultiplier(rewardMult, isCash);
         if (giveSpoils)
         {
             // Spoils-carrying enemies pay double after the game manager's multiplier.
@@ -639,10 +638,10 @@ public class Enemy : MonoBehaviour, creature
         {
 
             gamemanager.gainSpoil();
-            GameObject animatedImage = Instantiate(animatedimage, transform.position + new Vector3(0, 2f, 0), Quaternion.identity);
-            animatedImage.GetComponent<global::animatedImage>().setDisplayValue(Resources.Load("otherImages/giftbox", typeof(Sprite)) as Sprite, new Color(0f, 240f/255f, 1f, .4f));
-            animatedImage.transform.localScale = new Vector3(.6f, .6f, 1f);
-            animatedImage.GetComponent<global::animatedImage>().movingUp(0);
+            GameObject giftIcon = Instantiate(animatedimage, transform.position + new Vector3(0, 2f, 0), Quaternion.identity);
+            giftIcon.GetComponent<animatedImage>().setDisplayValue(Resources.Load("otherImages/giftbox", typeof(Sprite)) as Sprite, new Color(0f, 240f/255f, 1f, .4f));
+            giftIcon.transform.localScale = new Vector3(.6f, .6f, 1f);
+            giftIcon.GetComponent<animatedImage>().movingUp(0);
 
         }
 
@@ -867,7 +866,7 @@ public class Enemy : MonoBehaviour, creature
         }
 
 
-        if(applyTrigger && p.source!=null && p.source != null)
+        if(applyTrigger && p.source != null)
         {
             p.source.onAppliedPowerTo(p, this);
         }
@@ -951,10 +950,10 @@ public class Enemy : MonoBehaviour, creature
         {
             return;
         }
-        foreach (var i in powersToRemove)
+        foreach (power p in powersToRemove)
         {
-            powers.Remove((power)i);
-            Destroy((power)i);
+            powers.Remove(p);
+            Destroy(p);
         }
         powersToRemove.Clear();
         if (maintainedHealthBar == null)
@@ -986,16 +985,16 @@ public class Enemy : MonoBehaviour, creature
     /// </summary>
     public float getMovementSpeed()
     {
-        float speed = 1f;
+        float mult = 1f;
         foreach (var c in powers)
         {
-            speed = c.calcMovementMult(speed);
+            mult = c.calcMovementMult(mult);
         }
         if (inInspireHalo)
         {
-            speed *= 2;
+            mult *= 2;
         }
-        return speed;
+        return mult;
     }
 
     public float getMaxHealth()
@@ -1005,12 +1004,12 @@ public class Enemy : MonoBehaviour, creature
 
     public bool getAccessability()
     {
-        bool x = true;
+        bool accessible = true;
         foreach (var p in powers)
         {
-            x &= p.getAccessability();
+            accessible &= p.getAccessability();
         }
-        return x;
+        return accessible;
     }
 
     public power findPowerByStr(string pid)

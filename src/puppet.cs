@@ -16,7 +16,7 @@ public class puppet : MonoBehaviour, creature
     public float attackSpeed = 1;
     public float moveSpeed = 1;
 
-    private float attacked = 0;
+    private float nextAttackTime = 0;
     public Enemy attacking;
     public List<power> powers = new List<power>();
     public ArrayList powersToRemove = new ArrayList();
@@ -140,12 +140,12 @@ public class puppet : MonoBehaviour, creature
     public bool getAvalibility()
     {
         // A single false from any power makes the whole puppet unable to act.
-        bool x = true;
+        bool available = true;
         foreach(power p in powers)
         {
-            x = x && p.getAvalibility();
+            available = available && p.getAvalibility();
         }
-        return x;
+        return available;
     }
     public List<power> getPower()
     {
@@ -192,9 +192,9 @@ public class puppet : MonoBehaviour, creature
         amount = calculateDamageTaken(amount, source);
         loseHealth(Mathf.Max(amount,0), null);
     }
-    public void loseHealth(float health, runic source = null)
+    public void loseHealth(float amount, runic source = null)
     {
-        currentHealth -= health;
+        currentHealth -= amount;
         // Health is clamped to zero and the puppet is destroyed at once.
         if (currentHealth <= 0)
         {
@@ -206,8 +206,8 @@ public class puppet : MonoBehaviour, creature
             // The health bar is created on the first nonlethal hit and then reused.
             if (maintainedHealthBar == null)
             {
-                GameObject hb = Instantiate(healthBar, this.transform.position + new Vector3(0, 1, 0), Quaternion.identity, transform);
-                maintainedHealthBar = hb.GetComponent<healthBarManager>();
+                GameObject bar = Instantiate(healthBar, this.transform.position + new Vector3(0, 1, 0), Quaternion.identity, transform);
+                maintainedHealthBar = bar.GetComponent<healthBarManager>();
                 maintainedHealthBar.setHealthBar(currentHealth / this.health);
             }
             else
@@ -261,11 +261,11 @@ public class puppet : MonoBehaviour, creature
         {
             return;
         }
-        // attacked holds the next time an attack is allowed; an attack speed of 2 means one attack
+        // nextAttackTime holds the next time an attack is allowed; an attack speed of 2 means one attack
         // every 0.5 seconds.
-        if (attacked < Time.time)
+        if (nextAttackTime < Time.time)
         {
-            attacked = Time.time + (1 / attackSpeed);
+            nextAttackTime = Time.time + (1 / attackSpeed);
             float damage = calculateDamageDealt(attack);
             // Damage is credited to the runic that owns the puppet.
             e.takeDamage(damage, this.Owner, false, false, true);
@@ -288,12 +288,12 @@ public class puppet : MonoBehaviour, creature
     /// </summary>
     public bool getAccessability()
     {
-        bool x = true;
+        bool accessible = true;
         foreach(power p in powers)
         {
-            x = x && p.getAccessability();
+            accessible = accessible && p.getAccessability();
         }
-        return x;
+        return accessible;
     }
     public power findPowerByStr(string pid)
     {
