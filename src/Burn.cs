@@ -40,10 +40,10 @@ public class burn : power
     }
     public override power mirror()
     {
-        regen a = ScriptableObject.CreateInstance<regen>();
-        a.stacks = stacks;
-        a.source = source;
-        return a;
+        regen mirrored = ScriptableObject.CreateInstance<regen>();
+        mirrored.stacks = stacks;
+        mirrored.source = source;
+        return mirrored;
     }
     public override Color getPowerIndicatorColor()
     {

@@ -145,8 +145,6 @@ public class abstractEquipment : placeableObject, visible
     public void shiftHoveredFrame()
     {
         Vector3 mousePos = Input.mousePosition;
-        RectTransform hoveredFrameTF = hoveredFrame.transform.GetComponent<RectTransform>();
-        RectTransform runicFrameTF = transform.GetComponent<RectTransform>();
         // The tooltip is placed on the side of the item away from the screen centre so it stays on
         // screen.
         if (mousePos.x > Screen.width / 2)
@@ -391,10 +389,10 @@ public class abstractEquipment : placeableObject, visible
 
     public GameObject getIcon(Vector3 targetPosition, Transform parent)
     {
-        GameObject obj = Instantiate(Resources.Load("UIResources/icon") as GameObject, targetPosition, Quaternion.identity, parent);
-        obj.GetComponent<iconManager>().setIconInfo(this);
+        GameObject icon = Instantiate(Resources.Load("UIResources/icon") as GameObject, targetPosition, Quaternion.identity, parent);
+        icon.GetComponent<iconManager>().setIconInfo(this);
         
-        return obj;
+        return icon;
     }
 
     public void glide(Vector3 target)

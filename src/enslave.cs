@@ -46,11 +46,11 @@ public class enslave : power
         {
             p.puppetSprite.sprite = e.enemyImage.sprite;
         }
-        GameObject nenemy = Instantiate(puppet, e != null ? e.gameObject.transform.position : new Vector3(0,0,0), Quaternion.identity);
+        GameObject newPuppet = Instantiate(puppet, e != null ? e.gameObject.transform.position : new Vector3(0,0,0), Quaternion.identity);
         // Matches the dead enemy's size scaling.
         if (e.enemydata.scaleMult != 1)
         {
-            nenemy.transform.localScale = new Vector3(nenemy.transform.localScale.x * e.enemydata.scaleMult, nenemy.transform.localScale.y * e.enemydata.scaleMult, nenemy.transform.localScale.z * e.enemydata.scaleMult);
+            newPuppet.transform.localScale = new Vector3(newPuppet.transform.localScale.x * e.enemydata.scaleMult, newPuppet.transform.localScale.y * e.enemydata.scaleMult, newPuppet.transform.localScale.z * e.enemydata.scaleMult);
         }
     }
     public override int defaultStacks(float applierAttack)

@@ -29,10 +29,10 @@ public class equipmentData:ScriptableObject, visible
 
     public GameObject getIcon(Vector3 targetPosition, Transform parent)
     {
-        GameObject obj = Instantiate(Resources.Load("UIResources/icon") as GameObject, targetPosition, Quaternion.identity, parent);
-        obj.GetComponent<iconManager>().setIconInfo(this);
+        GameObject icon = Instantiate(Resources.Load("UIResources/icon") as GameObject, targetPosition, Quaternion.identity, parent);
+        icon.GetComponent<iconManager>().setIconInfo(this);
         
-        return obj;
+        return icon;
     }
 
     public string getSkillTitle()

@@ -92,7 +92,7 @@ public class flashingOrb : MonoBehaviour
         List<GameObject> ret = new List<GameObject>();
         ArrayList enemies = gamemanager.enemiesList;
         // Default range 3 gives 10.5 units. Strict < excludes an enemy exactly on the edge.
-        float bestDistance = 3.5f * (float)range;
+        float bestDistance = 3.5f * range;
         Enemy bestEnemy = null;
         for (int i = 0; i < enemies.Count; i++)
         {

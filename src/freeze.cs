@@ -35,8 +35,8 @@ public class freeze : power
     /// </summary>
     public override float calcMovementMult(float movement)
     {
-        int f = Mathf.Min(67,stacks);
-        return movement * (1 - (f / 100f));
+        int slowPercent = Mathf.Min(67,stacks);
+        return movement * (1 - (slowPercent / 100f));
     }
     public override Color getPowerIndicatorColor()
     {

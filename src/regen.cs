@@ -36,10 +36,10 @@ public class regen : power
     public override power mirror()
     {
         // Mirrors into Burn with the same stacks and source.
-        burn a = ScriptableObject.CreateInstance<burn>();
-        a.stacks = stacks;
-        a.source = source;
-        return a;
+        burn mirrored = ScriptableObject.CreateInstance<burn>();
+        mirrored.stacks = stacks;
+        mirrored.source = source;
+        return mirrored;
     }
     public override Color getPowerIndicatorColor()
     {
