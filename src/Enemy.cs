@@ -801,7 +801,7 @@ public class Enemy : MonoBehaviour, creature
     /// <summary>
     /// Each current power can transform or cancel (return null) an incoming power.
     /// </summary>
-    public power modifyApplyedPower(power p)
+    public power modifyAppliedPower(power p)
     {
         if(p == null)
         {
@@ -822,7 +822,7 @@ public class Enemy : MonoBehaviour, creature
 
     public void applyPower(power p, bool applyTrigger=true)
     {
-        p = modifyApplyedPower(p);
+        p = modifyAppliedPower(p);
         if(p == null)
         {
             return;

@@ -33,12 +33,12 @@ public class eternity : power
     /// </summary>
     public override float calculateDamageTaken(float amount, creature source = null)
     {
-        float reduce = amount * 0.01f;
+        float reduced = amount * 0.01f;
         stacks--;
         if(stacks <= 0)
         {
             removePower();
         }
-        return reduce;
+        return reduced;
     }
 }

@@ -113,11 +113,11 @@ public class targetlessBullet : abstractBullet
 
 			// The radial term pulls the bullet toward the target radius in proportion to its
 			// distance from it, so the orbit settles there.
-			Vector3 moveRadiusMagnitude = deltaOrigin.normalized * ((radiusDelta) * speed * 0.6f);
+			Vector3 radialCorrection = deltaOrigin.normalized * ((radiusDelta) * speed * 0.6f);
 			float orbitalSpeed = speed;
 			// The tangent comes from the cross product with forward, which keeps the motion in the
 			// XY plane.
-			Vector3 orbitalMovement = Vector3.Cross(deltaOrigin.normalized, Vector3.forward).normalized * (orbitalSpeed * radius) * 0.8f + moveRadiusMagnitude;
+			Vector3 orbitalMovement = Vector3.Cross(deltaOrigin.normalized, Vector3.forward).normalized * (orbitalSpeed * radius) * 0.8f + radialCorrection;
 			transform.position += orbitalMovement * Time.deltaTime;
 			moveDist += orbitalMovement.magnitude * Time.deltaTime;
 
