@@ -106,7 +106,7 @@ public class abstractBullet : MonoBehaviour
     /// A null modifier gives no knockback and no powers.
     /// </summary>
     protected virtual void applyModifier(creature e){
-        float knockbackAmount = modifier != null ? modifier.specialAttackGrantee[(int)SpecialAttackGranteeIndex.DOUBLE_STRIKE] : 0;
+        float knockbackAmount = modifier != null ? modifier.specialAttackGrantee[5] : 0;
         if(e is Enemy && knockbackAmount > 0){
             ((Enemy)e).applyKnockBack(knockbackAmount,knockbackAmount>=10f);
         }

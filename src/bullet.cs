@@ -246,7 +246,7 @@ public class bullet : abstractBullet
     }
 
     protected override void applyModifier(creature r){
-        float knockbackAmount = modifier != null ? modifier.specialAttackGrantee[(int)SpecialAttackGranteeIndex.DOUBLE_STRIKE] : 0;
+        float knockbackAmount = modifier != null ? modifier.specialAttackGrantee[5] : 0;
         if(r is Enemy && knockbackAmount > 0){
             ((Enemy)r).applyKnockBack(knockbackAmount,knockbackAmount>=10f);
         }
