@@ -87,10 +87,10 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		float[] runicStatsInfo = atlas.getRunicDataByID(runicID).getRunicStatsInfo();
 		// Attack, armor and health grow geometrically with star. Attack speed grows linearly, 0.1
 		// per star above one.
-		baseAttack = runicStatsInfo[0] * Mathf.Pow(starUpMult, (float)(star - 1));
-		baseHealth = runicStatsInfo[2] * Mathf.Pow(starUpMult, (float)(star - 1));
-		baseArmor = runicStatsInfo[1] * Mathf.Pow(starUpMult, (float)(star - 1));
-		baseAttackSpeed = runicStatsInfo[4] + 0.1f * (float)(star - 1);
+		baseAttack = runicStatsInfo[0] * Mathf.Pow(starUpMult, star - 1);
+		baseHealth = runicStatsInfo[2] * Mathf.Pow(starUpMult, star - 1);
+		baseArmor = runicStatsInfo[1] * Mathf.Pow(starUpMult, star - 1);
+		baseAttackSpeed = runicStatsInfo[4] + 0.1f * (star - 1);
 		// Frame sprites exist for stars 1 to 4; higher stars reuse frame 4.
 		if (star <= 4)
 		{
@@ -181,31 +181,31 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 			"",
 			""
 		};
-		int num = 0;
-		foreach (string text in runicRace)
+		int kindIndex = 0;
+		foreach (string raceName in runicRace)
 		{
-			if (!(text == ""))
+			if (!(raceName == ""))
 			{
-				runicKinds[num] = text;
-				num++;
+				runicKinds[kindIndex] = raceName;
+				kindIndex++;
 			}
 		}
-		foreach (string text2 in runicClass)
+		foreach (string className in runicClass)
 		{
-			if (!(text2 == ""))
+			if (!(className == ""))
 			{
-				runicKinds[num] = text2;
-				num++;
+				runicKinds[kindIndex] = className;
+				kindIndex++;
 			}
 		}
 		inherentSkillID = runicDataByID.skillName;
 		// A missing skill prefab leaves inherentSkill null. Several callers, such as
 		// generateBullet, attackAction, targetlessAttack and applyGridAffects, read it without a
 		// null check.
-		skill skill = Resources.Load<skill>("skillsPrefab/" + inherentSkillID);
-		if (skill != null)
+		skill skillPrefab = Resources.Load<skill>("skillsPrefab/" + inherentSkillID);
+		if (skillPrefab != null)
 		{
-			inherentSkill = Instantiate<skill>(skill, base.transform.position, Quaternion.identity, base.transform);
+			inherentSkill = Instantiate<skill>(skillPrefab, base.transform.position, Quaternion.identity, base.transform);
 			inherentSkill.Owner = this;
 			// The skill's mana requirement is copied from maxMana only at creation time, so later
 			// resetMana changes aren't passed on.
@@ -227,21 +227,21 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 	/// </summary>
 	public void resetHaste()
 	{
-		float num = baseHaste;
+		float totalHaste = baseHaste;
 		// Awake calls reset methods before anything else has assigned playermanager, so it is
 		// looked up lazily here.
 		if (playermanager == null)
 		{
 			playermanager = GameObject.Find("implicitPlayer").GetComponent<playerManager>();
 		}
-		num += playermanager.getHasteBonus(runicKinds);
-		num += (float)level * playermanager.runicUpgradeHaste;
-		num += playermanager.hastePerAKindFromTechTree * (float)playermanager.activatedKindCount;
+		totalHaste += playermanager.getHasteBonus(runicKinds);
+		totalHaste += level * playermanager.runicUpgradeHaste;
+		totalHaste += playermanager.hastePerAKindFromTechTree * playermanager.activatedKindCount;
 		if (placedgrid != null)
 		{
-			num += placedgrid.frenzyApplied;
+			totalHaste += placedgrid.frenzyApplied;
 		}
-		haste = num;
+		haste = totalHaste;
 	}
 
 	public override void setImage()
