@@ -340,65 +340,65 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 	/// </summary>
 	public void simulateEndDragging()
 	{
-		Vector3 position = utils.mouse2World(theCamera, Input.mousePosition);
+		Vector3 cursorPosition = utils.mouse2World(theCamera, Input.mousePosition);
 		if (inShopOrLibrary)
 		{
 			return;
 		}
-		float num = 100000f;
-		baseGrid baseGrid = null;
+		float closestDistance = 100000f;
+		baseGrid closestGrid = null;
 		List<baseGrid> friendlyGrids = gamemanager.friendlyGrids;
-		// flag means there is room in the population. flag2 means a force-shift out of an invalid
-		// cell, where any empty friendly cell is taken regardless of distance. specialGrids means
-		// a force-shift out of a valid cell when there is a spare spec slot.
-		bool flag = playermanager.hasSparePopulation();
-		bool flag2 = forceShift && !leftGridValidity && flag;
-		bool specialGrids = forceShift && leftGridValidity && playermanager.hasSpareSpec();
+		// forceShiftToFriendly means a force-shift out of an invalid cell, where any empty friendly
+		// cell is taken regardless of distance. forceShiftToSpec means a force-shift out of a valid
+		// cell when there is a spare spec slot.
+		bool hasSparePopulation = playermanager.hasSparePopulation();
+		bool forceShiftToFriendly = forceShift && !leftGridValidity && hasSparePopulation;
+		bool forceShiftToSpec = forceShift && leftGridValidity && playermanager.hasSpareSpec();
 		if (friendlyGrids != null)
 		{
-			foreach (baseGrid baseGrid2 in friendlyGrids)
+			foreach (baseGrid grid in friendlyGrids)
 			{
-				float num2 = baseGrid2.distanceFrom(base.transform.position);
-				// With flag2, each empty cell overrides the distance test, so the last empty cell
+				float distance = grid.distanceFrom(base.transform.position);
+				// With forceShiftToFriendly, each empty cell overrides the distance test, so the last empty cell
 				// in list order wins, not the nearest. Without it, a cell qualifies if it is empty
 				// and there is population room, or if it lies under the cursor during a drag.
-				if ((flag2 && baseGrid2.placedObject == null) || (num2 < num && ((baseGrid2.placedObject == null && flag) || (dragged && baseGrid2.isOnGrid(position) && (flag || baseGrid2.placedObject != null)))))
+				if ((forceShiftToFriendly && grid.placedObject == null) || (distance < closestDistance && ((grid.placedObject == null && hasSparePopulation) || (dragged && grid.isOnGrid(cursorPosition) && (hasSparePopulation || grid.placedObject != null)))))
 				{
-					num = num2;
-					baseGrid = baseGrid2;
+					closestDistance = distance;
+					closestGrid = grid;
 				}
 			}
 		}
 		baseGrid[,] specGrids = gamemanager.specGrids;
 		// The spec pass is skipped only when a forced shift has already found a friendly cell.
-		if (specGrids != null && (!flag2 || !(baseGrid != null)))
+		if (specGrids != null && (!forceShiftToFriendly || !(closestGrid != null)))
 		{
 			for (int i = 0; i < specGrids.GetLength(0); i++)
 			{
 				for (int j = 0; j < specGrids.GetLength(1); j++)
 				{
-					float num3 = specGrids[i, j].distanceFrom(base.transform.position);
-					if ((specialGrids && specGrids[i, j].placedObject == null) || (num3 < num && (specGrids[i, j].placedObject == null || (dragged && specGrids[i, j].isOnGrid(position)))))
+					float distance = specGrids[i, j].distanceFrom(base.transform.position);
+					if ((forceShiftToSpec && specGrids[i, j].placedObject == null) || (distance < closestDistance && (specGrids[i, j].placedObject == null || (dragged && specGrids[i, j].isOnGrid(cursorPosition)))))
 					{
-						num = num3;
-						baseGrid = specGrids[i, j];
+						closestDistance = distance;
+						closestGrid = specGrids[i, j];
 					}
 				}
 			}
 		}
-		List<baseGrid> specialGrids2 = gamemanager.specialGrids;
+		List<baseGrid> specialGrids = gamemanager.specialGrids;
 		// Special cells accept the unit only when they are placeable and under the cursor.
-		if (specialGrids2 != null && !flag2 && (!specialGrids || !(baseGrid != null)))
+		if (specialGrids != null && !forceShiftToFriendly && (!forceShiftToSpec || !(closestGrid != null)))
 		{
-			for (int k = 0; k < specialGrids2.Count; k++)
+			for (int k = 0; k < specialGrids.Count; k++)
 			{
-				if (!(specialGrids2[k] == null) && specialGrids2[k].canPlace)
+				if (!(specialGrids[k] == null) && specialGrids[k].canPlace)
 				{
-					float num4 = specialGrids2[k].distanceFrom(base.transform.position);
-					if (num4 < num && specialGrids2[k].isOnGrid(position))
+					float distance = specialGrids[k].distanceFrom(base.transform.position);
+					if (distance < closestDistance && specialGrids[k].isOnGrid(cursorPosition))
 					{
-						num = num4;
-						baseGrid = specialGrids2[k];
+						closestDistance = distance;
+						closestGrid = specialGrids[k];
 					}
 				}
 			}
@@ -406,12 +406,12 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		// When no cell is found, the unit stays where it is and only the drag flags and the
 		// force-drag lock are cleared.
 		gamemanager.isForceDragging = false;
-		if (baseGrid != null)
+		if (closestGrid != null)
 		{
 			gamemanager.isForceDragging = false;
 			gamemanager.isDraggingObject = false;
-			baseGrid.acceptObject(this);
-			if (baseGrid.isValidGrid && !(runicID == "WatchtowerBomber"))
+			closestGrid.acceptObject(this);
+			if (closestGrid.isValidGrid && !(runicID == "WatchtowerBomber"))
 			{
 				playermanager.traditionalTowerDefender = false;
 			}
@@ -431,68 +431,68 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 
 	public override void endDragging()
 	{
-		Vector3 position = utils.mouse2World(theCamera, Input.mousePosition);
+		Vector3 cursorPosition = utils.mouse2World(theCamera, Input.mousePosition);
 		if (inShopOrLibrary)
 		{
 			return;
 		}
-		float num = 100000f;
-		baseGrid baseGrid = null;
+		float closestDistance = 100000f;
+		baseGrid closestGrid = null;
 		List<baseGrid> friendlyGrids = gamemanager.friendlyGrids;
-		bool flag = playermanager.hasSparePopulation();
-		bool flag2 = forceShift && !leftGridValidity && flag;
-		bool specialGrids = forceShift && leftGridValidity && playermanager.hasSpareSpec();
+		bool hasSparePopulation = playermanager.hasSparePopulation();
+		bool forceShiftToFriendly = forceShift && !leftGridValidity && hasSparePopulation;
+		bool forceShiftToSpec = forceShift && leftGridValidity && playermanager.hasSpareSpec();
 		if (friendlyGrids != null)
 		{
-			foreach (baseGrid baseGrid2 in friendlyGrids)
+			foreach (baseGrid grid in friendlyGrids)
 			{
-				float num2 = baseGrid2.distanceFrom(base.transform.position);
-				if ((flag2 && baseGrid2.placedObject == null) || (num2 < num && ((baseGrid2.placedObject == null && flag) || (dragged && baseGrid2.isOnGrid(position) && (flag || baseGrid2.placedObject != null)))))
+				float distance = grid.distanceFrom(base.transform.position);
+				if ((forceShiftToFriendly && grid.placedObject == null) || (distance < closestDistance && ((grid.placedObject == null && hasSparePopulation) || (dragged && grid.isOnGrid(cursorPosition) && (hasSparePopulation || grid.placedObject != null)))))
 				{
-					num = num2;
-					baseGrid = baseGrid2;
+					closestDistance = distance;
+					closestGrid = grid;
 				}
 			}
 		}
 		baseGrid[,] specGrids = gamemanager.specGrids;
-		if (specGrids != null && (!flag2 || !(baseGrid != null)))
+		if (specGrids != null && (!forceShiftToFriendly || !(closestGrid != null)))
 		{
 			for (int i = 0; i < specGrids.GetLength(0); i++)
 			{
 				for (int j = 0; j < specGrids.GetLength(1); j++)
 				{
-					float num3 = specGrids[i, j].distanceFrom(base.transform.position);
-					if ((specialGrids && specGrids[i, j].placedObject == null) || (num3 < num && (specGrids[i, j].placedObject == null || (dragged && specGrids[i, j].isOnGrid(position)))))
+					float distance = specGrids[i, j].distanceFrom(base.transform.position);
+					if ((forceShiftToSpec && specGrids[i, j].placedObject == null) || (distance < closestDistance && (specGrids[i, j].placedObject == null || (dragged && specGrids[i, j].isOnGrid(cursorPosition)))))
 					{
-						num = num3;
-						baseGrid = specGrids[i, j];
+						closestDistance = distance;
+						closestGrid = specGrids[i, j];
 					}
 				}
 			}
 		}
-		List<baseGrid> specialGrids2 = gamemanager.specialGrids;
-		if (specialGrids2 != null && !flag2 && (!specialGrids || !(baseGrid != null)))
+		List<baseGrid> specialGrids = gamemanager.specialGrids;
+		if (specialGrids != null && !forceShiftToFriendly && (!forceShiftToSpec || !(closestGrid != null)))
 		{
-			for (int k = 0; k < specialGrids2.Count; k++)
+			for (int k = 0; k < specialGrids.Count; k++)
 			{
-				if (!(specialGrids2[k] == null) && specialGrids2[k].canPlace)
+				if (!(specialGrids[k] == null) && specialGrids[k].canPlace)
 				{
-					float num4 = specialGrids2[k].distanceFrom(base.transform.position);
-					if (num4 < num && specialGrids2[k].isOnGrid(position))
+					float distance = specialGrids[k].distanceFrom(base.transform.position);
+					if (distance < closestDistance && specialGrids[k].isOnGrid(cursorPosition))
 					{
-						num = num4;
-						baseGrid = specialGrids2[k];
+						closestDistance = distance;
+						closestGrid = specialGrids[k];
 					}
 				}
 			}
 		}
 		gamemanager.isForceDragging = false;
-		if (baseGrid != null)
+		if (closestGrid != null)
 		{
 			gamemanager.isForceDragging = false;
 			gamemanager.isDraggingObject = false;
-			baseGrid.acceptObject(this);
-			if (baseGrid.isValidGrid && !(runicID == "WatchtowerBomber"))
+			closestGrid.acceptObject(this);
+			if (closestGrid.isValidGrid && !(runicID == "WatchtowerBomber"))
 			{
 				playermanager.traditionalTowerDefender = false;
 			}
