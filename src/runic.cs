@@ -516,72 +516,62 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 	/// </summary>
 	public void resetAttack()
 	{
-		float num = 0f;
+		float flatBonus = 0f;
 		statsDescriptions[0] = runicsAtlas.UITextAtlas[81] + "\n";
-		string[] array = statsDescriptions;
-		int num2 = 0;
-		array[num2] += tempUtilsToStr(baseAttack) + " " + runicsAtlas.UITextAtlas[92] + "\n";
-		float num3 = 0f;
+		statsDescriptions[0] += tempUtilsToStr(baseAttack) + " " + runicsAtlas.UITextAtlas[92] + "\n";
+		float skillBonus = 0f;
 		if (inherentSkill != null)
 		{
-			num3 += inherentSkill.getAttackBonus();
+			skillBonus += inherentSkill.getAttackBonus();
 		}
 		if (equipped1 != null && equipped1.appliedSkill != null)
 		{
-			num3 += equipped1.appliedSkill.getAttackBonus();
+			skillBonus += equipped1.appliedSkill.getAttackBonus();
 		}
-		if (num3 != 0f)
+		if (skillBonus != 0f)
 		{
-			num += num3;
-			array = statsDescriptions;
-			num2 = 0;
-			array[num2] = array[num2] + "+ " + tempUtilsToStr(num3) + " " + runicsAtlas.UITextAtlas[93] + "\n";
+			flatBonus += skillBonus;
+			statsDescriptions[0] += "+ " + tempUtilsToStr(skillBonus) + " " + runicsAtlas.UITextAtlas[93] + "\n";
 		}
-		Tuple<float, string> tuple = playermanager.calcAttackBonus(num, runicKinds);
-		num = tuple.Item1;
+		Tuple<float, string> tuple = playermanager.calcAttackBonus(flatBonus, runicKinds);
+		flatBonus = tuple.Item1;
 		statsDescriptions[0] += tuple.Item2;
-		float num4 = attackMult;
-		Tuple<float, string> tuple2 = playermanager.calcAttackMult(num4, runicKinds, runicID);
-		num4 = tuple2.Item1;
+		float mult = attackMult;
+		Tuple<float, string> tuple2 = playermanager.calcAttackMult(mult, runicKinds, runicID);
+		mult = tuple2.Item1;
 		statsDescriptions[0] += tuple2.Item2;
-		float num5 = 1f;
+		float factor = 1f;
 		if (placedgrid != null)
 		{
-			num5 *= placedgrid.calcAttackMult();
+			factor *= placedgrid.calcAttackMult();
 			// The grid factor counts only if it differs from 1 by at least 0.001, so float noise
 			// doesn't add a line to the description.
-			if (Mathf.Abs(num5 - 1f) >= 0.001f)
+			if (Mathf.Abs(factor - 1f) >= 0.001f)
 			{
-				num4 *= num5;
-				array = statsDescriptions;
-				num2 = 0;
-				array[num2] = array[num2] + "* " + tempUtilsToStr(num5) + " " + runicsAtlas.UITextAtlas[101] + "\n";
+				mult *= factor;
+				statsDescriptions[0] += "* " + tempUtilsToStr(factor) + " " + runicsAtlas.UITextAtlas[101] + "\n";
 			}
 		}
-		num5 = 1f;
+		factor = 1f;
 		if (inherentSkill != null)
 		{
-			num5 *= inherentSkill.getAttackMult();
+			factor *= inherentSkill.getAttackMult();
 		}
 		if (equipped1 != null && equipped1.appliedSkill != null)
 		{
-			num5 *= equipped1.appliedSkill.getAttackMult();
+			factor *= equipped1.appliedSkill.getAttackMult();
 		}
-		if (num5 != 1f)
+		if (factor != 1f)
 		{
-			num4 *= num5;
-			array = statsDescriptions;
-			num2 = 0;
-			array[num2] = array[num2] + "* " + tempUtilsToStr(num5) + " " + runicsAtlas.UITextAtlas[93] + "\n";
+			mult *= factor;
+			statsDescriptions[0] += "* " + tempUtilsToStr(factor) + " " + runicsAtlas.UITextAtlas[93] + "\n";
 		}
-		float num6 = 1f + haste / 100f;
-		if (num6 != 1f)
+		float hasteFactor = 1f + haste / 100f;
+		if (hasteFactor != 1f)
 		{
-			array = statsDescriptions;
-			num2 = 0;
-			array[num2] = array[num2] + "* " + num6.ToString() + " " + runicsAtlas.UITextAtlas[102] + "\n";
+			statsDescriptions[0] += "* " + hasteFactor.ToString() + " " + runicsAtlas.UITextAtlas[102] + "\n";
 		}
-		attack = (baseAttack + num) * num4 * num6;
+		attack = (baseAttack + flatBonus) * mult * hasteFactor;
 	}
 
 	/// <summary>
@@ -590,70 +580,60 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 	/// </summary>
 	public void resetAttackSpeed()
 	{
-		float num = 0f;
+		float flatBonus = 0f;
 		statsDescriptions[4] = runicsAtlas.UITextAtlas[85] + "\n";
-		string[] array = statsDescriptions;
-		int num2 = 4;
-		array[num2] += tempUtilsToStr(baseAttackSpeed) + " " + runicsAtlas.UITextAtlas[92] + "\n";
-		float num3 = 0f;
+		statsDescriptions[4] += tempUtilsToStr(baseAttackSpeed) + " " + runicsAtlas.UITextAtlas[92] + "\n";
+		float skillBonus = 0f;
 		if (inherentSkill != null)
 		{
-			num3 += inherentSkill.getAttackSpeedBonus();
+			skillBonus += inherentSkill.getAttackSpeedBonus();
 		}
 		if (equipped1 != null && equipped1.appliedSkill != null)
 		{
-			num3 += equipped1.appliedSkill.getAttackSpeedBonus();
+			skillBonus += equipped1.appliedSkill.getAttackSpeedBonus();
 		}
-		if (num3 != 0f)
+		if (skillBonus != 0f)
 		{
-			num += num3;
-			array = statsDescriptions;
-			num2 = 4;
-			array[num2] = array[num2] + "+ " + tempUtilsToStr(num3) + " " + runicsAtlas.UITextAtlas[93] + "\n";
+			flatBonus += skillBonus;
+			statsDescriptions[4] += "+ " + tempUtilsToStr(skillBonus) + " " + runicsAtlas.UITextAtlas[93] + "\n";
 		}
-		Tuple<float, string> tuple = playermanager.calcAttackSpeedBonus(num, runicKinds);
-		num = tuple.Item1;
+		Tuple<float, string> tuple = playermanager.calcAttackSpeedBonus(flatBonus, runicKinds);
+		flatBonus = tuple.Item1;
 		statsDescriptions[4] += tuple.Item2;
-		float num4 = attackMult;
-		Tuple<float, string> tuple2 = playermanager.calcAttackSpeedMult(num4, runicKinds);
-		num4 = tuple2.Item1;
+		float mult = attackMult;
+		Tuple<float, string> tuple2 = playermanager.calcAttackSpeedMult(mult, runicKinds);
+		mult = tuple2.Item1;
 		statsDescriptions[4] += tuple2.Item2;
-		float num5 = 1f;
+		float factor = 1f;
 		if (placedgrid != null)
 		{
-			num5 = placedgrid.calcAttackSpeedMult(1f);
-			if (Mathf.Abs(num5 - 1f) >= 0.001f)
+			factor = placedgrid.calcAttackSpeedMult(1f);
+			if (Mathf.Abs(factor - 1f) >= 0.001f)
 			{
-				num4 *= num5;
-				array = statsDescriptions;
-				num2 = 4;
-				array[num2] = array[num2] + "* " + tempUtilsToStr(num5) + " " + runicsAtlas.UITextAtlas[101] + "\n";
+				mult *= factor;
+				statsDescriptions[4] += "* " + tempUtilsToStr(factor) + " " + runicsAtlas.UITextAtlas[101] + "\n";
 			}
 		}
-		num5 = 1f;
+		factor = 1f;
 		if (inherentSkill != null)
 		{
-			num5 *= inherentSkill.getAttackSpeedMult();
+			factor *= inherentSkill.getAttackSpeedMult();
 		}
 		if (equipped1 != null && equipped1.appliedSkill != null)
 		{
-			num5 *= equipped1.appliedSkill.getAttackSpeedMult();
+			factor *= equipped1.appliedSkill.getAttackSpeedMult();
 		}
-		if (num5 != 1f)
+		if (factor != 1f)
 		{
-			num4 *= num5;
-			array = statsDescriptions;
-			num2 = 4;
-			array[num2] = array[num2] + "* " + tempUtilsToStr(num5) + " " + runicsAtlas.UITextAtlas[93] + "\n";
+			mult *= factor;
+			statsDescriptions[4] += "* " + tempUtilsToStr(factor) + " " + runicsAtlas.UITextAtlas[93] + "\n";
 		}
-		float num6 = 1f + haste / 100f;
-		if (num6 != 1f)
+		float hasteFactor = 1f + haste / 100f;
+		if (hasteFactor != 1f)
 		{
-			array = statsDescriptions;
-			num2 = 4;
-			array[num2] = array[num2] + "* " + tempUtilsToStr(num6) + " " + runicsAtlas.UITextAtlas[102] + "\n";
+			statsDescriptions[4] += "* " + tempUtilsToStr(hasteFactor) + " " + runicsAtlas.UITextAtlas[102] + "\n";
 		}
-		attackSpeed = (baseAttackSpeed + num) * num4 * num6;
+		attackSpeed = (baseAttackSpeed + flatBonus) * mult * hasteFactor;
 		// The excess above the cap is passed on as damage scaling. Example: raw speed 15 becomes
 		// speed 10 with conversion 1.5, which attackAttempt passes as extraPowerMult.
 		attackSpeedConversion = 1f;
@@ -670,33 +650,33 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 	/// </summary>
 	public void resetMaxHealth()
 	{
-		float num = 0f;
-		float num2 = currentHealth / health;
+		float flatBonus = 0f;
+		float healthRatio = currentHealth / health;
 		if (inherentSkill != null)
 		{
-			num += inherentSkill.getHealthBonus();
+			flatBonus += inherentSkill.getHealthBonus();
 		}
 		if (equipped1 != null && equipped1.appliedSkill != null)
 		{
-			num += equipped1.appliedSkill.getHealthBonus();
+			flatBonus += equipped1.appliedSkill.getHealthBonus();
 		}
-		num = playermanager.calcHealthBonus(num, runicKinds);
-		float num3 = attackMult;
-		num3 = playermanager.calcHealthMult(num3, runicKinds);
+		flatBonus = playermanager.calcHealthBonus(flatBonus, runicKinds);
+		float mult = attackMult;
+		mult = playermanager.calcHealthMult(mult, runicKinds);
 		if (placedgrid != null)
 		{
-			num3 = placedgrid.calcHealthMult(num3);
+			mult = placedgrid.calcHealthMult(mult);
 		}
 		if (inherentSkill != null)
 		{
-			num3 *= inherentSkill.getHealthMult();
+			mult *= inherentSkill.getHealthMult();
 		}
 		if (equipped1 != null && equipped1.appliedSkill != null)
 		{
-			num3 *= equipped1.appliedSkill.getHealthMult();
+			mult *= equipped1.appliedSkill.getHealthMult();
 		}
-		health = (baseHealth + num) * num3 * (1f + haste / 100f);
-		currentHealth = health * num2;
+		health = (baseHealth + flatBonus) * mult * (1f + haste / 100f);
+		currentHealth = health * healthRatio;
 	}
 
 	/// <summary>
@@ -704,70 +684,60 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 	/// </summary>
 	public void resetArmor()
 	{
-		float num = 0f;
+		float flatBonus = 0f;
 		statsDescriptions[1] = runicsAtlas.UITextAtlas[83] + "\n";
-		string[] array = statsDescriptions;
-		int num2 = 1;
-		array[num2] += tempUtilsToStr(baseArmor) + " " + runicsAtlas.UITextAtlas[92] + "\n";
-		float num3 = 0f;
+		statsDescriptions[1] += tempUtilsToStr(baseArmor) + " " + runicsAtlas.UITextAtlas[92] + "\n";
+		float skillBonus = 0f;
 		if (inherentSkill != null)
 		{
-			num3 += inherentSkill.getArmorBonus();
+			skillBonus += inherentSkill.getArmorBonus();
 		}
 		if (equipped1 != null && equipped1.appliedSkill != null)
 		{
-			num3 += equipped1.appliedSkill.getArmorBonus();
+			skillBonus += equipped1.appliedSkill.getArmorBonus();
 		}
-		if (num3 != 0f)
+		if (skillBonus != 0f)
 		{
-			num += num3;
-			array = statsDescriptions;
-			num2 = 1;
-			array[num2] = array[num2] + "+ " + tempUtilsToStr(num3) + " " + runicsAtlas.UITextAtlas[93] + "\n";
+			flatBonus += skillBonus;
+			statsDescriptions[1] += "+ " + tempUtilsToStr(skillBonus) + " " + runicsAtlas.UITextAtlas[93] + "\n";
 		}
-		Tuple<float, string> tuple = playermanager.calcArmorBonus(num, runicKinds);
-		num = tuple.Item1;
+		Tuple<float, string> tuple = playermanager.calcArmorBonus(flatBonus, runicKinds);
+		flatBonus = tuple.Item1;
 		statsDescriptions[1] += tuple.Item2;
-		float num4 = attackMult;
-		Tuple<float, string> tuple2 = playermanager.calcArmorMult(num4, runicKinds);
-		num4 = tuple2.Item1;
+		float mult = attackMult;
+		Tuple<float, string> tuple2 = playermanager.calcArmorMult(mult, runicKinds);
+		mult = tuple2.Item1;
 		statsDescriptions[1] += tuple2.Item2;
-		float num5 = 1f;
+		float factor = 1f;
 		if (placedgrid != null)
 		{
-			num5 = placedgrid.calcArmorMult(1f, this);
+			factor = placedgrid.calcArmorMult(1f, this);
 		}
-		if (Mathf.Abs(num5 - 1f) >= 0.001f)
+		if (Mathf.Abs(factor - 1f) >= 0.001f)
 		{
-			num4 *= num5;
-			array = statsDescriptions;
-			num2 = 1;
-			array[num2] = array[num2] + "* " + tempUtilsToStr(num5) + " " + runicsAtlas.UITextAtlas[101] + "\n";
+			mult *= factor;
+			statsDescriptions[1] += "* " + tempUtilsToStr(factor) + " " + runicsAtlas.UITextAtlas[101] + "\n";
 		}
-		num5 = 1f;
+		factor = 1f;
 		if (inherentSkill != null)
 		{
-			num5 *= inherentSkill.getArmorMult();
+			factor *= inherentSkill.getArmorMult();
 		}
 		if (equipped1 != null && equipped1.appliedSkill != null)
 		{
-			num5 *= equipped1.appliedSkill.getArmorMult();
+			factor *= equipped1.appliedSkill.getArmorMult();
 		}
-		if (num5 != 1f)
+		if (factor != 1f)
 		{
-			num4 *= num5;
-			array = statsDescriptions;
-			num2 = 1;
-			array[num2] = array[num2] + "* " + tempUtilsToStr(num5) + " " + runicsAtlas.UITextAtlas[93] + "\n";
+			mult *= factor;
+			statsDescriptions[1] += "* " + tempUtilsToStr(factor) + " " + runicsAtlas.UITextAtlas[93] + "\n";
 		}
-		float num6 = 1f + haste / 100f;
-		if (num6 != 1f)
+		float hasteFactor = 1f + haste / 100f;
+		if (hasteFactor != 1f)
 		{
-			array = statsDescriptions;
-			num2 = 1;
-			array[num2] = array[num2] + "* " + tempUtilsToStr(num6) + " " + runicsAtlas.UITextAtlas[102] + "\n";
+			statsDescriptions[1] += "* " + tempUtilsToStr(hasteFactor) + " " + runicsAtlas.UITextAtlas[102] + "\n";
 		}
-		armor = (baseArmor + num) * num4 * num6;
+		armor = (baseArmor + flatBonus) * mult * hasteFactor;
 	}
 
 	/// <summary>
@@ -777,69 +747,61 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 	/// </summary>
 	public void resetRange()
 	{
-		float num = 0f;
+		float flatBonus = 0f;
 		statsDescriptions[3] = runicsAtlas.UITextAtlas[87] + "\n";
-		string[] array = statsDescriptions;
-		int num2 = 3;
-		array[num2] += tempUtilsToStr(range) + " " + runicsAtlas.UITextAtlas[92] + "\n";
-		float num3 = 0f;
+		statsDescriptions[3] += tempUtilsToStr(range) + " " + runicsAtlas.UITextAtlas[92] + "\n";
+		float skillBonus = 0f;
 		if (inherentSkill != null)
 		{
-			num3 += inherentSkill.getRangeBonus();
+			skillBonus += inherentSkill.getRangeBonus();
 		}
 		if (equipped1 != null && equipped1.appliedSkill != null)
 		{
-			num3 += equipped1.appliedSkill.getRangeBonus();
+			skillBonus += equipped1.appliedSkill.getRangeBonus();
 		}
-		if (num3 != 0f)
+		if (skillBonus != 0f)
 		{
-			num += num3;
-			array = statsDescriptions;
-			num2 = 3;
-			array[num2] = array[num2] + "+ " + tempUtilsToStr(num3) + " " + runicsAtlas.UITextAtlas[93] + "\n";
+			flatBonus += skillBonus;
+			statsDescriptions[3] += "+ " + tempUtilsToStr(skillBonus) + " " + runicsAtlas.UITextAtlas[93] + "\n";
 		}
-		Tuple<float, string> tuple = playermanager.calcRangeBonus(num, runicKinds);
-		num = tuple.Item1;
+		Tuple<float, string> tuple = playermanager.calcRangeBonus(flatBonus, runicKinds);
+		flatBonus = tuple.Item1;
 		statsDescriptions[3] += tuple.Item2;
-		float num4 = 1f;
-		Tuple<float, string> tuple2 = playermanager.calcRangeMult(num4, runicKinds);
-		num4 = tuple2.Item1;
+		float mult = 1f;
+		Tuple<float, string> tuple2 = playermanager.calcRangeMult(mult, runicKinds);
+		mult = tuple2.Item1;
 		statsDescriptions[3] += tuple2.Item2;
-		float num5 = 1f;
+		float factor = 1f;
 		if (placedgrid != null)
 		{
-			num5 = placedgrid.calcRangeMult(1f);
+			factor = placedgrid.calcRangeMult(1f);
 		}
-		if (Mathf.Abs(num5 - 1f) >= 0.001f)
+		if (Mathf.Abs(factor - 1f) >= 0.001f)
 		{
-			num4 *= num5;
-			array = statsDescriptions;
-			num2 = 3;
-			array[num2] = array[num2] + "* " + tempUtilsToStr(num5) + " " + runicsAtlas.UITextAtlas[101] + "\n";
+			mult *= factor;
+			statsDescriptions[3] += "* " + tempUtilsToStr(factor) + " " + runicsAtlas.UITextAtlas[101] + "\n";
 		}
-		num5 = 1f;
+		factor = 1f;
 		if (inherentSkill != null)
 		{
-			num5 *= inherentSkill.getRangeMult();
+			factor *= inherentSkill.getRangeMult();
 		}
 		if (equipped1 != null && equipped1.appliedSkill != null)
 		{
-			num5 *= equipped1.appliedSkill.getRangeMult();
+			factor *= equipped1.appliedSkill.getRangeMult();
 		}
-		if (num5 != 1f)
+		if (factor != 1f)
 		{
-			num4 *= num5;
-			array = statsDescriptions;
-			num2 = 3;
-			array[num2] = array[num2] + "* " + tempUtilsToStr(num5) + " " + runicsAtlas.UITextAtlas[93] + "\n";
+			mult *= factor;
+			statsDescriptions[3] += "* " + tempUtilsToStr(factor) + " " + runicsAtlas.UITextAtlas[93] + "\n";
 		}
-		postRange = (range + num) * num4;
-		float num6 = 1.1f;
-		float num7 = postRange * 2f + 1f;
-		rangeIndicator.transform.localScale = new Vector3(num6 * num7, num6 * num7, 0.01f);
+		postRange = (range + flatBonus) * mult;
+		float indicatorScale = 1.1f;
+		float tileDiameter = postRange * 2f + 1f;
+		rangeIndicator.transform.localScale = new Vector3(indicatorScale * tileDiameter, indicatorScale * tileDiameter, 0.01f);
 		// The indicator stays shown only while the unit is selected.
 		rangeIndicator.SetActive(selected);
-		actualRange = num7 * 1.75f;
+		actualRange = tileDiameter * 1.75f;
 	}
 
 	/// <summary>
@@ -863,9 +825,7 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		}
 		specialAttacksDescriptions[0] = runicsAtlas.UITextAtlas[89] + "\n";
 		specialAttacksDescriptions[1] = runicsAtlas.UITextAtlas[91] + "\n";
-		string[] array = specialAttacksDescriptions;
-		int num = 1;
-		array[num] += tempUtilsToStr(baseSpecialAttackFactor[0]) + "% " + runicsAtlas.UITextAtlas[92] + "\n";
+		specialAttacksDescriptions[1] += tempUtilsToStr(baseSpecialAttackFactor[0]) + "% " + runicsAtlas.UITextAtlas[92] + "\n";
 		Tuple<float[], string[]> tuple = playermanager.calcSpecialAttackChance((float[])baseSpecialAttackChance.Clone(), runicKinds);
 		Tuple<float[], string[]> tuple2 = playermanager.calcSpecialAttackFactor((float[])baseSpecialAttackFactor.Clone(), runicKinds);
 		specialAttackChance = tuple.Item1;
