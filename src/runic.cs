@@ -861,13 +861,12 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		{
 			return;
 		}
-		if (this.attacked < Time.time)
+		if (this.nextAttackTime < Time.time)
 		{
 			attackmodifier modifier = this.getAttackModifier();
-			bool flag = this.attackAction(this.attack, modifier, null, true, false, false, null, 0, attackSpeedConversion);
-			if (flag)
+			if (this.attackAction(this.attack, modifier, null, true, false, false, null, 0, attackSpeedConversion))
 			{
-				this.attacked = Time.time + 1f / this.attackSpeed;
+				this.nextAttackTime = Time.time + 1f / this.attackSpeed;
 			}
 			else
 			{
@@ -923,9 +922,9 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		{
 			effect = this.inherentSkill.getBulletEffect();
 		}
-		float num = this.calculateDamageDealt(damage);
+		float dealtDamage = this.calculateDamageDealt(damage);
 		this.bullet.GetComponent<bullet>().setAttackModifier(modifier);
-		this.bullet.GetComponent<bullet>().damage = num;
+		this.bullet.GetComponent<bullet>().damage = dealtDamage;
 		this.bullet.GetComponent<bullet>().source = this;
 		this.bullet.GetComponent<bullet>().setBulletEffect(effect);
 		this.bullet.GetComponent<bullet>().target = tar;
@@ -936,15 +935,14 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 
 	public void doMultiAttack(float damage, attackmodifier modifier, int quantity, float shotRange = 999f, bool isSkill = false, bool ignoreOthers = false, bulletEffect effect = null)
 	{
-		Enemy enemy = null;
+		Enemy currentTarget = null;
 		if (this.attackTarget != null)
 		{
-			enemy = this.attackTarget.GetComponent<Enemy>();
+			currentTarget = this.attackTarget.GetComponent<Enemy>();
 		}
-		int num = quantity;
-		foreach (Enemy enemy2 in this.gamemanager.pickRandomEnemies(num, base.transform.position, shotRange, enemy, true))
+		foreach (Enemy enemy in this.gamemanager.pickRandomEnemies(quantity, base.transform.position, shotRange, currentTarget, true))
 		{
-			this.generateBullet(damage, modifier, enemy2.gameObject, ignoreOthers, effect);
+			this.generateBullet(damage, modifier, enemy.gameObject, ignoreOthers, effect);
 		}
 	}
 
@@ -1001,10 +999,10 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 			{
 				if (this.healTarget != null)
 				{
-					float num = this.calculateDamageDealt(damage);
+					float healAmount = this.calculateDamageDealt(damage);
 					this.healBullet.GetComponent<healBullet>().setAttackModifier(modifier);
 					this.healBullet.GetComponent<healBullet>().target = this.healTarget;
-					this.healBullet.GetComponent<healBullet>().damage = num;
+					this.healBullet.GetComponent<healBullet>().damage = healAmount;
 					this.healBullet.GetComponent<healBullet>().source = this;
 					this.healBullet.GetComponent<healBullet>().ignoreOthers = ignoreOthers;
 					this.healBullet.GetComponent<healBullet>().setBulletEffect(effect);
@@ -1015,19 +1013,18 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		// Multishot applies to normal attacks when grantee[3] > 0, or to skills when
 		// extraMultiShot > 0. It fires max of both counts at random enemies, excluding the current
 		// target.
-		if (this.specialAttackGrantee[3] > 0f && !isSkill || (float)extraMultiShot > 0f & isSkill)
+		if (this.specialAttackGrantee[3] > 0f && !isSkill || extraMultiShot > 0 & isSkill)
 		{
 			// generateBullet applies calculateDamageDealt, so the damage is passed on as it is.
-			float num2 = damage;
-			this.doMultiAttack(num2, modifier, Mathf.Max((int)this.specialAttackGrantee[3], extraMultiShot), this.actualRange, isSkill, ignoreOthers, effect);
+			this.doMultiAttack(damage, modifier, Mathf.Max((int)this.specialAttackGrantee[3], extraMultiShot), this.actualRange, isSkill, ignoreOthers, effect);
 		}
 		if (getMana)
 		{
 			this.regenMana(playermanager.calculateManaGain(1f));
 		}
-		foreach (string text in this.runicKinds)
+		foreach (string key in this.runicKinds)
 		{
-			abstractKind abstractKind = (abstractKind)playermanager.kindsList[text];
+			abstractKind abstractKind = (abstractKind)playermanager.kindsList[key];
 			if (abstractKind != null)
 			{
 				abstractKind.onAttackDealt(this);
@@ -1047,15 +1044,15 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 			effect = this.inherentSkill.getBulletEffect();
 		}
 		this.targetlessBullet.GetComponent<targetlessBullet>().speed = bulletspeed;
-		float num = this.calculateDamageDealt(damage);
+		float dealtDamage = this.calculateDamageDealt(damage);
 		this.targetlessBullet.GetComponent<targetlessBullet>().setAttackModifier(modifier);
-		this.targetlessBullet.GetComponent<targetlessBullet>().damage = num;
+		this.targetlessBullet.GetComponent<targetlessBullet>().damage = dealtDamage;
 		this.targetlessBullet.GetComponent<targetlessBullet>().source = this;
 		this.targetlessBullet.GetComponent<targetlessBullet>().angle = angle;
 		this.targetlessBullet.GetComponent<targetlessBullet>().canPierce = canPierce;
 		this.targetlessBullet.GetComponent<targetlessBullet>().setBulletEffect(effect);
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.targetlessBullet, base.transform.position, Quaternion.identity);
-		gameObject.transform.localScale = new Vector3(0.3f * modifier.scaleMult, 0.3f * modifier.scaleMult, gameObject.transform.localScale.z);
+		GameObject firedBullet = UnityEngine.Object.Instantiate<GameObject>(this.targetlessBullet, base.transform.position, Quaternion.identity);
+		firedBullet.transform.localScale = new Vector3(0.3f * modifier.scaleMult, 0.3f * modifier.scaleMult, firedBullet.transform.localScale.z);
 		return true;
 	}
 
@@ -1069,9 +1066,9 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		{
 			effect = this.inherentSkill.getBulletEffect();
 		}
-		float num = this.calculateDamageDealt(damage);
+		float dealtDamage = this.calculateDamageDealt(damage);
 		this.damageHitbox.GetComponent<damageHitBox>().setAttackModifier(modifier);
-		this.damageHitbox.GetComponent<damageHitBox>().damage = num;
+		this.damageHitbox.GetComponent<damageHitBox>().damage = dealtDamage;
 		this.damageHitbox.GetComponent<damageHitBox>().source = this;
 		this.damageHitbox.GetComponent<damageHitBox>().range = scale;
 		this.damageHitbox.GetComponent<damageHitBox>().bulleteffect = effect;
@@ -1102,30 +1099,29 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 	/// </summary>
 	public float calculateDamageTaken(float damage, Enemy source = null)
 	{
-		float num = damage;
-		num = playermanager.calculateDamageRunicsTaken(num);
+		damage = playermanager.calculateDamageRunicsTaken(damage);
 		foreach (power power in this.powers)
 		{
-			num = power.calculateDamageTaken(num, source);
+			damage = power.calculateDamageTaken(damage, source);
 		}
 		if (this.inherentSkill != null)
 		{
-			num = this.inherentSkill.calculateDamageTaken(num);
+			damage = this.inherentSkill.calculateDamageTaken(damage);
 		}
 		if (this.equipped1 != null && this.equipped1.appliedSkill != null)
 		{
-			num = this.equipped1.appliedSkill.calculateDamageTaken(num);
+			damage = this.equipped1.appliedSkill.calculateDamageTaken(damage);
 		}
-		foreach (string text in this.runicKinds)
+		foreach (string key in this.runicKinds)
 		{
-			abstractKind abstractKind = (abstractKind)playermanager.kindsList[text];
+			abstractKind abstractKind = (abstractKind)playermanager.kindsList[key];
 			if (abstractKind != null)
 			{
-				num = abstractKind.calculateDamageTaken(num);
+				damage = abstractKind.calculateDamageTaken(damage);
 			}
 		}
-		num -= this.armor;
-		return num;
+		damage -= this.armor;
+		return damage;
 	}
 
 	public float calculateHealingTaken(float amount)
@@ -1193,12 +1189,12 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		}
 		// Healing may go past health up to health * overHealMax. The excess goes to onOverHealed.
 		// Skill hooks see the amount before calculateHealingTaken runs.
-		float num = this.health * playermanager.overHealMax;
+		float overHealCap = this.health * playermanager.overHealMax;
 		amount = this.calculateHealingTaken(amount);
-		if (this.currentHealth + amount > num)
+		if (this.currentHealth + amount > overHealCap)
 		{
-			this.onOverHealed(this.currentHealth + amount - num);
-			this.currentHealth = num;
+			this.onOverHealed(this.currentHealth + amount - overHealCap);
+			this.currentHealth = overHealCap;
 		}
 		else
 		{
@@ -1225,8 +1221,8 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 	/// </summary>
 	public bool isFullHealth()
 	{
-		float num = this.health * playermanager.overHealMax;
-		return this.currentHealth >= num - 1f;
+		float overHealCap = this.health * playermanager.overHealMax;
+		return this.currentHealth >= overHealCap - 1f;
 	}
 
 	/// <summary>
@@ -1289,24 +1285,23 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		if (this.isHealer)
 		{
 			ArrayList ownedRunics = this.gamemanager.playermanager.ownedRunics;
-			float num = this.actualRange;
-			runic runic = null;
-			foreach (object obj in ownedRunics)
+			float closestDistance = this.actualRange;
+			runic closestAlly = null;
+			foreach (runic ally in ownedRunics)
 			{
-				runic runic2 = (runic)obj;
-				if (!runic2.isFullHealth() && !runic2.Equals(this) && runic2.getValidity())
+				if (!ally.isFullHealth() && !ally.Equals(this) && ally.getValidity())
 				{
-					float num2 = this.distanceFrom(runic2.transform.position);
-					if (num2 < num)
+					float distance = this.distanceFrom(ally.transform.position);
+					if (distance < closestDistance)
 					{
-						num = num2;
-						runic = runic2;
+						closestDistance = distance;
+						closestAlly = ally;
 					}
 				}
 			}
-			if (runic != null)
+			if (closestAlly != null)
 			{
-				this.healTarget = runic.gameObject;
+				this.healTarget = closestAlly.gameObject;
 			}
 			else
 			{
@@ -1316,16 +1311,16 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		if (!this.isHealer || (this.isHealer && this.healTarget == null) || playermanager.hasRelic("PriestSoul"))
 		{
 			ArrayList enemiesList = this.gamemanager.enemiesList;
-			float num3 = this.actualRange;
+			float closestDistance = this.actualRange;
 			Enemy enemy = null;
 			for (int i = 0; i < enemiesList.Count; i++)
 			{
 				if (enemiesList[i] != null)
 				{
-					float num4 = this.distanceFrom(((Enemy)enemiesList[i]).transform.position);
-					if (num4 < num3)
+					float distance = this.distanceFrom(((Enemy)enemiesList[i]).transform.position);
+					if (distance < closestDistance)
 					{
-						num3 = num4;
+						closestDistance = distance;
 						enemy = (Enemy)enemiesList[i];
 					}
 				}
@@ -2143,7 +2138,7 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 	[SerializeField]
 	private GameObject correctScaleHolder;
 
-	private float attacked;
+	private float nextAttackTime;
 
 	public GameObject attackTarget;
 
