@@ -274,10 +274,10 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		{
 			// This casts the kindsList lookup directly, so every entry of runicKinds, empty
 			// strings included, must be a key whose value is either an abstractKind or null.
-			abstractKind abstractKind = (abstractKind)playermanager.kindsList[key];
-			if (abstractKind != null)
+			abstractKind kind = (abstractKind)playermanager.kindsList[key];
+			if (kind != null)
 			{
-				abstractKind.onCastedSkill(this);
+				kind.onCastedSkill(this);
 			}
 		}
 	}
@@ -886,25 +886,25 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 	/// </summary>
 	public attackmodifier getAttackModifier()
 	{
-		attackmodifier attackmodifier = ScriptableObject.CreateInstance<attackmodifier>();
-		attackmodifier.specialAttackChance = (float[])this.specialAttackChance.Clone();
-		attackmodifier.specialAttackFactor = (float[])this.specialAttackFactor.Clone();
-		attackmodifier.specialAttackGrantee = (float[])this.specialAttackGrantee.Clone();
+		attackmodifier modifier = ScriptableObject.CreateInstance<attackmodifier>();
+		modifier.specialAttackChance = (float[])this.specialAttackChance.Clone();
+		modifier.specialAttackFactor = (float[])this.specialAttackFactor.Clone();
+		modifier.specialAttackGrantee = (float[])this.specialAttackGrantee.Clone();
 		if (playermanager.hasRelic("SnowFlake"))
 		{
 			power power = ScriptableObject.CreateInstance<freeze>();
 			power.stacks = 2;
-			attackmodifier.powerApplied.Add(power);
+			modifier.powerApplied.Add(power);
 		}
 		if (inherentSkill != null)
 		{
-			attackmodifier = inherentSkill.editModifier(attackmodifier);
+			modifier = inherentSkill.editModifier(modifier);
 		}
 		if (equipped1 != null && equipped1.appliedSkill != null)
 		{
-			attackmodifier = equipped1.appliedSkill.editModifier(attackmodifier);
+			modifier = equipped1.appliedSkill.editModifier(modifier);
 		}
-		return attackmodifier;
+		return modifier;
 	}
 
 	public bool attackAction(float damage)
@@ -1024,10 +1024,10 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		}
 		foreach (string key in this.runicKinds)
 		{
-			abstractKind abstractKind = (abstractKind)playermanager.kindsList[key];
-			if (abstractKind != null)
+			abstractKind kind = (abstractKind)playermanager.kindsList[key];
+			if (kind != null)
 			{
-				abstractKind.onAttackDealt(this);
+				kind.onAttackDealt(this);
 			}
 		}
 		return true;
@@ -1114,10 +1114,10 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		}
 		foreach (string key in this.runicKinds)
 		{
-			abstractKind abstractKind = (abstractKind)playermanager.kindsList[key];
-			if (abstractKind != null)
+			abstractKind kind = (abstractKind)playermanager.kindsList[key];
+			if (kind != null)
 			{
-				damage = abstractKind.calculateDamageTaken(damage);
+				damage = kind.calculateDamageTaken(damage);
 			}
 		}
 		damage -= this.armor;
@@ -1312,7 +1312,7 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		{
 			ArrayList enemiesList = this.gamemanager.enemiesList;
 			float closestDistance = this.actualRange;
-			Enemy enemy = null;
+			Enemy closestEnemy = null;
 			for (int i = 0; i < enemiesList.Count; i++)
 			{
 				if (enemiesList[i] != null)
@@ -1321,13 +1321,13 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 					if (distance < closestDistance)
 					{
 						closestDistance = distance;
-						enemy = (Enemy)enemiesList[i];
+						closestEnemy = (Enemy)enemiesList[i];
 					}
 				}
 			}
-			if (enemy != null)
+			if (closestEnemy != null)
 			{
-				this.attackTarget = enemy.gameObject;
+				this.attackTarget = closestEnemy.gameObject;
 				return;
 			}
 			this.attackTarget = null;
@@ -1593,8 +1593,8 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 	{
 		foreach (string key in this.runicKinds)
 		{
-			abstractKind abstractKind = (abstractKind)playermanager.kindsList[key];
-			if (abstractKind != null && abstractKind.canMergeBy2(this))
+			abstractKind kind = (abstractKind)playermanager.kindsList[key];
+			if (kind != null && kind.canMergeBy2(this))
 			{
 				return true;
 			}
@@ -1614,10 +1614,10 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		}
 		foreach (string key in this.runicKinds)
 		{
-			abstractKind abstractKind = (abstractKind)playermanager.kindsList[key];
-			if (abstractKind != null)
+			abstractKind kind = (abstractKind)playermanager.kindsList[key];
+			if (kind != null)
 			{
-				abstractKind.onTakeDown(isBoss);
+				kind.onTakeDown(isBoss);
 			}
 		}
 		this.gainXP(1f);
@@ -1631,10 +1631,10 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		playermanager.OnDamageDealt(amount);
 		foreach (string key in this.runicKinds)
 		{
-			abstractKind abstractKind = (abstractKind)playermanager.kindsList[key];
-			if (abstractKind != null)
+			abstractKind kind = (abstractKind)playermanager.kindsList[key];
+			if (kind != null)
 			{
-				abstractKind.onDamageDealt(amount, this, taker, isCritical);
+				kind.onDamageDealt(amount, this, taker, isCritical);
 			}
 		}
 		if (isCritical && playermanager.hasRelic("Scope"))
@@ -1658,10 +1658,10 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		this.gainXP(0.1f + 0.1f * Mathf.Log10(Mathf.Max(amount, 1f)));
 		foreach (string key in this.runicKinds)
 		{
-			abstractKind abstractKind = (abstractKind)playermanager.kindsList[key];
-			if (abstractKind != null)
+			abstractKind kind = (abstractKind)playermanager.kindsList[key];
+			if (kind != null)
 			{
-				abstractKind.onDamageTaken(amount);
+				kind.onDamageTaken(amount);
 			}
 		}
 		// With WarriorSoul, every hit taken fires an extra attack. That attack also grants mana.
@@ -1770,16 +1770,16 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 
 	public float getSkillBoost()
 	{
-		float num = 0f;
+		float boost = 0f;
 		if (this.hasKind("Elemental"))
 		{
-			abstractKind abstractKind = (abstractKind)playermanager.kindsList["Elemental"];
-			if (abstractKind != null)
+			abstractKind kind = (abstractKind)playermanager.kindsList["Elemental"];
+			if (kind != null)
 			{
-				num += abstractKind.getSkillBoostAmount();
+				boost += kind.getSkillBoostAmount();
 			}
 		}
-		return num;
+		return boost;
 	}
 
 	/// <summary>
