@@ -1414,20 +1414,20 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 
 	public bool getAvalibility()
 	{
-		bool flag = true;
+		bool available = true;
 		foreach (power power in this.powers)
 		{
-			flag = (flag && power.getAvalibility());
+			available = (available && power.getAvalibility());
 		}
 		if (this.inherentSkill != null)
 		{
-			flag = (flag && this.inherentSkill.getAvalibility());
+			available = (available && this.inherentSkill.getAvalibility());
 		}
 		if (this.equipped1 != null && this.equipped1.appliedSkill != null)
 		{
-			flag = (flag && this.equipped1.appliedSkill.getAvalibility());
+			available = (available && this.equipped1.appliedSkill.getAvalibility());
 		}
-		return flag;
+		return available;
 	}
 
 	/// <summary>
@@ -1499,24 +1499,24 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 	/// </summary>
 	public void applyPower(power p, bool applyTrigger = true)
 	{
-		bool flag = false;
+		bool merged = false;
 		if (p.stacktype != StackType.multiple)
 		{
 			foreach (power power in this.powers)
 			{
 				if (power.id == p.id)
 				{
-					flag = true;
+					merged = true;
 					power.stackPower(p);
 				}
 			}
 		}
-		if (!flag || p.stacktype == StackType.multiple)
+		if (!merged || p.stacktype == StackType.multiple)
 		{
 			this.powers.Add(p);
 			p.owner = this;
 		}
-		if (applyTrigger && (UnityEngine.Object)p.source != null)
+		if (applyTrigger && p.source != null)
 		{
 			p.source.onAppliedPowerTo(p, this);
 		}
@@ -1686,16 +1686,16 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 
 	public GameObject getIcon(Vector3 targetPosition, Transform parent)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.Icon, targetPosition, Quaternion.identity, parent);
-		gameObject.GetComponent<iconManager>().setIconInfo(this.targetData);
-		return gameObject;
+		GameObject icon = UnityEngine.Object.Instantiate<GameObject>(this.Icon, targetPosition, Quaternion.identity, parent);
+		icon.GetComponent<iconManager>().setIconInfo(this.targetData);
+		return icon;
 	}
 
 	public bool isPriest()
 	{
-		foreach (string a in this.runicClass)
+		foreach (string className in this.runicClass)
 		{
-			if (a == "Priest")
+			if (className == "Priest")
 			{
 				return true;
 			}
@@ -1750,22 +1750,21 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 
 	public bool hasKind(string kindID)
 	{
-		bool result = false;
-		foreach (string b in this.runicClass)
+		foreach (string className in this.runicClass)
 		{
-			if (b.Equals(kindID))
+			if (className.Equals(kindID))
 			{
 				return true;
 			}
 		}
-		foreach (string b2 in this.runicRace)
+		foreach (string raceName in this.runicRace)
 		{
-			if (b2.Equals(kindID))
+			if (raceName.Equals(kindID))
 			{
 				return true;
 			}
 		}
-		return result;
+		return false;
 	}
 
 	public float getSkillBoost()
@@ -1794,12 +1793,12 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		}
 		amount = playermanager.calcRunicXPGained(amount, runicKinds);
 		this.currentXP += amount;
-		int num = 0;
+		int levelsGained = 0;
 		while (this.currentXP >= this.requiredXP)
 		{
 			this.levelUp();
-			num++;
-			if (num >= 65536)
+			levelsGained++;
+			if (levelsGained >= 65536)
 			{
 				break;
 			}
@@ -1839,9 +1838,7 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 	/// </summary>
 	public void absorbXP(runic another, float ratio = 1f, bool destruct = false)
 	{
-		float num = (float)another.currentXP;
-		num *= ratio;
-		this.gainXP(num);
+		this.gainXP(another.currentXP * ratio);
 		if (destruct)
 		{
 			another.removeRunic();
@@ -1875,18 +1872,18 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 	public bool equip(abstractEquipment equipment)
 	{
 		this.applyGridAffects(-1);
-		bool flag = false;
+		bool accepted = false;
 		if (this.equipped1 != null)
 		{
-			flag = this.equipped1.canStack(equipment);
+			accepted = this.equipped1.canStack(equipment);
 		}
 		else
 		{
 			this.equipped1 = equipment;
 			equipment.equipToRunic(this);
-			flag = true;
+			accepted = true;
 		}
-		if (flag)
+		if (accepted)
 		{
 			this.resetAllStats();
 			if (this.equipped1.appliedSkill != null)
@@ -1895,7 +1892,7 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 			}
 		}
 		this.applyGridAffects(1);
-		return flag;
+		return accepted;
 	}
 
 	public equipmentData getCorrespondingEquipmentData()
@@ -1905,13 +1902,13 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 
 	public GameObject sacrificeToEquipment(Vector3 position, bool isSimulation = false)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.equipment, position, Quaternion.identity);
-		gameObject.GetComponent<abstractEquipment>().ed = this.getCorrespondingEquipmentData();
+		GameObject equipmentObject = UnityEngine.Object.Instantiate<GameObject>(this.equipment, position, Quaternion.identity);
+		equipmentObject.GetComponent<abstractEquipment>().ed = this.getCorrespondingEquipmentData();
 		if (!isSimulation)
 		{
 			this.removeRunic();
 		}
-		return gameObject;
+		return equipmentObject;
 	}
 
 	public float getMaxHealth()
@@ -1933,20 +1930,20 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 
 	public bool getAccessability()
 	{
-		bool flag = true;
+		bool accessible = true;
 		foreach (power power in this.powers)
 		{
-			flag &= power.getAccessability();
+			accessible &= power.getAccessability();
 		}
 		if (this.inherentSkill != null)
 		{
-			flag &= this.inherentSkill.getAccessability();
+			accessible &= this.inherentSkill.getAccessability();
 		}
 		if (this.equipped1 != null && this.equipped1.appliedSkill != null)
 		{
-			flag &= this.equipped1.appliedSkill.getAccessability();
+			accessible &= this.equipped1.appliedSkill.getAccessability();
 		}
-		return flag;
+		return accessible;
 	}
 
 	public void generateKindText(abstractKind k)
