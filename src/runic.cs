@@ -1056,7 +1056,7 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		return true;
 	}
 
-	public bool hitboxAttack(float damage, Vector3 prefix, float scale, attackmodifier modifier = null, bulletEffect effect = null)
+	public bool hitboxAttack(float damage, Vector3 offset, float scale, attackmodifier modifier = null, bulletEffect effect = null)
 	{
 		if (modifier == null)
 		{
@@ -1072,7 +1072,7 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		this.damageHitbox.GetComponent<damageHitBox>().source = this;
 		this.damageHitbox.GetComponent<damageHitBox>().range = scale;
 		this.damageHitbox.GetComponent<damageHitBox>().bulleteffect = effect;
-		UnityEngine.Object.Instantiate<GameObject>(this.damageHitbox, base.transform.position + prefix, Quaternion.identity);
+		UnityEngine.Object.Instantiate<GameObject>(this.damageHitbox, base.transform.position + offset, Quaternion.identity);
 		return true;
 	}
 
