@@ -87,10 +87,10 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		float[] runicStatsInfo = atlas.getRunicDataByID(runicID).getRunicStatsInfo();
 		// Attack, armor and health grow geometrically with star. Attack speed grows linearly, 0.1
 		// per star above one.
-		baseAttack = runicStatsInfo[0] * Mathf.Pow(starUpMult, (float)(star - 1));
-		baseHealth = runicStatsInfo[2] * Mathf.Pow(starUpMult, (float)(star - 1));
-		baseArmor = runicStatsInfo[1] * Mathf.Pow(starUpMult, (float)(star - 1));
-		baseAttackSpeed = runicStatsInfo[4] + 0.1f * (float)(star - 1);
+		baseAttack = runicStatsInfo[0] * Mathf.Pow(starUpMult, star - 1);
+		baseHealth = runicStatsInfo[2] * Mathf.Pow(starUpMult, star - 1);
+		baseArmor = runicStatsInfo[1] * Mathf.Pow(starUpMult, star - 1);
+		baseAttackSpeed = runicStatsInfo[4] + 0.1f * (star - 1);
 		// Frame sprites exist for stars 1 to 4; higher stars reuse frame 4.
 		if (star <= 4)
 		{
@@ -181,31 +181,31 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 			"",
 			""
 		};
-		int num = 0;
-		foreach (string text in runicRace)
+		int kindIndex = 0;
+		foreach (string raceName in runicRace)
 		{
-			if (!(text == ""))
+			if (!(raceName == ""))
 			{
-				runicKinds[num] = text;
-				num++;
+				runicKinds[kindIndex] = raceName;
+				kindIndex++;
 			}
 		}
-		foreach (string text2 in runicClass)
+		foreach (string className in runicClass)
 		{
-			if (!(text2 == ""))
+			if (!(className == ""))
 			{
-				runicKinds[num] = text2;
-				num++;
+				runicKinds[kindIndex] = className;
+				kindIndex++;
 			}
 		}
 		inherentSkillID = runicDataByID.skillName;
 		// A missing skill prefab leaves inherentSkill null. Several callers, such as
 		// generateBullet, attackAction, targetlessAttack and applyGridAffects, read it without a
 		// null check.
-		skill skill = Resources.Load<skill>("skillsPrefab/" + inherentSkillID);
-		if (skill != null)
+		skill skillPrefab = Resources.Load<skill>("skillsPrefab/" + inherentSkillID);
+		if (skillPrefab != null)
 		{
-			inherentSkill = Instantiate<skill>(skill, base.transform.position, Quaternion.identity, base.transform);
+			inherentSkill = Instantiate<skill>(skillPrefab, base.transform.position, Quaternion.identity, base.transform);
 			inherentSkill.Owner = this;
 			// The skill's mana requirement is copied from maxMana only at creation time, so later
 			// resetMana changes aren't passed on.
@@ -227,21 +227,21 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 	/// </summary>
 	public void resetHaste()
 	{
-		float num = baseHaste;
+		float totalHaste = baseHaste;
 		// Awake calls reset methods before anything else has assigned playermanager, so it is
 		// looked up lazily here.
 		if (playermanager == null)
 		{
 			playermanager = GameObject.Find("implicitPlayer").GetComponent<playerManager>();
 		}
-		num += playermanager.getHasteBonus(runicKinds);
-		num += (float)level * playermanager.runicUpgradeHaste;
-		num += playermanager.hastePerAKindFromTechTree * (float)playermanager.activatedKindCount;
+		totalHaste += playermanager.getHasteBonus(runicKinds);
+		totalHaste += level * playermanager.runicUpgradeHaste;
+		totalHaste += playermanager.hastePerAKindFromTechTree * playermanager.activatedKindCount;
 		if (placedgrid != null)
 		{
-			num += placedgrid.frenzyApplied;
+			totalHaste += placedgrid.frenzyApplied;
 		}
-		haste = num;
+		haste = totalHaste;
 	}
 
 	public override void setImage()
@@ -274,10 +274,10 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		{
 			// This casts the kindsList lookup directly, so every entry of runicKinds, empty
 			// strings included, must be a key whose value is either an abstractKind or null.
-			abstractKind abstractKind = (abstractKind)playermanager.kindsList[key];
-			if (abstractKind != null)
+			abstractKind kind = (abstractKind)playermanager.kindsList[key];
+			if (kind != null)
 			{
-				abstractKind.onCastedSkill(this);
+				kind.onCastedSkill(this);
 			}
 		}
 	}
@@ -340,65 +340,65 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 	/// </summary>
 	public void simulateEndDragging()
 	{
-		Vector3 position = utils.mouse2World(theCamera, Input.mousePosition);
+		Vector3 cursorPosition = utils.mouse2World(theCamera, Input.mousePosition);
 		if (inShopOrLibrary)
 		{
 			return;
 		}
-		float num = 100000f;
-		baseGrid baseGrid = null;
+		float closestDistance = 100000f;
+		baseGrid closestGrid = null;
 		List<baseGrid> friendlyGrids = gamemanager.friendlyGrids;
-		// flag means there is room in the population. flag2 means a force-shift out of an invalid
-		// cell, where any empty friendly cell is taken regardless of distance. specialGrids means
-		// a force-shift out of a valid cell when there is a spare spec slot.
-		bool flag = playermanager.hasSparePopulation();
-		bool flag2 = forceShift && !leftGridValidity && flag;
-		bool specialGrids = forceShift && leftGridValidity && playermanager.hasSpareSpec();
+		// forceShiftToFriendly means a force-shift out of an invalid cell, where any empty friendly
+		// cell is taken regardless of distance. forceShiftToSpec means a force-shift out of a valid
+		// cell when there is a spare spec slot.
+		bool hasSparePopulation = playermanager.hasSparePopulation();
+		bool forceShiftToFriendly = forceShift && !leftGridValidity && hasSparePopulation;
+		bool forceShiftToSpec = forceShift && leftGridValidity && playermanager.hasSpareSpec();
 		if (friendlyGrids != null)
 		{
-			foreach (baseGrid baseGrid2 in friendlyGrids)
+			foreach (baseGrid grid in friendlyGrids)
 			{
-				float num2 = baseGrid2.distanceFrom(base.transform.position);
-				// With flag2, each empty cell overrides the distance test, so the last empty cell
+				float distance = grid.distanceFrom(base.transform.position);
+				// With forceShiftToFriendly, each empty cell overrides the distance test, so the last empty cell
 				// in list order wins, not the nearest. Without it, a cell qualifies if it is empty
 				// and there is population room, or if it lies under the cursor during a drag.
-				if ((flag2 && baseGrid2.placedObject == null) || (num2 < num && ((baseGrid2.placedObject == null && flag) || (dragged && baseGrid2.isOnGrid(position) && (flag || baseGrid2.placedObject != null)))))
+				if ((forceShiftToFriendly && grid.placedObject == null) || (distance < closestDistance && ((grid.placedObject == null && hasSparePopulation) || (dragged && grid.isOnGrid(cursorPosition) && (hasSparePopulation || grid.placedObject != null)))))
 				{
-					num = num2;
-					baseGrid = baseGrid2;
+					closestDistance = distance;
+					closestGrid = grid;
 				}
 			}
 		}
 		baseGrid[,] specGrids = gamemanager.specGrids;
 		// The spec pass is skipped only when a forced shift has already found a friendly cell.
-		if (specGrids != null && (!flag2 || !(baseGrid != null)))
+		if (specGrids != null && (!forceShiftToFriendly || !(closestGrid != null)))
 		{
 			for (int i = 0; i < specGrids.GetLength(0); i++)
 			{
 				for (int j = 0; j < specGrids.GetLength(1); j++)
 				{
-					float num3 = specGrids[i, j].distanceFrom(base.transform.position);
-					if ((specialGrids && specGrids[i, j].placedObject == null) || (num3 < num && (specGrids[i, j].placedObject == null || (dragged && specGrids[i, j].isOnGrid(position)))))
+					float distance = specGrids[i, j].distanceFrom(base.transform.position);
+					if ((forceShiftToSpec && specGrids[i, j].placedObject == null) || (distance < closestDistance && (specGrids[i, j].placedObject == null || (dragged && specGrids[i, j].isOnGrid(cursorPosition)))))
 					{
-						num = num3;
-						baseGrid = specGrids[i, j];
+						closestDistance = distance;
+						closestGrid = specGrids[i, j];
 					}
 				}
 			}
 		}
-		List<baseGrid> specialGrids2 = gamemanager.specialGrids;
+		List<baseGrid> specialGrids = gamemanager.specialGrids;
 		// Special cells accept the unit only when they are placeable and under the cursor.
-		if (specialGrids2 != null && !flag2 && (!specialGrids || !(baseGrid != null)))
+		if (specialGrids != null && !forceShiftToFriendly && (!forceShiftToSpec || !(closestGrid != null)))
 		{
-			for (int k = 0; k < specialGrids2.Count; k++)
+			for (int k = 0; k < specialGrids.Count; k++)
 			{
-				if (!(specialGrids2[k] == null) && specialGrids2[k].canPlace)
+				if (!(specialGrids[k] == null) && specialGrids[k].canPlace)
 				{
-					float num4 = specialGrids2[k].distanceFrom(base.transform.position);
-					if (num4 < num && specialGrids2[k].isOnGrid(position))
+					float distance = specialGrids[k].distanceFrom(base.transform.position);
+					if (distance < closestDistance && specialGrids[k].isOnGrid(cursorPosition))
 					{
-						num = num4;
-						baseGrid = specialGrids2[k];
+						closestDistance = distance;
+						closestGrid = specialGrids[k];
 					}
 				}
 			}
@@ -406,12 +406,12 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		// When no cell is found, the unit stays where it is and only the drag flags and the
 		// force-drag lock are cleared.
 		gamemanager.isForceDragging = false;
-		if (baseGrid != null)
+		if (closestGrid != null)
 		{
 			gamemanager.isForceDragging = false;
 			gamemanager.isDraggingObject = false;
-			baseGrid.acceptObject(this);
-			if (baseGrid.isValidGrid && !(runicID == "WatchtowerBomber"))
+			closestGrid.acceptObject(this);
+			if (closestGrid.isValidGrid && !(runicID == "WatchtowerBomber"))
 			{
 				playermanager.traditionalTowerDefender = false;
 			}
@@ -431,68 +431,68 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 
 	public override void endDragging()
 	{
-		Vector3 position = utils.mouse2World(theCamera, Input.mousePosition);
+		Vector3 cursorPosition = utils.mouse2World(theCamera, Input.mousePosition);
 		if (inShopOrLibrary)
 		{
 			return;
 		}
-		float num = 100000f;
-		baseGrid baseGrid = null;
+		float closestDistance = 100000f;
+		baseGrid closestGrid = null;
 		List<baseGrid> friendlyGrids = gamemanager.friendlyGrids;
-		bool flag = playermanager.hasSparePopulation();
-		bool flag2 = forceShift && !leftGridValidity && flag;
-		bool specialGrids = forceShift && leftGridValidity && playermanager.hasSpareSpec();
+		bool hasSparePopulation = playermanager.hasSparePopulation();
+		bool forceShiftToFriendly = forceShift && !leftGridValidity && hasSparePopulation;
+		bool forceShiftToSpec = forceShift && leftGridValidity && playermanager.hasSpareSpec();
 		if (friendlyGrids != null)
 		{
-			foreach (baseGrid baseGrid2 in friendlyGrids)
+			foreach (baseGrid grid in friendlyGrids)
 			{
-				float num2 = baseGrid2.distanceFrom(base.transform.position);
-				if ((flag2 && baseGrid2.placedObject == null) || (num2 < num && ((baseGrid2.placedObject == null && flag) || (dragged && baseGrid2.isOnGrid(position) && (flag || baseGrid2.placedObject != null)))))
+				float distance = grid.distanceFrom(base.transform.position);
+				if ((forceShiftToFriendly && grid.placedObject == null) || (distance < closestDistance && ((grid.placedObject == null && hasSparePopulation) || (dragged && grid.isOnGrid(cursorPosition) && (hasSparePopulation || grid.placedObject != null)))))
 				{
-					num = num2;
-					baseGrid = baseGrid2;
+					closestDistance = distance;
+					closestGrid = grid;
 				}
 			}
 		}
 		baseGrid[,] specGrids = gamemanager.specGrids;
-		if (specGrids != null && (!flag2 || !(baseGrid != null)))
+		if (specGrids != null && (!forceShiftToFriendly || !(closestGrid != null)))
 		{
 			for (int i = 0; i < specGrids.GetLength(0); i++)
 			{
 				for (int j = 0; j < specGrids.GetLength(1); j++)
 				{
-					float num3 = specGrids[i, j].distanceFrom(base.transform.position);
-					if ((specialGrids && specGrids[i, j].placedObject == null) || (num3 < num && (specGrids[i, j].placedObject == null || (dragged && specGrids[i, j].isOnGrid(position)))))
+					float distance = specGrids[i, j].distanceFrom(base.transform.position);
+					if ((forceShiftToSpec && specGrids[i, j].placedObject == null) || (distance < closestDistance && (specGrids[i, j].placedObject == null || (dragged && specGrids[i, j].isOnGrid(cursorPosition)))))
 					{
-						num = num3;
-						baseGrid = specGrids[i, j];
+						closestDistance = distance;
+						closestGrid = specGrids[i, j];
 					}
 				}
 			}
 		}
-		List<baseGrid> specialGrids2 = gamemanager.specialGrids;
-		if (specialGrids2 != null && !flag2 && (!specialGrids || !(baseGrid != null)))
+		List<baseGrid> specialGrids = gamemanager.specialGrids;
+		if (specialGrids != null && !forceShiftToFriendly && (!forceShiftToSpec || !(closestGrid != null)))
 		{
-			for (int k = 0; k < specialGrids2.Count; k++)
+			for (int k = 0; k < specialGrids.Count; k++)
 			{
-				if (!(specialGrids2[k] == null) && specialGrids2[k].canPlace)
+				if (!(specialGrids[k] == null) && specialGrids[k].canPlace)
 				{
-					float num4 = specialGrids2[k].distanceFrom(base.transform.position);
-					if (num4 < num && specialGrids2[k].isOnGrid(position))
+					float distance = specialGrids[k].distanceFrom(base.transform.position);
+					if (distance < closestDistance && specialGrids[k].isOnGrid(cursorPosition))
 					{
-						num = num4;
-						baseGrid = specialGrids2[k];
+						closestDistance = distance;
+						closestGrid = specialGrids[k];
 					}
 				}
 			}
 		}
 		gamemanager.isForceDragging = false;
-		if (baseGrid != null)
+		if (closestGrid != null)
 		{
 			gamemanager.isForceDragging = false;
 			gamemanager.isDraggingObject = false;
-			baseGrid.acceptObject(this);
-			if (baseGrid.isValidGrid && !(runicID == "WatchtowerBomber"))
+			closestGrid.acceptObject(this);
+			if (closestGrid.isValidGrid && !(runicID == "WatchtowerBomber"))
 			{
 				playermanager.traditionalTowerDefender = false;
 			}
@@ -516,72 +516,62 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 	/// </summary>
 	public void resetAttack()
 	{
-		float num = 0f;
+		float flatBonus = 0f;
 		statsDescriptions[0] = runicsAtlas.UITextAtlas[81] + "\n";
-		string[] array = statsDescriptions;
-		int num2 = 0;
-		array[num2] += tempUtilsToStr(baseAttack) + " " + runicsAtlas.UITextAtlas[92] + "\n";
-		float num3 = 0f;
+		statsDescriptions[0] += tempUtilsToStr(baseAttack) + " " + runicsAtlas.UITextAtlas[92] + "\n";
+		float skillBonus = 0f;
 		if (inherentSkill != null)
 		{
-			num3 += inherentSkill.getAttackBonus();
+			skillBonus += inherentSkill.getAttackBonus();
 		}
 		if (equipped1 != null && equipped1.appliedSkill != null)
 		{
-			num3 += equipped1.appliedSkill.getAttackBonus();
+			skillBonus += equipped1.appliedSkill.getAttackBonus();
 		}
-		if (num3 != 0f)
+		if (skillBonus != 0f)
 		{
-			num += num3;
-			array = statsDescriptions;
-			num2 = 0;
-			array[num2] = array[num2] + "+ " + tempUtilsToStr(num3) + " " + runicsAtlas.UITextAtlas[93] + "\n";
+			flatBonus += skillBonus;
+			statsDescriptions[0] += "+ " + tempUtilsToStr(skillBonus) + " " + runicsAtlas.UITextAtlas[93] + "\n";
 		}
-		Tuple<float, string> tuple = playermanager.calcAttackBonus(num, runicKinds);
-		num = tuple.Item1;
+		Tuple<float, string> tuple = playermanager.calcAttackBonus(flatBonus, runicKinds);
+		flatBonus = tuple.Item1;
 		statsDescriptions[0] += tuple.Item2;
-		float num4 = attackMult;
-		Tuple<float, string> tuple2 = playermanager.calcAttackMult(num4, runicKinds, runicID);
-		num4 = tuple2.Item1;
+		float mult = attackMult;
+		Tuple<float, string> tuple2 = playermanager.calcAttackMult(mult, runicKinds, runicID);
+		mult = tuple2.Item1;
 		statsDescriptions[0] += tuple2.Item2;
-		float num5 = 1f;
+		float factor = 1f;
 		if (placedgrid != null)
 		{
-			num5 *= placedgrid.calcAttackMult();
+			factor *= placedgrid.calcAttackMult();
 			// The grid factor counts only if it differs from 1 by at least 0.001, so float noise
 			// doesn't add a line to the description.
-			if (Mathf.Abs(num5 - 1f) >= 0.001f)
+			if (Mathf.Abs(factor - 1f) >= 0.001f)
 			{
-				num4 *= num5;
-				array = statsDescriptions;
-				num2 = 0;
-				array[num2] = array[num2] + "* " + tempUtilsToStr(num5) + " " + runicsAtlas.UITextAtlas[101] + "\n";
+				mult *= factor;
+				statsDescriptions[0] += "* " + tempUtilsToStr(factor) + " " + runicsAtlas.UITextAtlas[101] + "\n";
 			}
 		}
-		num5 = 1f;
+		factor = 1f;
 		if (inherentSkill != null)
 		{
-			num5 *= inherentSkill.getAttackMult();
+			factor *= inherentSkill.getAttackMult();
 		}
 		if (equipped1 != null && equipped1.appliedSkill != null)
 		{
-			num5 *= equipped1.appliedSkill.getAttackMult();
+			factor *= equipped1.appliedSkill.getAttackMult();
 		}
-		if (num5 != 1f)
+		if (factor != 1f)
 		{
-			num4 *= num5;
-			array = statsDescriptions;
-			num2 = 0;
-			array[num2] = array[num2] + "* " + tempUtilsToStr(num5) + " " + runicsAtlas.UITextAtlas[93] + "\n";
+			mult *= factor;
+			statsDescriptions[0] += "* " + tempUtilsToStr(factor) + " " + runicsAtlas.UITextAtlas[93] + "\n";
 		}
-		float num6 = 1f + haste / 100f;
-		if (num6 != 1f)
+		float hasteFactor = 1f + haste / 100f;
+		if (hasteFactor != 1f)
 		{
-			array = statsDescriptions;
-			num2 = 0;
-			array[num2] = array[num2] + "* " + num6.ToString() + " " + runicsAtlas.UITextAtlas[102] + "\n";
+			statsDescriptions[0] += "* " + hasteFactor.ToString() + " " + runicsAtlas.UITextAtlas[102] + "\n";
 		}
-		attack = (baseAttack + num) * num4 * num6;
+		attack = (baseAttack + flatBonus) * mult * hasteFactor;
 	}
 
 	/// <summary>
@@ -590,70 +580,60 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 	/// </summary>
 	public void resetAttackSpeed()
 	{
-		float num = 0f;
+		float flatBonus = 0f;
 		statsDescriptions[4] = runicsAtlas.UITextAtlas[85] + "\n";
-		string[] array = statsDescriptions;
-		int num2 = 4;
-		array[num2] += tempUtilsToStr(baseAttackSpeed) + " " + runicsAtlas.UITextAtlas[92] + "\n";
-		float num3 = 0f;
+		statsDescriptions[4] += tempUtilsToStr(baseAttackSpeed) + " " + runicsAtlas.UITextAtlas[92] + "\n";
+		float skillBonus = 0f;
 		if (inherentSkill != null)
 		{
-			num3 += inherentSkill.getAttackSpeedBonus();
+			skillBonus += inherentSkill.getAttackSpeedBonus();
 		}
 		if (equipped1 != null && equipped1.appliedSkill != null)
 		{
-			num3 += equipped1.appliedSkill.getAttackSpeedBonus();
+			skillBonus += equipped1.appliedSkill.getAttackSpeedBonus();
 		}
-		if (num3 != 0f)
+		if (skillBonus != 0f)
 		{
-			num += num3;
-			array = statsDescriptions;
-			num2 = 4;
-			array[num2] = array[num2] + "+ " + tempUtilsToStr(num3) + " " + runicsAtlas.UITextAtlas[93] + "\n";
+			flatBonus += skillBonus;
+			statsDescriptions[4] += "+ " + tempUtilsToStr(skillBonus) + " " + runicsAtlas.UITextAtlas[93] + "\n";
 		}
-		Tuple<float, string> tuple = playermanager.calcAttackSpeedBonus(num, runicKinds);
-		num = tuple.Item1;
+		Tuple<float, string> tuple = playermanager.calcAttackSpeedBonus(flatBonus, runicKinds);
+		flatBonus = tuple.Item1;
 		statsDescriptions[4] += tuple.Item2;
-		float num4 = attackMult;
-		Tuple<float, string> tuple2 = playermanager.calcAttackSpeedMult(num4, runicKinds);
-		num4 = tuple2.Item1;
+		float mult = attackMult;
+		Tuple<float, string> tuple2 = playermanager.calcAttackSpeedMult(mult, runicKinds);
+		mult = tuple2.Item1;
 		statsDescriptions[4] += tuple2.Item2;
-		float num5 = 1f;
+		float factor = 1f;
 		if (placedgrid != null)
 		{
-			num5 = placedgrid.calcAttackSpeedMult(1f);
-			if (Mathf.Abs(num5 - 1f) >= 0.001f)
+			factor = placedgrid.calcAttackSpeedMult(1f);
+			if (Mathf.Abs(factor - 1f) >= 0.001f)
 			{
-				num4 *= num5;
-				array = statsDescriptions;
-				num2 = 4;
-				array[num2] = array[num2] + "* " + tempUtilsToStr(num5) + " " + runicsAtlas.UITextAtlas[101] + "\n";
+				mult *= factor;
+				statsDescriptions[4] += "* " + tempUtilsToStr(factor) + " " + runicsAtlas.UITextAtlas[101] + "\n";
 			}
 		}
-		num5 = 1f;
+		factor = 1f;
 		if (inherentSkill != null)
 		{
-			num5 *= inherentSkill.getAttackSpeedMult();
+			factor *= inherentSkill.getAttackSpeedMult();
 		}
 		if (equipped1 != null && equipped1.appliedSkill != null)
 		{
-			num5 *= equipped1.appliedSkill.getAttackSpeedMult();
+			factor *= equipped1.appliedSkill.getAttackSpeedMult();
 		}
-		if (num5 != 1f)
+		if (factor != 1f)
 		{
-			num4 *= num5;
-			array = statsDescriptions;
-			num2 = 4;
-			array[num2] = array[num2] + "* " + tempUtilsToStr(num5) + " " + runicsAtlas.UITextAtlas[93] + "\n";
+			mult *= factor;
+			statsDescriptions[4] += "* " + tempUtilsToStr(factor) + " " + runicsAtlas.UITextAtlas[93] + "\n";
 		}
-		float num6 = 1f + haste / 100f;
-		if (num6 != 1f)
+		float hasteFactor = 1f + haste / 100f;
+		if (hasteFactor != 1f)
 		{
-			array = statsDescriptions;
-			num2 = 4;
-			array[num2] = array[num2] + "* " + tempUtilsToStr(num6) + " " + runicsAtlas.UITextAtlas[102] + "\n";
+			statsDescriptions[4] += "* " + tempUtilsToStr(hasteFactor) + " " + runicsAtlas.UITextAtlas[102] + "\n";
 		}
-		attackSpeed = (baseAttackSpeed + num) * num4 * num6;
+		attackSpeed = (baseAttackSpeed + flatBonus) * mult * hasteFactor;
 		// The excess above the cap is passed on as damage scaling. Example: raw speed 15 becomes
 		// speed 10 with conversion 1.5, which attackAttempt passes as extraPowerMult.
 		attackSpeedConversion = 1f;
@@ -670,33 +650,33 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 	/// </summary>
 	public void resetMaxHealth()
 	{
-		float num = 0f;
-		float num2 = currentHealth / health;
+		float flatBonus = 0f;
+		float healthRatio = currentHealth / health;
 		if (inherentSkill != null)
 		{
-			num += inherentSkill.getHealthBonus();
+			flatBonus += inherentSkill.getHealthBonus();
 		}
 		if (equipped1 != null && equipped1.appliedSkill != null)
 		{
-			num += equipped1.appliedSkill.getHealthBonus();
+			flatBonus += equipped1.appliedSkill.getHealthBonus();
 		}
-		num = playermanager.calcHealthBonus(num, runicKinds);
-		float num3 = attackMult;
-		num3 = playermanager.calcHealthMult(num3, runicKinds);
+		flatBonus = playermanager.calcHealthBonus(flatBonus, runicKinds);
+		float mult = attackMult;
+		mult = playermanager.calcHealthMult(mult, runicKinds);
 		if (placedgrid != null)
 		{
-			num3 = placedgrid.calcHealthMult(num3);
+			mult = placedgrid.calcHealthMult(mult);
 		}
 		if (inherentSkill != null)
 		{
-			num3 *= inherentSkill.getHealthMult();
+			mult *= inherentSkill.getHealthMult();
 		}
 		if (equipped1 != null && equipped1.appliedSkill != null)
 		{
-			num3 *= equipped1.appliedSkill.getHealthMult();
+			mult *= equipped1.appliedSkill.getHealthMult();
 		}
-		health = (baseHealth + num) * num3 * (1f + haste / 100f);
-		currentHealth = health * num2;
+		health = (baseHealth + flatBonus) * mult * (1f + haste / 100f);
+		currentHealth = health * healthRatio;
 	}
 
 	/// <summary>
@@ -704,70 +684,60 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 	/// </summary>
 	public void resetArmor()
 	{
-		float num = 0f;
+		float flatBonus = 0f;
 		statsDescriptions[1] = runicsAtlas.UITextAtlas[83] + "\n";
-		string[] array = statsDescriptions;
-		int num2 = 1;
-		array[num2] += tempUtilsToStr(baseArmor) + " " + runicsAtlas.UITextAtlas[92] + "\n";
-		float num3 = 0f;
+		statsDescriptions[1] += tempUtilsToStr(baseArmor) + " " + runicsAtlas.UITextAtlas[92] + "\n";
+		float skillBonus = 0f;
 		if (inherentSkill != null)
 		{
-			num3 += inherentSkill.getArmorBonus();
+			skillBonus += inherentSkill.getArmorBonus();
 		}
 		if (equipped1 != null && equipped1.appliedSkill != null)
 		{
-			num3 += equipped1.appliedSkill.getArmorBonus();
+			skillBonus += equipped1.appliedSkill.getArmorBonus();
 		}
-		if (num3 != 0f)
+		if (skillBonus != 0f)
 		{
-			num += num3;
-			array = statsDescriptions;
-			num2 = 1;
-			array[num2] = array[num2] + "+ " + tempUtilsToStr(num3) + " " + runicsAtlas.UITextAtlas[93] + "\n";
+			flatBonus += skillBonus;
+			statsDescriptions[1] += "+ " + tempUtilsToStr(skillBonus) + " " + runicsAtlas.UITextAtlas[93] + "\n";
 		}
-		Tuple<float, string> tuple = playermanager.calcArmorBonus(num, runicKinds);
-		num = tuple.Item1;
+		Tuple<float, string> tuple = playermanager.calcArmorBonus(flatBonus, runicKinds);
+		flatBonus = tuple.Item1;
 		statsDescriptions[1] += tuple.Item2;
-		float num4 = attackMult;
-		Tuple<float, string> tuple2 = playermanager.calcArmorMult(num4, runicKinds);
-		num4 = tuple2.Item1;
+		float mult = attackMult;
+		Tuple<float, string> tuple2 = playermanager.calcArmorMult(mult, runicKinds);
+		mult = tuple2.Item1;
 		statsDescriptions[1] += tuple2.Item2;
-		float num5 = 1f;
+		float factor = 1f;
 		if (placedgrid != null)
 		{
-			num5 = placedgrid.calcArmorMult(1f, this);
+			factor = placedgrid.calcArmorMult(1f, this);
 		}
-		if (Mathf.Abs(num5 - 1f) >= 0.001f)
+		if (Mathf.Abs(factor - 1f) >= 0.001f)
 		{
-			num4 *= num5;
-			array = statsDescriptions;
-			num2 = 1;
-			array[num2] = array[num2] + "* " + tempUtilsToStr(num5) + " " + runicsAtlas.UITextAtlas[101] + "\n";
+			mult *= factor;
+			statsDescriptions[1] += "* " + tempUtilsToStr(factor) + " " + runicsAtlas.UITextAtlas[101] + "\n";
 		}
-		num5 = 1f;
+		factor = 1f;
 		if (inherentSkill != null)
 		{
-			num5 *= inherentSkill.getArmorMult();
+			factor *= inherentSkill.getArmorMult();
 		}
 		if (equipped1 != null && equipped1.appliedSkill != null)
 		{
-			num5 *= equipped1.appliedSkill.getArmorMult();
+			factor *= equipped1.appliedSkill.getArmorMult();
 		}
-		if (num5 != 1f)
+		if (factor != 1f)
 		{
-			num4 *= num5;
-			array = statsDescriptions;
-			num2 = 1;
-			array[num2] = array[num2] + "* " + tempUtilsToStr(num5) + " " + runicsAtlas.UITextAtlas[93] + "\n";
+			mult *= factor;
+			statsDescriptions[1] += "* " + tempUtilsToStr(factor) + " " + runicsAtlas.UITextAtlas[93] + "\n";
 		}
-		float num6 = 1f + haste / 100f;
-		if (num6 != 1f)
+		float hasteFactor = 1f + haste / 100f;
+		if (hasteFactor != 1f)
 		{
-			array = statsDescriptions;
-			num2 = 1;
-			array[num2] = array[num2] + "* " + tempUtilsToStr(num6) + " " + runicsAtlas.UITextAtlas[102] + "\n";
+			statsDescriptions[1] += "* " + tempUtilsToStr(hasteFactor) + " " + runicsAtlas.UITextAtlas[102] + "\n";
 		}
-		armor = (baseArmor + num) * num4 * num6;
+		armor = (baseArmor + flatBonus) * mult * hasteFactor;
 	}
 
 	/// <summary>
@@ -777,69 +747,61 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 	/// </summary>
 	public void resetRange()
 	{
-		float num = 0f;
+		float flatBonus = 0f;
 		statsDescriptions[3] = runicsAtlas.UITextAtlas[87] + "\n";
-		string[] array = statsDescriptions;
-		int num2 = 3;
-		array[num2] += tempUtilsToStr(range) + " " + runicsAtlas.UITextAtlas[92] + "\n";
-		float num3 = 0f;
+		statsDescriptions[3] += tempUtilsToStr(range) + " " + runicsAtlas.UITextAtlas[92] + "\n";
+		float skillBonus = 0f;
 		if (inherentSkill != null)
 		{
-			num3 += inherentSkill.getRangeBonus();
+			skillBonus += inherentSkill.getRangeBonus();
 		}
 		if (equipped1 != null && equipped1.appliedSkill != null)
 		{
-			num3 += equipped1.appliedSkill.getRangeBonus();
+			skillBonus += equipped1.appliedSkill.getRangeBonus();
 		}
-		if (num3 != 0f)
+		if (skillBonus != 0f)
 		{
-			num += num3;
-			array = statsDescriptions;
-			num2 = 3;
-			array[num2] = array[num2] + "+ " + tempUtilsToStr(num3) + " " + runicsAtlas.UITextAtlas[93] + "\n";
+			flatBonus += skillBonus;
+			statsDescriptions[3] += "+ " + tempUtilsToStr(skillBonus) + " " + runicsAtlas.UITextAtlas[93] + "\n";
 		}
-		Tuple<float, string> tuple = playermanager.calcRangeBonus(num, runicKinds);
-		num = tuple.Item1;
+		Tuple<float, string> tuple = playermanager.calcRangeBonus(flatBonus, runicKinds);
+		flatBonus = tuple.Item1;
 		statsDescriptions[3] += tuple.Item2;
-		float num4 = 1f;
-		Tuple<float, string> tuple2 = playermanager.calcRangeMult(num4, runicKinds);
-		num4 = tuple2.Item1;
+		float mult = 1f;
+		Tuple<float, string> tuple2 = playermanager.calcRangeMult(mult, runicKinds);
+		mult = tuple2.Item1;
 		statsDescriptions[3] += tuple2.Item2;
-		float num5 = 1f;
+		float factor = 1f;
 		if (placedgrid != null)
 		{
-			num5 = placedgrid.calcRangeMult(1f);
+			factor = placedgrid.calcRangeMult(1f);
 		}
-		if (Mathf.Abs(num5 - 1f) >= 0.001f)
+		if (Mathf.Abs(factor - 1f) >= 0.001f)
 		{
-			num4 *= num5;
-			array = statsDescriptions;
-			num2 = 3;
-			array[num2] = array[num2] + "* " + tempUtilsToStr(num5) + " " + runicsAtlas.UITextAtlas[101] + "\n";
+			mult *= factor;
+			statsDescriptions[3] += "* " + tempUtilsToStr(factor) + " " + runicsAtlas.UITextAtlas[101] + "\n";
 		}
-		num5 = 1f;
+		factor = 1f;
 		if (inherentSkill != null)
 		{
-			num5 *= inherentSkill.getRangeMult();
+			factor *= inherentSkill.getRangeMult();
 		}
 		if (equipped1 != null && equipped1.appliedSkill != null)
 		{
-			num5 *= equipped1.appliedSkill.getRangeMult();
+			factor *= equipped1.appliedSkill.getRangeMult();
 		}
-		if (num5 != 1f)
+		if (factor != 1f)
 		{
-			num4 *= num5;
-			array = statsDescriptions;
-			num2 = 3;
-			array[num2] = array[num2] + "* " + tempUtilsToStr(num5) + " " + runicsAtlas.UITextAtlas[93] + "\n";
+			mult *= factor;
+			statsDescriptions[3] += "* " + tempUtilsToStr(factor) + " " + runicsAtlas.UITextAtlas[93] + "\n";
 		}
-		postRange = (range + num) * num4;
-		float num6 = 1.1f;
-		float num7 = postRange * 2f + 1f;
-		rangeIndicator.transform.localScale = new Vector3(num6 * num7, num6 * num7, 0.01f);
+		postRange = (range + flatBonus) * mult;
+		float indicatorScale = 1.1f;
+		float tileDiameter = postRange * 2f + 1f;
+		rangeIndicator.transform.localScale = new Vector3(indicatorScale * tileDiameter, indicatorScale * tileDiameter, 0.01f);
 		// The indicator stays shown only while the unit is selected.
 		rangeIndicator.SetActive(selected);
-		actualRange = num7 * 1.75f;
+		actualRange = tileDiameter * 1.75f;
 	}
 
 	/// <summary>
@@ -863,9 +825,7 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		}
 		specialAttacksDescriptions[0] = runicsAtlas.UITextAtlas[89] + "\n";
 		specialAttacksDescriptions[1] = runicsAtlas.UITextAtlas[91] + "\n";
-		string[] array = specialAttacksDescriptions;
-		int num = 1;
-		array[num] += tempUtilsToStr(baseSpecialAttackFactor[0]) + "% " + runicsAtlas.UITextAtlas[92] + "\n";
+		specialAttacksDescriptions[1] += tempUtilsToStr(baseSpecialAttackFactor[0]) + "% " + runicsAtlas.UITextAtlas[92] + "\n";
 		Tuple<float[], string[]> tuple = playermanager.calcSpecialAttackChance((float[])baseSpecialAttackChance.Clone(), runicKinds);
 		Tuple<float[], string[]> tuple2 = playermanager.calcSpecialAttackFactor((float[])baseSpecialAttackFactor.Clone(), runicKinds);
 		specialAttackChance = tuple.Item1;
@@ -901,13 +861,12 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		{
 			return;
 		}
-		if (this.attacked < Time.time)
+		if (this.nextAttackTime < Time.time)
 		{
 			attackmodifier modifier = this.getAttackModifier();
-			bool flag = this.attackAction(this.attack, modifier, null, true, false, false, null, 0, attackSpeedConversion);
-			if (flag)
+			if (this.attackAction(this.attack, modifier, null, true, false, false, null, 0, attackSpeedConversion))
 			{
-				this.attacked = Time.time + 1f / this.attackSpeed;
+				this.nextAttackTime = Time.time + 1f / this.attackSpeed;
 			}
 			else
 			{
@@ -927,25 +886,25 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 	/// </summary>
 	public attackmodifier getAttackModifier()
 	{
-		attackmodifier attackmodifier = ScriptableObject.CreateInstance<attackmodifier>();
-		attackmodifier.specialAttackChance = (float[])this.specialAttackChance.Clone();
-		attackmodifier.specialAttackFactor = (float[])this.specialAttackFactor.Clone();
-		attackmodifier.specialAttackGrantee = (float[])this.specialAttackGrantee.Clone();
+		attackmodifier modifier = ScriptableObject.CreateInstance<attackmodifier>();
+		modifier.specialAttackChance = (float[])this.specialAttackChance.Clone();
+		modifier.specialAttackFactor = (float[])this.specialAttackFactor.Clone();
+		modifier.specialAttackGrantee = (float[])this.specialAttackGrantee.Clone();
 		if (playermanager.hasRelic("SnowFlake"))
 		{
 			power power = ScriptableObject.CreateInstance<freeze>();
 			power.stacks = 2;
-			attackmodifier.powerApplied.Add(power);
+			modifier.powerApplied.Add(power);
 		}
 		if (inherentSkill != null)
 		{
-			attackmodifier = inherentSkill.editModifier(attackmodifier);
+			modifier = inherentSkill.editModifier(modifier);
 		}
 		if (equipped1 != null && equipped1.appliedSkill != null)
 		{
-			attackmodifier = equipped1.appliedSkill.editModifier(attackmodifier);
+			modifier = equipped1.appliedSkill.editModifier(modifier);
 		}
-		return attackmodifier;
+		return modifier;
 	}
 
 	public bool attackAction(float damage)
@@ -963,9 +922,9 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		{
 			effect = this.inherentSkill.getBulletEffect();
 		}
-		float num = this.calculateDamageDealt(damage);
+		float dealtDamage = this.calculateDamageDealt(damage);
 		this.bullet.GetComponent<bullet>().setAttackModifier(modifier);
-		this.bullet.GetComponent<bullet>().damage = num;
+		this.bullet.GetComponent<bullet>().damage = dealtDamage;
 		this.bullet.GetComponent<bullet>().source = this;
 		this.bullet.GetComponent<bullet>().setBulletEffect(effect);
 		this.bullet.GetComponent<bullet>().target = tar;
@@ -976,15 +935,14 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 
 	public void doMultiAttack(float damage, attackmodifier modifier, int quantity, float shotRange = 999f, bool isSkill = false, bool ignoreOthers = false, bulletEffect effect = null)
 	{
-		Enemy enemy = null;
+		Enemy currentTarget = null;
 		if (this.attackTarget != null)
 		{
-			enemy = this.attackTarget.GetComponent<Enemy>();
+			currentTarget = this.attackTarget.GetComponent<Enemy>();
 		}
-		int num = quantity;
-		foreach (Enemy enemy2 in this.gamemanager.pickRandomEnemies(num, base.transform.position, shotRange, enemy, true))
+		foreach (Enemy enemy in this.gamemanager.pickRandomEnemies(quantity, base.transform.position, shotRange, currentTarget, true))
 		{
-			this.generateBullet(damage, modifier, enemy2.gameObject, ignoreOthers, effect);
+			this.generateBullet(damage, modifier, enemy.gameObject, ignoreOthers, effect);
 		}
 	}
 
@@ -1041,10 +999,10 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 			{
 				if (this.healTarget != null)
 				{
-					float num = this.calculateDamageDealt(damage);
+					float healAmount = this.calculateDamageDealt(damage);
 					this.healBullet.GetComponent<healBullet>().setAttackModifier(modifier);
 					this.healBullet.GetComponent<healBullet>().target = this.healTarget;
-					this.healBullet.GetComponent<healBullet>().damage = num;
+					this.healBullet.GetComponent<healBullet>().damage = healAmount;
 					this.healBullet.GetComponent<healBullet>().source = this;
 					this.healBullet.GetComponent<healBullet>().ignoreOthers = ignoreOthers;
 					this.healBullet.GetComponent<healBullet>().setBulletEffect(effect);
@@ -1055,22 +1013,21 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		// Multishot applies to normal attacks when grantee[3] > 0, or to skills when
 		// extraMultiShot > 0. It fires max of both counts at random enemies, excluding the current
 		// target.
-		if (this.specialAttackGrantee[3] > 0f && !isSkill || (float)extraMultiShot > 0f & isSkill)
+		if (this.specialAttackGrantee[3] > 0f && !isSkill || extraMultiShot > 0 & isSkill)
 		{
 			// generateBullet applies calculateDamageDealt, so the damage is passed on as it is.
-			float num2 = damage;
-			this.doMultiAttack(num2, modifier, Mathf.Max((int)this.specialAttackGrantee[3], extraMultiShot), this.actualRange, isSkill, ignoreOthers, effect);
+			this.doMultiAttack(damage, modifier, Mathf.Max((int)this.specialAttackGrantee[3], extraMultiShot), this.actualRange, isSkill, ignoreOthers, effect);
 		}
 		if (getMana)
 		{
 			this.regenMana(playermanager.calculateManaGain(1f));
 		}
-		foreach (string text in this.runicKinds)
+		foreach (string key in this.runicKinds)
 		{
-			abstractKind abstractKind = (abstractKind)playermanager.kindsList[text];
-			if (abstractKind != null)
+			abstractKind kind = (abstractKind)playermanager.kindsList[key];
+			if (kind != null)
 			{
-				abstractKind.onAttackDealt(this);
+				kind.onAttackDealt(this);
 			}
 		}
 		return true;
@@ -1087,19 +1044,19 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 			effect = this.inherentSkill.getBulletEffect();
 		}
 		this.targetlessBullet.GetComponent<targetlessBullet>().speed = bulletspeed;
-		float num = this.calculateDamageDealt(damage);
+		float dealtDamage = this.calculateDamageDealt(damage);
 		this.targetlessBullet.GetComponent<targetlessBullet>().setAttackModifier(modifier);
-		this.targetlessBullet.GetComponent<targetlessBullet>().damage = num;
+		this.targetlessBullet.GetComponent<targetlessBullet>().damage = dealtDamage;
 		this.targetlessBullet.GetComponent<targetlessBullet>().source = this;
 		this.targetlessBullet.GetComponent<targetlessBullet>().angle = angle;
 		this.targetlessBullet.GetComponent<targetlessBullet>().canPierce = canPierce;
 		this.targetlessBullet.GetComponent<targetlessBullet>().setBulletEffect(effect);
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.targetlessBullet, base.transform.position, Quaternion.identity);
-		gameObject.transform.localScale = new Vector3(0.3f * modifier.scaleMult, 0.3f * modifier.scaleMult, gameObject.transform.localScale.z);
+		GameObject firedBullet = UnityEngine.Object.Instantiate<GameObject>(this.targetlessBullet, base.transform.position, Quaternion.identity);
+		firedBullet.transform.localScale = new Vector3(0.3f * modifier.scaleMult, 0.3f * modifier.scaleMult, firedBullet.transform.localScale.z);
 		return true;
 	}
 
-	public bool hitboxAttack(float damage, Vector3 prefix, float scale, attackmodifier modifier = null, bulletEffect effect = null)
+	public bool hitboxAttack(float damage, Vector3 offset, float scale, attackmodifier modifier = null, bulletEffect effect = null)
 	{
 		if (modifier == null)
 		{
@@ -1109,13 +1066,13 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		{
 			effect = this.inherentSkill.getBulletEffect();
 		}
-		float num = this.calculateDamageDealt(damage);
+		float dealtDamage = this.calculateDamageDealt(damage);
 		this.damageHitbox.GetComponent<damageHitBox>().setAttackModifier(modifier);
-		this.damageHitbox.GetComponent<damageHitBox>().damage = num;
+		this.damageHitbox.GetComponent<damageHitBox>().damage = dealtDamage;
 		this.damageHitbox.GetComponent<damageHitBox>().source = this;
 		this.damageHitbox.GetComponent<damageHitBox>().range = scale;
 		this.damageHitbox.GetComponent<damageHitBox>().bulleteffect = effect;
-		UnityEngine.Object.Instantiate<GameObject>(this.damageHitbox, base.transform.position + prefix, Quaternion.identity);
+		UnityEngine.Object.Instantiate<GameObject>(this.damageHitbox, base.transform.position + offset, Quaternion.identity);
 		return true;
 	}
 
@@ -1142,30 +1099,29 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 	/// </summary>
 	public float calculateDamageTaken(float damage, Enemy source = null)
 	{
-		float num = damage;
-		num = playermanager.calculateDamageRunicsTaken(num);
+		damage = playermanager.calculateDamageRunicsTaken(damage);
 		foreach (power power in this.powers)
 		{
-			num = power.calculateDamageTaken(num, source);
+			damage = power.calculateDamageTaken(damage, source);
 		}
 		if (this.inherentSkill != null)
 		{
-			num = this.inherentSkill.calculateDamageTaken(num);
+			damage = this.inherentSkill.calculateDamageTaken(damage);
 		}
 		if (this.equipped1 != null && this.equipped1.appliedSkill != null)
 		{
-			num = this.equipped1.appliedSkill.calculateDamageTaken(num);
+			damage = this.equipped1.appliedSkill.calculateDamageTaken(damage);
 		}
-		foreach (string text in this.runicKinds)
+		foreach (string key in this.runicKinds)
 		{
-			abstractKind abstractKind = (abstractKind)playermanager.kindsList[text];
-			if (abstractKind != null)
+			abstractKind kind = (abstractKind)playermanager.kindsList[key];
+			if (kind != null)
 			{
-				num = abstractKind.calculateDamageTaken(num);
+				damage = kind.calculateDamageTaken(damage);
 			}
 		}
-		num -= this.armor;
-		return num;
+		damage -= this.armor;
+		return damage;
 	}
 
 	public float calculateHealingTaken(float amount)
@@ -1233,12 +1189,12 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		}
 		// Healing may go past health up to health * overHealMax. The excess goes to onOverHealed.
 		// Skill hooks see the amount before calculateHealingTaken runs.
-		float num = this.health * playermanager.overHealMax;
+		float overHealCap = this.health * playermanager.overHealMax;
 		amount = this.calculateHealingTaken(amount);
-		if (this.currentHealth + amount > num)
+		if (this.currentHealth + amount > overHealCap)
 		{
-			this.onOverHealed(this.currentHealth + amount - num);
-			this.currentHealth = num;
+			this.onOverHealed(this.currentHealth + amount - overHealCap);
+			this.currentHealth = overHealCap;
 		}
 		else
 		{
@@ -1265,8 +1221,8 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 	/// </summary>
 	public bool isFullHealth()
 	{
-		float num = this.health * playermanager.overHealMax;
-		return this.currentHealth >= num - 1f;
+		float overHealCap = this.health * playermanager.overHealMax;
+		return this.currentHealth >= overHealCap - 1f;
 	}
 
 	/// <summary>
@@ -1329,24 +1285,23 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		if (this.isHealer)
 		{
 			ArrayList ownedRunics = this.gamemanager.playermanager.ownedRunics;
-			float num = this.actualRange;
-			runic runic = null;
-			foreach (object obj in ownedRunics)
+			float closestDistance = this.actualRange;
+			runic closestAlly = null;
+			foreach (runic ally in ownedRunics)
 			{
-				runic runic2 = (runic)obj;
-				if (!runic2.isFullHealth() && !runic2.Equals(this) && runic2.getValidity())
+				if (!ally.isFullHealth() && !ally.Equals(this) && ally.getValidity())
 				{
-					float num2 = this.distanceFrom(runic2.transform.position);
-					if (num2 < num)
+					float distance = this.distanceFrom(ally.transform.position);
+					if (distance < closestDistance)
 					{
-						num = num2;
-						runic = runic2;
+						closestDistance = distance;
+						closestAlly = ally;
 					}
 				}
 			}
-			if (runic != null)
+			if (closestAlly != null)
 			{
-				this.healTarget = runic.gameObject;
+				this.healTarget = closestAlly.gameObject;
 			}
 			else
 			{
@@ -1356,23 +1311,23 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		if (!this.isHealer || (this.isHealer && this.healTarget == null) || playermanager.hasRelic("PriestSoul"))
 		{
 			ArrayList enemiesList = this.gamemanager.enemiesList;
-			float num3 = this.actualRange;
-			Enemy enemy = null;
+			float closestDistance = this.actualRange;
+			Enemy closestEnemy = null;
 			for (int i = 0; i < enemiesList.Count; i++)
 			{
 				if (enemiesList[i] != null)
 				{
-					float num4 = this.distanceFrom(((Enemy)enemiesList[i]).transform.position);
-					if (num4 < num3)
+					float distance = this.distanceFrom(((Enemy)enemiesList[i]).transform.position);
+					if (distance < closestDistance)
 					{
-						num3 = num4;
-						enemy = (Enemy)enemiesList[i];
+						closestDistance = distance;
+						closestEnemy = (Enemy)enemiesList[i];
 					}
 				}
 			}
-			if (enemy != null)
+			if (closestEnemy != null)
 			{
-				this.attackTarget = enemy.gameObject;
+				this.attackTarget = closestEnemy.gameObject;
 				return;
 			}
 			this.attackTarget = null;
@@ -1459,20 +1414,20 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 
 	public bool getAvalibility()
 	{
-		bool flag = true;
+		bool available = true;
 		foreach (power power in this.powers)
 		{
-			flag = (flag && power.getAvalibility());
+			available = (available && power.getAvalibility());
 		}
 		if (this.inherentSkill != null)
 		{
-			flag = (flag && this.inherentSkill.getAvalibility());
+			available = (available && this.inherentSkill.getAvalibility());
 		}
 		if (this.equipped1 != null && this.equipped1.appliedSkill != null)
 		{
-			flag = (flag && this.equipped1.appliedSkill.getAvalibility());
+			available = (available && this.equipped1.appliedSkill.getAvalibility());
 		}
-		return flag;
+		return available;
 	}
 
 	/// <summary>
@@ -1544,24 +1499,24 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 	/// </summary>
 	public void applyPower(power p, bool applyTrigger = true)
 	{
-		bool flag = false;
+		bool merged = false;
 		if (p.stacktype != StackType.multiple)
 		{
 			foreach (power power in this.powers)
 			{
 				if (power.id == p.id)
 				{
-					flag = true;
+					merged = true;
 					power.stackPower(p);
 				}
 			}
 		}
-		if (!flag || p.stacktype == StackType.multiple)
+		if (!merged || p.stacktype == StackType.multiple)
 		{
 			this.powers.Add(p);
 			p.owner = this;
 		}
-		if (applyTrigger && (UnityEngine.Object)p.source != null)
+		if (applyTrigger && p.source != null)
 		{
 			p.source.onAppliedPowerTo(p, this);
 		}
@@ -1638,8 +1593,8 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 	{
 		foreach (string key in this.runicKinds)
 		{
-			abstractKind abstractKind = (abstractKind)playermanager.kindsList[key];
-			if (abstractKind != null && abstractKind.canMergeBy2(this))
+			abstractKind kind = (abstractKind)playermanager.kindsList[key];
+			if (kind != null && kind.canMergeBy2(this))
 			{
 				return true;
 			}
@@ -1659,10 +1614,10 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		}
 		foreach (string key in this.runicKinds)
 		{
-			abstractKind abstractKind = (abstractKind)playermanager.kindsList[key];
-			if (abstractKind != null)
+			abstractKind kind = (abstractKind)playermanager.kindsList[key];
+			if (kind != null)
 			{
-				abstractKind.onTakeDown(isBoss);
+				kind.onTakeDown(isBoss);
 			}
 		}
 		this.gainXP(1f);
@@ -1676,10 +1631,10 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		playermanager.OnDamageDealt(amount);
 		foreach (string key in this.runicKinds)
 		{
-			abstractKind abstractKind = (abstractKind)playermanager.kindsList[key];
-			if (abstractKind != null)
+			abstractKind kind = (abstractKind)playermanager.kindsList[key];
+			if (kind != null)
 			{
-				abstractKind.onDamageDealt(amount, this, taker, isCritical);
+				kind.onDamageDealt(amount, this, taker, isCritical);
 			}
 		}
 		if (isCritical && playermanager.hasRelic("Scope"))
@@ -1703,10 +1658,10 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		this.gainXP(0.1f + 0.1f * Mathf.Log10(Mathf.Max(amount, 1f)));
 		foreach (string key in this.runicKinds)
 		{
-			abstractKind abstractKind = (abstractKind)playermanager.kindsList[key];
-			if (abstractKind != null)
+			abstractKind kind = (abstractKind)playermanager.kindsList[key];
+			if (kind != null)
 			{
-				abstractKind.onDamageTaken(amount);
+				kind.onDamageTaken(amount);
 			}
 		}
 		// With WarriorSoul, every hit taken fires an extra attack. That attack also grants mana.
@@ -1731,16 +1686,16 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 
 	public GameObject getIcon(Vector3 targetPosition, Transform parent)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.Icon, targetPosition, Quaternion.identity, parent);
-		gameObject.GetComponent<iconManager>().setIconInfo(this.targetData);
-		return gameObject;
+		GameObject icon = UnityEngine.Object.Instantiate<GameObject>(this.Icon, targetPosition, Quaternion.identity, parent);
+		icon.GetComponent<iconManager>().setIconInfo(this.targetData);
+		return icon;
 	}
 
 	public bool isPriest()
 	{
-		foreach (string a in this.runicClass)
+		foreach (string className in this.runicClass)
 		{
-			if (a == "Priest")
+			if (className == "Priest")
 			{
 				return true;
 			}
@@ -1795,36 +1750,35 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 
 	public bool hasKind(string kindID)
 	{
-		bool result = false;
-		foreach (string b in this.runicClass)
+		foreach (string className in this.runicClass)
 		{
-			if (b.Equals(kindID))
+			if (className.Equals(kindID))
 			{
 				return true;
 			}
 		}
-		foreach (string b2 in this.runicRace)
+		foreach (string raceName in this.runicRace)
 		{
-			if (b2.Equals(kindID))
+			if (raceName.Equals(kindID))
 			{
 				return true;
 			}
 		}
-		return result;
+		return false;
 	}
 
 	public float getSkillBoost()
 	{
-		float num = 0f;
+		float boost = 0f;
 		if (this.hasKind("Elemental"))
 		{
-			abstractKind abstractKind = (abstractKind)playermanager.kindsList["Elemental"];
-			if (abstractKind != null)
+			abstractKind kind = (abstractKind)playermanager.kindsList["Elemental"];
+			if (kind != null)
 			{
-				num += abstractKind.getSkillBoostAmount();
+				boost += kind.getSkillBoostAmount();
 			}
 		}
-		return num;
+		return boost;
 	}
 
 	/// <summary>
@@ -1839,12 +1793,12 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		}
 		amount = playermanager.calcRunicXPGained(amount, runicKinds);
 		this.currentXP += amount;
-		int num = 0;
+		int levelsGained = 0;
 		while (this.currentXP >= this.requiredXP)
 		{
 			this.levelUp();
-			num++;
-			if (num >= 65536)
+			levelsGained++;
+			if (levelsGained >= 65536)
 			{
 				break;
 			}
@@ -1884,9 +1838,7 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 	/// </summary>
 	public void absorbXP(runic another, float ratio = 1f, bool destruct = false)
 	{
-		float num = (float)another.currentXP;
-		num *= ratio;
-		this.gainXP(num);
+		this.gainXP(another.currentXP * ratio);
 		if (destruct)
 		{
 			another.removeRunic();
@@ -1920,18 +1872,18 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 	public bool equip(abstractEquipment equipment)
 	{
 		this.applyGridAffects(-1);
-		bool flag = false;
+		bool accepted = false;
 		if (this.equipped1 != null)
 		{
-			flag = this.equipped1.canStack(equipment);
+			accepted = this.equipped1.canStack(equipment);
 		}
 		else
 		{
 			this.equipped1 = equipment;
 			equipment.equipToRunic(this);
-			flag = true;
+			accepted = true;
 		}
-		if (flag)
+		if (accepted)
 		{
 			this.resetAllStats();
 			if (this.equipped1.appliedSkill != null)
@@ -1940,7 +1892,7 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 			}
 		}
 		this.applyGridAffects(1);
-		return flag;
+		return accepted;
 	}
 
 	public equipmentData getCorrespondingEquipmentData()
@@ -1950,13 +1902,13 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 
 	public GameObject sacrificeToEquipment(Vector3 position, bool isSimulation = false)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.equipment, position, Quaternion.identity);
-		gameObject.GetComponent<abstractEquipment>().ed = this.getCorrespondingEquipmentData();
+		GameObject equipmentObject = UnityEngine.Object.Instantiate<GameObject>(this.equipment, position, Quaternion.identity);
+		equipmentObject.GetComponent<abstractEquipment>().ed = this.getCorrespondingEquipmentData();
 		if (!isSimulation)
 		{
 			this.removeRunic();
 		}
-		return gameObject;
+		return equipmentObject;
 	}
 
 	public float getMaxHealth()
@@ -1978,20 +1930,20 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 
 	public bool getAccessability()
 	{
-		bool flag = true;
+		bool accessible = true;
 		foreach (power power in this.powers)
 		{
-			flag &= power.getAccessability();
+			accessible &= power.getAccessability();
 		}
 		if (this.inherentSkill != null)
 		{
-			flag &= this.inherentSkill.getAccessability();
+			accessible &= this.inherentSkill.getAccessability();
 		}
 		if (this.equipped1 != null && this.equipped1.appliedSkill != null)
 		{
-			flag &= this.equipped1.appliedSkill.getAccessability();
+			accessible &= this.equipped1.appliedSkill.getAccessability();
 		}
-		return flag;
+		return accessible;
 	}
 
 	public void generateKindText(abstractKind k)
@@ -2183,7 +2135,7 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 	[SerializeField]
 	private GameObject correctScaleHolder;
 
-	private float attacked;
+	private float nextAttackTime;
 
 	public GameObject attackTarget;
 
