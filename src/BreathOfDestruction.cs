@@ -9,12 +9,10 @@ public class BreathOfDestruction : skill
         Start();
         hasAttackGrantees = true;
 
-        float[] temp_special_attack_grantee = { 0, 0, 0, 0, 0, 0 };
-        specialAttackGrantee = temp_special_attack_grantee;
+        specialAttackGrantee = new float[] { 0, 0, 0, 0, 0, 0 };
 
         // One multiplier per level. Level 4 gives 2.
-        float[] temp_x = { 1.25f, 1.5f, 1.75f, 2f };
-        xAmount = temp_x;
+        xAmount = new float[] { 1.25f, 1.5f, 1.75f, 2f };
 
         specialBulletSpeed = 8;
     }

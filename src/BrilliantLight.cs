@@ -6,8 +6,7 @@ public class BrilliantLight : skill
     // Start is called before the first frame update
     void Start()
     {
-        float[] temp_x = { 2f, 3f, 4f, 5f };
-        xAmount = temp_x;
+        xAmount = new float[] { 2f, 3f, 4f, 5f };
         base.Start();
     }
 

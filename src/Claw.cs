@@ -7,12 +7,10 @@ public class Claw : skill
     void Start()
     {
         bulletSprite = Resources.Load("bulletEffects/claw_twisted", typeof(Sprite)) as Sprite;
-        float[] temp_damage_bonus = { 3f, 4f, 5f, 6f };
 
-        damageBonus = temp_damage_bonus;
+        damageBonus = new float[] { 3f, 4f, 5f, 6f };
 
-        float[] temp_x = { 3, 4, 5, 6 };
-        xAmount = temp_x;
+        xAmount = new float[] { 3, 4, 5, 6 };
 
         specialBulletSpeed = 20f;
         base.Start();

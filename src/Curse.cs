@@ -8,13 +8,11 @@ public class Curse : skill
     {
 
         bulletSprite = Resources.Load("bulletEffects/bladeWind", typeof(Sprite)) as Sprite;
-        float[] temp_damage_bonus = { 1f, 1f, 1f, 1f };
 
-        damageBonus = temp_damage_bonus;
+        damageBonus = new float[] { 1f, 1f, 1f, 1f };
 
         // 每次攻击削弱x幻层
-        float[] temp_x = { 3, 4, 5, 6 };
-        xAmount = temp_x;
+        xAmount = new float[] { 3, 4, 5, 6 };
 
         base.Start();
     }

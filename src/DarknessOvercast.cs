@@ -6,8 +6,7 @@ public class DarknessOvercast : skill
     // Start is called before the first frame update
     void Start()
     {
-        float[] temp_x = { 2, 4, 8, 16 };
-        xAmount = temp_x;
+        xAmount = new float[] { 2, 4, 8, 16 };
         base.Start();
 
     }

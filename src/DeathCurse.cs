@@ -9,8 +9,7 @@ public class DeathCurse : skill
 
         bulletSprite = Resources.Load("bulletEffects/magic", typeof(Sprite)) as Sprite;
 
-        float[] temp_x = { 10f, 15f, 20f, 25f };
-        xAmount = temp_x;
+        xAmount = new float[] { 10f, 15f, 20f, 25f };
         base.Start();
     }
 

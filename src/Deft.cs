@@ -6,10 +6,8 @@ public class Deft : skill
     void Awake()
     {
         bulletSprite = Resources.Load("bulletEffects/Slash", typeof(Sprite)) as Sprite;
-        float[] temp_x = { 6, 12, 24, 48 };
-        xAmount = temp_x;
-        float[] temp_fury = { 0.3f, 0.4f, 0.5f, 0.6f };
-        yAmount = temp_fury;
+        xAmount = new float[] { 6, 12, 24, 48 };
+        yAmount = new float[] { 0.3f, 0.4f, 0.5f, 0.6f };
         type = SkillTriggerType.passive;
         hasStatsBonus = true;
         Start();

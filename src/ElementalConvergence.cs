@@ -5,8 +5,7 @@ public class ElementalConvergence : skill
     // Start is called before the first frame update
     void Start()
     {
-        float[] temp_x = { 8, 16, 24, 32 };
-        xAmount = temp_x;
+        xAmount = new float[] { 8, 16, 24, 32 };
         base.Start();
 
     }

@@ -7,12 +7,10 @@ public class EnderShot : skill
     void Start()
     {
         bulletSprite = Resources.Load("bulletEffects/arrow", typeof(Sprite)) as Sprite;
-        float[] temp_damage_bonus = { 3, 4, 5, 6};
 
-        damageBonus = temp_damage_bonus;
+        damageBonus = new float[] { 3, 4, 5, 6};
 
-        float[] temp_x = { 25, 30, 35, 40 };
-        xAmount = temp_x;
+        xAmount = new float[] { 25, 30, 35, 40 };
         base.Start();
     }
 

@@ -5,8 +5,7 @@ public class EternalSkill : skill
     // Start is called before the first frame update
     void Start()
     {
-        float[] temp_x = { 8, 9, 10, 11 };
-        xAmount = temp_x;
+        xAmount = new float[] { 8, 9, 10, 11 };
         base.Start();
     }
 

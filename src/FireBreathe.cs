@@ -6,13 +6,11 @@ public class FireBreathe : skill
     void Start()
     {
         bulletSprite = Resources.Load("bulletEffects/magic", typeof(Sprite)) as Sprite;
-        float[] temp_damage_bonus = { 4f, 5f, 6f, 7f };
 
-        damageBonus = temp_damage_bonus;
+        damageBonus = new float[] { 4f, 5f, 6f, 7f };
 
         // 灼烧伤害百分比
-        float[] temp_x = { 15, 20, 25, 30 };
-        xAmount = temp_x;
+        xAmount = new float[] { 15, 20, 25, 30 };
 
         specialBulletSpeed = 10;
         base.Start();

@@ -7,10 +7,8 @@ public class FirePossession : skill
     void Awake()
     {
         bulletSprite = Resources.Load("bulletEffects/magic", typeof(Sprite)) as Sprite;
-        float[] temp_x = { 200f, 400f, 600f, 800f };
-        xAmount = temp_x;
-        float[] temp_fury = { 5, 10, 15, 20 };
-        yAmount = temp_fury;
+        xAmount = new float[] { 200f, 400f, 600f, 800f };
+        yAmount = new float[] { 5, 10, 15, 20 };
         type = SkillTriggerType.passive;
         hasStatsBonus = true;
         Start();

@@ -7,8 +7,7 @@ public class FiveStarCommenter : skill
     {
         bulletSprite = Resources.Load("bulletEffects/bullet", typeof(Sprite)) as Sprite;
 
-        float[] temp_x = { 10, 20, 30, 40 };
-        xAmount = temp_x;
+        xAmount = new float[] { 10, 20, 30, 40 };
         // The eight neighbours plus the owner's own cell form a 3×3 block.
         gridEffects = new int[,] { { 1, 0 }, { -1, 0 }, { 1, 1 }, { -1, -1 }, { 0, 1 }, { 0, -1 }, { 1, -1 }, { -1, 1 }, { 0, 0 } };
         base.Start();

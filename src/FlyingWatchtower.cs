@@ -7,8 +7,7 @@ public class FlyingWatchtower : skill
     {
         bulletSprite = Resources.Load("bulletEffects/bullet", typeof(Sprite)) as Sprite;
 
-        float[] temp_x = { 10, 20, 30, 40 };
-        xAmount = temp_x;
+        xAmount = new float[] { 10, 20, 30, 40 };
         specialBulletSpeed = 10;
 
         base.Start();

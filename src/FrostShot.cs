@@ -7,8 +7,7 @@ public class FrostShot : skill
     void Start()
     {
         bulletSprite = Resources.Load("bulletEffects/shard", typeof(Sprite)) as Sprite;
-        float[] temp_x = { 10, 15, 20, 25 };
-        xAmount = temp_x;
+        xAmount = new float[] { 10, 15, 20, 25 };
         gridEffects = new int[,] { { 1, 0 }, { -1, 0 }, { 1, 1 }, { -1, -1 }, { 0, 1 }, { 0, -1 }, { 1, -1 }, { -1, 1 }, { 0, 0 } };
         base.Start();
     }

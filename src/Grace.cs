@@ -6,8 +6,7 @@ public class Grace : skill
     void Start()
     {
         
-        float[] temp_x = {2, 3, 4, 5 };
-        damageBonus = temp_x;
+        damageBonus = new float[] {2, 3, 4, 5 };
         specialBulletSpeed = 10;
         base.Start();
     }

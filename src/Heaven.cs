@@ -7,8 +7,7 @@ public class Heaven : skill
     void Start()
     {
 
-        float[] temp_x = { 1, 2, 3, 4 };
-        damageBonus = temp_x;
+        damageBonus = new float[] { 1, 2, 3, 4 };
         gridEffects = new int[,] { { 1, 0 }, { -1, 0 }, { 1, 1 }, { -1, -1 }, { 0, 1 }, { 0, -1 }, { 1, -1 }, { -1, 1 }, { 0, 0 } };
         base.Start();
     }

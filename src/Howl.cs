@@ -6,8 +6,7 @@ public class Howl : skill
     void Start()
     {
         bulletSprite = Resources.Load("bulletEffects/claw_twisted", typeof(Sprite)) as Sprite;
-        float[] temp_x = { 3, 4, 5, 6 };
-        xAmount = temp_x;
+        xAmount = new float[] { 3, 4, 5, 6 };
 
         gridEffects = new int[,] { { 1, 0 }, { -1, 0 }, { 1, 1 }, { -1, -1 }, { 0, 1 }, { 0, -1 }, { 1, -1 }, { -1, 1 }, {0,0} };
         base.Start();

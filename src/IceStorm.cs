@@ -8,18 +8,14 @@ public class IceStorm : skill
     {
         bulletSprite = Resources.Load("bulletEffects/arrow", typeof(Sprite)) as Sprite;
         // Grantee slot 3 is fixed at 4 for every level and is returned by getAttackGranteeBonus.
-        float[] temp_attack_grantee = { 0, 0, 0, 4, 0, 0 };
-        specialAttackGrantee = temp_attack_grantee;
-        float[] temp_damage_bonus = { 2f, 3f, 4f, 5f };
-        damageBonus = temp_damage_bonus;
+        specialAttackGrantee = new float[] { 0, 0, 0, 4, 0, 0 };
+        damageBonus = new float[] { 2f, 3f, 4f, 5f };
 
         // 冰冻层数
-        float[] temp_x = { 10, 15, 20, 25 };
-        xAmount = temp_x;
+        xAmount = new float[] { 10, 15, 20, 25 };
 
         // 箭矢数量
-        float[] temp_y = { 9, 11, 13, 15 };
-        yAmount = temp_y;
+        yAmount = new float[] { 9, 11, 13, 15 };
 
         specialBulletSpeed = 15f;
         gridEffects = new int[,] { { 1, 0 }, { -1, 0 }, { 1, 1 }, { -1, -1 }, { 0, 1 }, { 0, -1 }, { 1, -1 }, { -1, 1 }, { 0, 0 } };

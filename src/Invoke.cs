@@ -6,8 +6,7 @@ public class Invoke : skill
     void Start()
     {
 
-        float[] temp_x = { 1, 2, 3, 4 };
-        xAmount = temp_x;
+        xAmount = new float[] { 1, 2, 3, 4 };
         base.Start();
     }
 

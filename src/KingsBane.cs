@@ -6,8 +6,7 @@ public class KingsBane : skill
     void Start()
     {
         bulletSprite = Resources.Load("bulletEffects/Blade", typeof(Sprite)) as Sprite;
-        float[] temp_damage_bonus = { 30f, 60f, 120f, 240f };
-        damageBonus = temp_damage_bonus;
+        damageBonus = new float[] { 30f, 60f, 120f, 240f };
         base.Start();
     }
 

@@ -5,8 +5,7 @@ public class LightChisel : skill
     // Start is called before the first frame update
     void Awake()
     {
-        float[] temp_x = { 50, 100, 150, 200 };
-        xAmount = temp_x;
+        xAmount = new float[] { 50, 100, 150, 200 };
 
         minePower = xAmount[level];
         Start();

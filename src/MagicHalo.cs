@@ -6,8 +6,7 @@ public class MagicHalo : skill
     void Start()
     {
         bulletSprite = Resources.Load("bulletEffects/slash", typeof(Sprite)) as Sprite;
-        float[] temp_damage_bonus = { 0.3f, 0.4f, 0.5f, 0.6f };
-        damageBonus = temp_damage_bonus;
+        damageBonus = new float[] { 0.3f, 0.4f, 0.5f, 0.6f };
 
         gridEffects = new int[,] { { 1, 0 }, { -1, 0 }, { 1, 1 }, { -1, -1 }, { 0, 1 }, { 0, -1 }, { 1, -1 }, { -1, 1 }, { 0, 0 } };
         base.Start();

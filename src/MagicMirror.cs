@@ -6,10 +6,8 @@ public class MagicMirror : skill
     void Awake()
     {
 
-        float[] temp_x = { 20, 30, 40, 50 };
-        xAmount = temp_x;
-        float[] temp_fury = { 1, 2, 3, 4 };
-        yAmount = temp_fury;
+        xAmount = new float[] { 20, 30, 40, 50 };
+        yAmount = new float[] { 1, 2, 3, 4 };
         type = SkillTriggerType.active;
         hasStatsBonus = true;
         Start();

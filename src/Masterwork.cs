@@ -5,8 +5,7 @@ public class Masterwork : skill
     // Start is called before the first frame update
     void Awake()
     {
-        float[] temp_x = { 100, 200, 300, 400 };
-        xAmount = temp_x;
+        xAmount = new float[] { 100, 200, 300, 400 };
 
         minePower = xAmount[level];
         Start();

@@ -7,13 +7,11 @@ public class MeteorShower : skill
     {
 
         bulletSprite = Resources.Load("bulletEffects/magic", typeof(Sprite)) as Sprite;
-        float[] temp_damage_bonus = { 5f, 6f, 7f, 8f };
 
-        damageBonus = temp_damage_bonus;
+        damageBonus = new float[] { 5f, 6f, 7f, 8f };
 
         // 攻击次数
-        float[] temp_x = { 5, 7, 9, 11 };
-        xAmount = temp_x;
+        xAmount = new float[] { 5, 7, 9, 11 };
 
         specialBulletSpeed = 20;
         base.Start();
