@@ -131,7 +131,7 @@ public class healBullet : abstractBullet
 				if (_p.isDebuff) //buff or debuff
 				{
 					power _buff = _p.mirror();
-					if (!(_buff == null) /** is it convertable to a buff (i.e. is a debuff) */)
+					if (_buff != null /** is it convertable to a buff (i.e. is a debuff) */)
 					{
 						r.applyPower(_buff);
 					}

@@ -184,7 +184,7 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		int kindIndex = 0;
 		foreach (string raceName in runicRace)
 		{
-			if (!(raceName == ""))
+			if (raceName != "")
 			{
 				runicKinds[kindIndex] = raceName;
 				kindIndex++;
@@ -192,7 +192,7 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		}
 		foreach (string className in runicClass)
 		{
-			if (!(className == ""))
+			if (className != "")
 			{
 				runicKinds[kindIndex] = className;
 				kindIndex++;
@@ -371,7 +371,7 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		}
 		baseGrid[,] specGrids = gamemanager.specGrids;
 		// The spec pass is skipped only when a forced shift has already found a friendly cell.
-		if (specGrids != null && (!forceShiftToFriendly || !(closestGrid != null)))
+		if (specGrids != null && (!forceShiftToFriendly || closestGrid == null))
 		{
 			for (int i = 0; i < specGrids.GetLength(0); i++)
 			{
@@ -388,11 +388,11 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		}
 		List<baseGrid> specialGrids = gamemanager.specialGrids;
 		// Special cells accept the unit only when they are placeable and under the cursor.
-		if (specialGrids != null && !forceShiftToFriendly && (!forceShiftToSpec || !(closestGrid != null)))
+		if (specialGrids != null && !forceShiftToFriendly && (!forceShiftToSpec || closestGrid == null))
 		{
 			for (int k = 0; k < specialGrids.Count; k++)
 			{
-				if (!(specialGrids[k] == null) && specialGrids[k].canPlace)
+				if (specialGrids[k] != null && specialGrids[k].canPlace)
 				{
 					float distance = specialGrids[k].distanceFrom(base.transform.position);
 					if (distance < closestDistance && specialGrids[k].isOnGrid(cursorPosition))
@@ -411,7 +411,7 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 			gamemanager.isForceDragging = false;
 			gamemanager.isDraggingObject = false;
 			closestGrid.acceptObject(this);
-			if (closestGrid.isValidGrid && !(runicID == "WatchtowerBomber"))
+			if (closestGrid.isValidGrid && runicID != "WatchtowerBomber")
 			{
 				playermanager.traditionalTowerDefender = false;
 			}
@@ -455,7 +455,7 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 			}
 		}
 		baseGrid[,] specGrids = gamemanager.specGrids;
-		if (specGrids != null && (!forceShiftToFriendly || !(closestGrid != null)))
+		if (specGrids != null && (!forceShiftToFriendly || closestGrid == null))
 		{
 			for (int i = 0; i < specGrids.GetLength(0); i++)
 			{
@@ -471,11 +471,11 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 			}
 		}
 		List<baseGrid> specialGrids = gamemanager.specialGrids;
-		if (specialGrids != null && !forceShiftToFriendly && (!forceShiftToSpec || !(closestGrid != null)))
+		if (specialGrids != null && !forceShiftToFriendly && (!forceShiftToSpec || closestGrid == null))
 		{
 			for (int k = 0; k < specialGrids.Count; k++)
 			{
-				if (!(specialGrids[k] == null) && specialGrids[k].canPlace)
+				if (specialGrids[k] != null && specialGrids[k].canPlace)
 				{
 					float distance = specialGrids[k].distanceFrom(base.transform.position);
 					if (distance < closestDistance && specialGrids[k].isOnGrid(cursorPosition))
@@ -492,7 +492,7 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 			gamemanager.isForceDragging = false;
 			gamemanager.isDraggingObject = false;
 			closestGrid.acceptObject(this);
-			if (closestGrid.isValidGrid && !(runicID == "WatchtowerBomber"))
+			if (closestGrid.isValidGrid && runicID != "WatchtowerBomber")
 			{
 				playermanager.traditionalTowerDefender = false;
 			}
@@ -1272,7 +1272,7 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 	/// </summary>
 	public bool getValidity()
 	{
-		return !this.isdead && !this.isdragging && !this.inShopOrLibrary && !(this.placedgrid == null) && this.placedgrid.isValidGrid;
+		return !this.isdead && !this.isdragging && !this.inShopOrLibrary && this.placedgrid != null && this.placedgrid.isValidGrid;
 	}
 
 	/// <summary>
@@ -1708,7 +1708,7 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		List<abstractKind> list = new List<abstractKind>();
 		foreach (string kindName in this.runicClass)
 		{
-			if (!(kindName == ""))
+			if (kindName != "")
 			{
 				abstractKind item = (abstractKind)this.atlas.kindsAtlas[kindName];
 				list.Add(item);
@@ -1722,7 +1722,7 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		List<abstractKind> list = new List<abstractKind>();
 		foreach (string kindName in this.runicRace)
 		{
-			if (!(kindName == ""))
+			if (kindName != "")
 			{
 				abstractKind item = (abstractKind)this.atlas.kindsAtlas[kindName];
 				list.Add(item);
