@@ -533,13 +533,13 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 			flatBonus += skillBonus;
 			statsDescriptions[0] += "+ " + tempUtilsToStr(skillBonus) + " " + runicsAtlas.UITextAtlas[93] + "\n";
 		}
-		Tuple<float, string> tuple = playermanager.calcAttackBonus(flatBonus, runicKinds);
-		flatBonus = tuple.Item1;
-		statsDescriptions[0] += tuple.Item2;
+		Tuple<float, string> bonusResult = playermanager.calcAttackBonus(flatBonus, runicKinds);
+		flatBonus = bonusResult.Item1;
+		statsDescriptions[0] += bonusResult.Item2;
 		float mult = attackMult;
-		Tuple<float, string> tuple2 = playermanager.calcAttackMult(mult, runicKinds, runicID);
-		mult = tuple2.Item1;
-		statsDescriptions[0] += tuple2.Item2;
+		Tuple<float, string> multResult = playermanager.calcAttackMult(mult, runicKinds, runicID);
+		mult = multResult.Item1;
+		statsDescriptions[0] += multResult.Item2;
 		float factor = 1f;
 		if (placedgrid != null)
 		{
@@ -597,13 +597,13 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 			flatBonus += skillBonus;
 			statsDescriptions[4] += "+ " + tempUtilsToStr(skillBonus) + " " + runicsAtlas.UITextAtlas[93] + "\n";
 		}
-		Tuple<float, string> tuple = playermanager.calcAttackSpeedBonus(flatBonus, runicKinds);
-		flatBonus = tuple.Item1;
-		statsDescriptions[4] += tuple.Item2;
+		Tuple<float, string> bonusResult = playermanager.calcAttackSpeedBonus(flatBonus, runicKinds);
+		flatBonus = bonusResult.Item1;
+		statsDescriptions[4] += bonusResult.Item2;
 		float mult = attackMult;
-		Tuple<float, string> tuple2 = playermanager.calcAttackSpeedMult(mult, runicKinds);
-		mult = tuple2.Item1;
-		statsDescriptions[4] += tuple2.Item2;
+		Tuple<float, string> multResult = playermanager.calcAttackSpeedMult(mult, runicKinds);
+		mult = multResult.Item1;
+		statsDescriptions[4] += multResult.Item2;
 		float factor = 1f;
 		if (placedgrid != null)
 		{
@@ -701,13 +701,13 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 			flatBonus += skillBonus;
 			statsDescriptions[1] += "+ " + tempUtilsToStr(skillBonus) + " " + runicsAtlas.UITextAtlas[93] + "\n";
 		}
-		Tuple<float, string> tuple = playermanager.calcArmorBonus(flatBonus, runicKinds);
-		flatBonus = tuple.Item1;
-		statsDescriptions[1] += tuple.Item2;
+		Tuple<float, string> bonusResult = playermanager.calcArmorBonus(flatBonus, runicKinds);
+		flatBonus = bonusResult.Item1;
+		statsDescriptions[1] += bonusResult.Item2;
 		float mult = attackMult;
-		Tuple<float, string> tuple2 = playermanager.calcArmorMult(mult, runicKinds);
-		mult = tuple2.Item1;
-		statsDescriptions[1] += tuple2.Item2;
+		Tuple<float, string> multResult = playermanager.calcArmorMult(mult, runicKinds);
+		mult = multResult.Item1;
+		statsDescriptions[1] += multResult.Item2;
 		float factor = 1f;
 		if (placedgrid != null)
 		{
@@ -764,13 +764,13 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 			flatBonus += skillBonus;
 			statsDescriptions[3] += "+ " + tempUtilsToStr(skillBonus) + " " + runicsAtlas.UITextAtlas[93] + "\n";
 		}
-		Tuple<float, string> tuple = playermanager.calcRangeBonus(flatBonus, runicKinds);
-		flatBonus = tuple.Item1;
-		statsDescriptions[3] += tuple.Item2;
+		Tuple<float, string> bonusResult = playermanager.calcRangeBonus(flatBonus, runicKinds);
+		flatBonus = bonusResult.Item1;
+		statsDescriptions[3] += bonusResult.Item2;
 		float mult = 1f;
-		Tuple<float, string> tuple2 = playermanager.calcRangeMult(mult, runicKinds);
-		mult = tuple2.Item1;
-		statsDescriptions[3] += tuple2.Item2;
+		Tuple<float, string> multResult = playermanager.calcRangeMult(mult, runicKinds);
+		mult = multResult.Item1;
+		statsDescriptions[3] += multResult.Item2;
 		float factor = 1f;
 		if (placedgrid != null)
 		{
@@ -826,12 +826,12 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		specialAttacksDescriptions[0] = runicsAtlas.UITextAtlas[89] + "\n";
 		specialAttacksDescriptions[1] = runicsAtlas.UITextAtlas[91] + "\n";
 		specialAttacksDescriptions[1] += tempUtilsToStr(baseSpecialAttackFactor[0]) + "% " + runicsAtlas.UITextAtlas[92] + "\n";
-		Tuple<float[], string[]> tuple = playermanager.calcSpecialAttackChance((float[])baseSpecialAttackChance.Clone(), runicKinds);
-		Tuple<float[], string[]> tuple2 = playermanager.calcSpecialAttackFactor((float[])baseSpecialAttackFactor.Clone(), runicKinds);
-		specialAttackChance = tuple.Item1;
-		specialAttackFactor = tuple2.Item1;
-		specialAttacksDescriptions[0] += tuple.Item2[0];
-		specialAttacksDescriptions[1] += tuple2.Item2[0];
+		Tuple<float[], string[]> chanceResult = playermanager.calcSpecialAttackChance((float[])baseSpecialAttackChance.Clone(), runicKinds);
+		Tuple<float[], string[]> factorResult = playermanager.calcSpecialAttackFactor((float[])baseSpecialAttackFactor.Clone(), runicKinds);
+		specialAttackChance = chanceResult.Item1;
+		specialAttackFactor = factorResult.Item1;
+		specialAttacksDescriptions[0] += chanceResult.Item2[0];
+		specialAttacksDescriptions[1] += factorResult.Item2[0];
 	}
 
 	/// <summary>
@@ -1366,10 +1366,10 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 		}
 		if (playermanager.hasRelic("UndeadAtlas") && this.hasKind("Undead"))
 		{
-			power power2 = ScriptableObject.CreateInstance<eternity>();
-			power2.stacks = 2;
-			power2.source = this;
-			this.applyPower(power2);
+			power eternityPower = ScriptableObject.CreateInstance<eternity>();
+			eternityPower.stacks = 2;
+			eternityPower.source = this;
+			this.applyPower(eternityPower);
 		}
 	}
 
@@ -1705,30 +1705,28 @@ public class runic : placeableObject, creature, visible, IComparable<runic>
 
 	public List<abstractKind> getRunicClass()
 	{
-		List<abstractKind> list = new List<abstractKind>();
+		List<abstractKind> kinds = new List<abstractKind>();
 		foreach (string kindName in this.runicClass)
 		{
 			if (kindName != "")
 			{
-				abstractKind item = (abstractKind)this.atlas.kindsAtlas[kindName];
-				list.Add(item);
+				kinds.Add((abstractKind)this.atlas.kindsAtlas[kindName]);
 			}
 		}
-		return list;
+		return kinds;
 	}
 
 	public List<abstractKind> getRunicRace()
 	{
-		List<abstractKind> list = new List<abstractKind>();
+		List<abstractKind> kinds = new List<abstractKind>();
 		foreach (string kindName in this.runicRace)
 		{
 			if (kindName != "")
 			{
-				abstractKind item = (abstractKind)this.atlas.kindsAtlas[kindName];
-				list.Add(item);
+				kinds.Add((abstractKind)this.atlas.kindsAtlas[kindName]);
 			}
 		}
-		return list;
+		return kinds;
 	}
 
 	public List<abstractKind> getRunicAllKinds()
