@@ -34,7 +34,7 @@ public class nodeDisplayManager : displayManager
         
     }
 
-    public override void updateDisplay(abstractNode n)
+    public override void updateDisplay(abstractNode node)
     {
         // Clones from the previous node are destroyed before anything else, so prices from an
         // earlier selection never stay on screen.
@@ -45,22 +45,22 @@ public class nodeDisplayManager : displayManager
         this.extraPriceIndicators.Clear();
 
         // Kept so the upgrade button's handler acts on the node last shown.
-        selectedNode = n;
-        nodeName.text = n.nodeName;
-        nodeSimpleDes.text = n.simple_des;
-        nodeFullDes.text = n.full_des;
+        selectedNode = node;
+        nodeName.text = node.nodeName;
+        nodeSimpleDes.text = node.simple_des;
+        nodeFullDes.text = node.full_des;
       
-        nodeLevel.text = "L "+n.level.ToString()+" / " + n.maxLevel.ToString();
+        nodeLevel.text = "L "+node.level.ToString()+" / " + node.maxLevel.ToString();
         // Boolean nodes show a red cross when buffAmount is zero and a green check for any other
         // value, never a number.
-        if (n.isBoolean)
+        if (node.isBoolean)
         {
             //boolean buff
-            if (n.buffAmount == 0)
+            if (node.buffAmount == 0)
             {
                 nodeBuff.text = "<sprite=\"cross\" index=0 color=\"#FF0000\">";
             }
-            else if (n.buffAmount != 0)
+            else if (node.buffAmount != 0)
             {
                 nodeBuff.text = "<sprite=\"check\" index=0 color=\"#00FF31\">";
             }
@@ -68,21 +68,21 @@ public class nodeDisplayManager : displayManager
         else
         {
             //only if a node is not boolean, does it has a buff amount
-            if(n.buffAmount != -1)
+            if(node.buffAmount != -1)
             {
                 
-                nodeBuff.text = n.buffSign + utils.floatToStr(n.buffAmount,true,false,true,2);
+                nodeBuff.text = node.buffSign + utils.floatToStr(node.buffAmount,true,false,true,2);
                 // Percentage buffs are scaled by 100 for display, so 0.25 shows as 25 followed by
                 // "%".
-                if (n.isPercentage)
+                if (node.isPercentage)
                 {
-                    nodeBuff.text = n.buffSign + utils.floatToStr(n.buffAmount * 100, true, true, true, 2);
+                    nodeBuff.text = node.buffSign + utils.floatToStr(node.buffAmount * 100, true, true, true, 2);
                     nodeBuff.text += "%";
                         
                 }
                 else
                 {
-                    nodeBuff.text = n.buffSign + utils.floatToStr(n.buffAmount, true, false, true, 2);
+                    nodeBuff.text = node.buffSign + utils.floatToStr(node.buffAmount, true, false, true, 2);
                 }
             }
             else
@@ -93,22 +93,22 @@ public class nodeDisplayManager : displayManager
             
         }
         
-        nodeImage.sprite = n.imageSprite.sprite;
+        nodeImage.sprite = node.imageSprite.sprite;
         
        
         // The button's enabled state comes only from canBeUpgraded; the price colours below do not
         // change it.
-        UpgradeButton.interactable = n.canBeUpgraded(); 
+        UpgradeButton.interactable = node.canBeUpgraded(); 
 
         // Prices and indicators only matter below max level; at max level the soul price is hidden
         // and the button text changes.
-        if (n.level < n.maxLevel)
+        if (node.level < node.maxLevel)
         {
             this.priceIndicator.SetActive(true);
             
             this.priceIndicator.transform.Find("PriceIcon").GetComponent<TextMeshProUGUI>().text = "<sprite=\"soul\" index=0\">";
-            this.priceIndicator.transform.Find("Price").GetComponent<TextMeshProUGUI>().text = utils.floatToStr(n.soulPrice,true,true,true,2);
-            if (n.playerCanAffordSoul())
+            this.priceIndicator.transform.Find("Price").GetComponent<TextMeshProUGUI>().text = utils.floatToStr(node.soulPrice,true,true,true,2);
+            if (node.playerCanAffordSoul())
             {
                 this.priceIndicator.transform.Find("Price").GetComponent<TextMeshProUGUI>().color = Color.white;
             }
@@ -121,18 +121,18 @@ public class nodeDisplayManager : displayManager
             // holder; index mineType maps to sprite "mine" plus mineType+1 and to
             // runic.qualityColorStrings[mineType], so minesPrice must not be longer than that
             // colour list.
-            for(int mineType = 0; mineType < n.minesPrice.Length; mineType++)
+            for(int mineType = 0; mineType < node.minesPrice.Length; mineType++)
             {
-                if (n.minesPrice[mineType] != 0f)
+                if (node.minesPrice[mineType] != 0f)
                 {
                     // Clones are added to extraPriceIndicators so the next call can destroy them.
                     GameObject indicator = Instantiate(this.priceIndicator, this.extraPriceIndicatorHolder.transform);
                     indicator.transform.Find("PriceIcon").GetComponent<TextMeshProUGUI>().text = "<sprite=\"mine"+(mineType+1).ToString()+"\" index=0 color=\"" + runic.qualityColorStrings[mineType] + "\">";
-                    indicator.transform.Find("Price").GetComponent<TextMeshProUGUI>().text = utils.floatToStr(n.minesPrice[mineType], true, true, true, 2);
+                    indicator.transform.Find("Price").GetComponent<TextMeshProUGUI>().text = utils.floatToStr(node.minesPrice[mineType], true, true, true, 2);
                     this.extraPriceIndicators.Add(indicator);
                     // Each price is tinted white when affordable and red when not, one check per
                     // currency.
-                    if (n.playerCanAffordMine(mineType))
+                    if (node.playerCanAffordMine(mineType))
                     {
                         indicator.transform.Find("Price").GetComponent<TextMeshProUGUI>().color = Color.white;
                     }
@@ -145,13 +145,13 @@ public class nodeDisplayManager : displayManager
             }
 
             // Time flask and enemy shard prices only get an indicator when non-zero.
-            if (n.timeFlaskPrice != 0)
+            if (node.timeFlaskPrice != 0)
             {
                 GameObject indicator = Instantiate(this.priceIndicator, this.extraPriceIndicatorHolder.transform);
                 indicator.transform.Find("PriceIcon").GetComponent<TextMeshProUGUI>().text = "<sprite=\"timeFlask\" index=0>";
-                indicator.transform.Find("Price").GetComponent<TextMeshProUGUI>().text = utils.floatToStr(n.timeFlaskPrice, true, true, true, 2);
+                indicator.transform.Find("Price").GetComponent<TextMeshProUGUI>().text = utils.floatToStr(node.timeFlaskPrice, true, true, true, 2);
                 this.extraPriceIndicators.Add(indicator);
-                if (n.playerCanAffordFlask())
+                if (node.playerCanAffordFlask())
                 {
                     indicator.transform.Find("Price").GetComponent<TextMeshProUGUI>().color = Color.white;
                 }
@@ -161,13 +161,13 @@ public class nodeDisplayManager : displayManager
                 }
             }
 
-            if (n.enemyShardPrice != 0)
+            if (node.enemyShardPrice != 0)
             {
                 GameObject indicator = Instantiate(this.priceIndicator, this.extraPriceIndicatorHolder.transform);
                 indicator.transform.Find("PriceIcon").GetComponent<TextMeshProUGUI>().text = "<sprite=\"enemyShards\" index=0>";
-                indicator.transform.Find("Price").GetComponent<TextMeshProUGUI>().text = utils.floatToStr(n.enemyShardPrice, true, true, true, 2);
+                indicator.transform.Find("Price").GetComponent<TextMeshProUGUI>().text = utils.floatToStr(node.enemyShardPrice, true, true, true, 2);
                 this.extraPriceIndicators.Add(indicator);
-                if (n.playerCanAffordShard())
+                if (node.playerCanAffordShard())
                 {
                     indicator.transform.Find("Price").GetComponent<TextMeshProUGUI>().color = Color.white;
                 }
@@ -179,7 +179,7 @@ public class nodeDisplayManager : displayManager
 
             // The button text picks one of two atlas entries depending on whether the node is
             // already unlocked.
-            if (n.unlocked(false))
+            if (node.unlocked(false))
             {
                      this.UpgradeButton.transform.Find("UpgradeText").GetComponent<TextMeshProUGUI>().text = runicsAtlas.UITextAtlas[71];
             }
