@@ -412,14 +412,14 @@ public class gameManager : MonoBehaviour
         {
             // A normal refresh restocks 5 slots, or 6 while the Coin relic is held, so the shop
             // grid needs at least 6 rows.
-            int numsOfItems = 5;
+            int slotsToRestock = 5;
             if (playermanager.hasRelic("Coin"))
             {
-                numsOfItems = 6;
+                slotsToRestock = 6;
             }
 
 
-            for (int i = 0; i < numsOfItems; i++)
+            for (int i = 0; i < slotsToRestock; i++)
             {
                 shopGrid sg = (shopGrid)shopGrids[i, 0];
                 sg.refreshSlot();
@@ -1092,7 +1092,7 @@ public class gameManager : MonoBehaviour
     public void pause()
     {
         // Toggles the pause: a running game (speed not 0) is paused, and a stopped one is resumed.
-        pause(!(gameSpeed == 0));
+        pause(gameSpeed != 0);
     }
 
 
