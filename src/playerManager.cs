@@ -1087,38 +1087,38 @@ public class playerManager : MonoBehaviour
 	/// relics scaled by stack count. Each non-zero source adds one tooltip line.
 	/// </summary>
 	public Tuple<float, string> calcAttackBonus(float attack, string[] kinds) {
-		float temp = 0;
+		float bonus = 0;
 		float newAmount = attack;
 
-		temp = bonusStatsFromTechtree[0];
+		bonus = bonusStatsFromTechtree[0];
 		string text = "";
-		if (temp != 0) {
-			newAmount += temp;
-			text += "+ " + tempUtilsToStr(temp) + " " + runicsAtlas.UITextAtlas[94] + "\n";
+		if (bonus != 0) {
+			newAmount += bonus;
+			text += "+ " + tempUtilsToStr(bonus) + " " + runicsAtlas.UITextAtlas[94] + "\n";
 		}
 		
-		temp = globalStatsFromKind[0];
-		if (temp != 0) {
-			newAmount += temp;
-			text += "+ " + tempUtilsToStr(temp) + " " + runicsAtlas.UITextAtlas[95] + "\n";
+		bonus = globalStatsFromKind[0];
+		if (bonus != 0) {
+			newAmount += bonus;
+			text += "+ " + tempUtilsToStr(bonus) + " " + runicsAtlas.UITextAtlas[95] + "\n";
 		}
 		
-		temp = 0;
+		bonus = 0;
 		foreach (string kind in kinds) {
-			temp += getStatsBonusFromKind(kind, 0);
+			bonus += getStatsBonusFromKind(kind, 0);
 		}
-		if (temp != 0) {
-			newAmount += temp;
-			text += "+ " + tempUtilsToStr(temp) + " " + runicsAtlas.UITextAtlas[96] + "\n";
+		if (bonus != 0) {
+			newAmount += bonus;
+			text += "+ " + tempUtilsToStr(bonus) + " " + runicsAtlas.UITextAtlas[96] + "\n";
 		}
 
-		temp = 0;
+		bonus = 0;
 		foreach (relicBonus rb in collectedRelics) {
-			temp += rb.getStatsBonus(0) * rb.xAmount;
+			bonus += rb.getStatsBonus(0) * rb.xAmount;
 		}
-		if (temp != 0) {
-			newAmount += temp;
-			text += "+ " + tempUtilsToStr(temp) + " " + runicsAtlas.UITextAtlas[97] + "\n";
+		if (bonus != 0) {
+			newAmount += bonus;
+			text += "+ " + tempUtilsToStr(bonus) + " " + runicsAtlas.UITextAtlas[97] + "\n";
 		}
 
 		return new Tuple<float, string> (newAmount, text);
@@ -1186,34 +1186,34 @@ public class playerManager : MonoBehaviour
 	public Tuple<float, string> calcArmorBonus(float armor, string[] kinds) {
 		string text = "";
 		float newAmor = armor;
-		float temp = bonusStatsFromTechtree[1];
-		if (temp != 0) {
-			newAmor += temp;
-			text += "+ " + tempUtilsToStr(temp) + " " + runicsAtlas.UITextAtlas[94] + "\n";
+		float bonus = bonusStatsFromTechtree[1];
+		if (bonus != 0) {
+			newAmor += bonus;
+			text += "+ " + tempUtilsToStr(bonus) + " " + runicsAtlas.UITextAtlas[94] + "\n";
 		}
 		
-		temp = globalStatsFromKind[1];
-		if (temp != 0) {
-			newAmor += temp;
-			text += "+ " + tempUtilsToStr(temp) + " " + runicsAtlas.UITextAtlas[95] + "\n";
+		bonus = globalStatsFromKind[1];
+		if (bonus != 0) {
+			newAmor += bonus;
+			text += "+ " + tempUtilsToStr(bonus) + " " + runicsAtlas.UITextAtlas[95] + "\n";
 		}
 		
-		temp = 0;
+		bonus = 0;
 		foreach (string kind in kinds) {
-			temp += getStatsBonusFromKind(kind, 1);
+			bonus += getStatsBonusFromKind(kind, 1);
 		}
-		if (temp != 0) {
-			newAmor += temp;
-			text += "+ " + tempUtilsToStr(temp) + " " + runicsAtlas.UITextAtlas[96] + "\n";
+		if (bonus != 0) {
+			newAmor += bonus;
+			text += "+ " + tempUtilsToStr(bonus) + " " + runicsAtlas.UITextAtlas[96] + "\n";
 		}
 
-		temp = 0;
+		bonus = 0;
 		foreach (relicBonus rb in collectedRelics) {
-			temp += rb.getStatsBonus(1) * rb.xAmount;
+			bonus += rb.getStatsBonus(1) * rb.xAmount;
 		}
-		if (temp != 0) {
-			newAmor += temp;
-			text += "+ " + tempUtilsToStr(temp) + " " + runicsAtlas.UITextAtlas[97] + "\n";
+		if (bonus != 0) {
+			newAmor += bonus;
+			text += "+ " + tempUtilsToStr(bonus) + " " + runicsAtlas.UITextAtlas[97] + "\n";
 		}
 
 		return new Tuple<float, string> (newAmor, text);
@@ -1293,34 +1293,34 @@ public class playerManager : MonoBehaviour
 	public Tuple<float, string> calcRangeBonus(float range, string[] kinds) {
 		string text = "";
 		float newRange = range;
-		float temp = bonusStatsFromTechtree[3];
-		if (temp != 0) {
-			newRange += temp;
-			text += "+ " + tempUtilsToStr(temp) + " " + runicsAtlas.UITextAtlas[94] + "\n";
+		float bonus = bonusStatsFromTechtree[3];
+		if (bonus != 0) {
+			newRange += bonus;
+			text += "+ " + tempUtilsToStr(bonus) + " " + runicsAtlas.UITextAtlas[94] + "\n";
 		}
 
-		temp = globalStatsFromKind[3];
-		if (temp != 0) {
-			newRange += temp;
-			text += "+ " + tempUtilsToStr(temp) + " " + runicsAtlas.UITextAtlas[95] + "\n";
+		bonus = globalStatsFromKind[3];
+		if (bonus != 0) {
+			newRange += bonus;
+			text += "+ " + tempUtilsToStr(bonus) + " " + runicsAtlas.UITextAtlas[95] + "\n";
 		}
 
-		temp = 0;
+		bonus = 0;
 		foreach (string kind in kinds) {
-			temp += getStatsBonusFromKind(kind, 3);
+			bonus += getStatsBonusFromKind(kind, 3);
 		}
-		if (temp != 0) {
-			newRange += temp;
-			text += "+ " + tempUtilsToStr(temp) + " " + runicsAtlas.UITextAtlas[96] + "\n";
+		if (bonus != 0) {
+			newRange += bonus;
+			text += "+ " + tempUtilsToStr(bonus) + " " + runicsAtlas.UITextAtlas[96] + "\n";
 		}
 
-		temp = 0;
+		bonus = 0;
 		foreach (relicBonus rb in collectedRelics) {
-			temp += rb.getStatsBonus(3) * rb.xAmount;
+			bonus += rb.getStatsBonus(3) * rb.xAmount;
 		}
-		if (temp != 0) {
-			newRange += temp;
-			text += "+ " + tempUtilsToStr(temp) + " " + runicsAtlas.UITextAtlas[97] + "\n";
+		if (bonus != 0) {
+			newRange += bonus;
+			text += "+ " + tempUtilsToStr(bonus) + " " + runicsAtlas.UITextAtlas[97] + "\n";
 		}
 
 		return new Tuple<float, string> (newRange, text);
@@ -1363,25 +1363,25 @@ public class playerManager : MonoBehaviour
 	public Tuple<float, string> calcAttackSpeedBonus(float attackSpeed, string[] kinds) {
 		string text = "";
 		float newAttackSpeed = attackSpeed;
-		float temp = bonusStatsFromTechtree[4];
-		if (temp != 0) {
-			newAttackSpeed += temp;
-			text += "+ " + tempUtilsToStr(temp) + " " + runicsAtlas.UITextAtlas[94] + "\n";
+		float bonus = bonusStatsFromTechtree[4];
+		if (bonus != 0) {
+			newAttackSpeed += bonus;
+			text += "+ " + tempUtilsToStr(bonus) + " " + runicsAtlas.UITextAtlas[94] + "\n";
 		}
 
-		temp = globalStatsFromKind[4];
-		if (temp != 0) {
-			newAttackSpeed += temp;
-			text += "+ " + tempUtilsToStr(temp) + " " + runicsAtlas.UITextAtlas[95] + "\n";
+		bonus = globalStatsFromKind[4];
+		if (bonus != 0) {
+			newAttackSpeed += bonus;
+			text += "+ " + tempUtilsToStr(bonus) + " " + runicsAtlas.UITextAtlas[95] + "\n";
 		}
 
-		temp = 0;
+		bonus = 0;
 		foreach (string kind in kinds) {
-			temp += getStatsBonusFromKind(kind, 4);
+			bonus += getStatsBonusFromKind(kind, 4);
 		}
-		if (temp != 0) {
-			newAttackSpeed += temp;
-			text += "+ " + tempUtilsToStr(temp) + " " + runicsAtlas.UITextAtlas[96] + "\n";
+		if (bonus != 0) {
+			newAttackSpeed += bonus;
+			text += "+ " + tempUtilsToStr(bonus) + " " + runicsAtlas.UITextAtlas[96] + "\n";
 		}
 		return new Tuple<float, string> (newAttackSpeed, text);
 	}
@@ -1389,31 +1389,31 @@ public class playerManager : MonoBehaviour
 	public Tuple<float, string> calcAttackSpeedMult(float mult, string[] kinds) {
 		string text = "";
 		float newMult = mult;
-		float temp = statsMultFromTechtree[4];
-		if (temp != 1) {
-			newMult *= temp;
-			text += "* " + tempUtilsToStr(temp) + " " + runicsAtlas.UITextAtlas[94] + "\n";
+		float factor = statsMultFromTechtree[4];
+		if (factor != 1) {
+			newMult *= factor;
+			text += "* " + tempUtilsToStr(factor) + " " + runicsAtlas.UITextAtlas[94] + "\n";
 		}
 
-		temp = 1;
+		factor = 1;
 		foreach (string kind in kinds) {
-			temp *= getStatsMultFromKind(kind, 4);
+			factor *= getStatsMultFromKind(kind, 4);
 		}
-		if (temp != 1) {
-			newMult *= temp;
-			text += "* " + tempUtilsToStr(temp) + " " + runicsAtlas.UITextAtlas[96] + "\n";
-		}
-
-		temp = ingameworkshop.getUpgradedAttackSpeed();
-		if (temp != 1) {
-			newMult *= temp;
-			text += "* " + tempUtilsToStr(temp) + " " + runicsAtlas.UITextAtlas[98] + "\n";
+		if (factor != 1) {
+			newMult *= factor;
+			text += "* " + tempUtilsToStr(factor) + " " + runicsAtlas.UITextAtlas[96] + "\n";
 		}
 
-		temp = 1 + ownedRunePage.allRuneBuff.buffs[1] / 100f;
-		if (temp != 1) {
-			newMult *= temp;
-			text += "* " + tempUtilsToStr(temp) + " " + runicsAtlas.UITextAtlas[99] + "\n";
+		factor = ingameworkshop.getUpgradedAttackSpeed();
+		if (factor != 1) {
+			newMult *= factor;
+			text += "* " + tempUtilsToStr(factor) + " " + runicsAtlas.UITextAtlas[98] + "\n";
+		}
+
+		factor = 1 + ownedRunePage.allRuneBuff.buffs[1] / 100f;
+		if (factor != 1) {
+			newMult *= factor;
+			text += "* " + tempUtilsToStr(factor) + " " + runicsAtlas.UITextAtlas[99] + "\n";
 		}
 		return new Tuple<float, string> (newMult, text);
 	}
@@ -1872,13 +1872,13 @@ public class playerManager : MonoBehaviour
 	}
 
 	public float getHasteBonus(string[] kinds) {
-		float temp = 0;
+		float hasteBonus = 0;
 		foreach (string kind in kinds) {
-			temp += getHasteFromKind(kind);
+			hasteBonus += getHasteFromKind(kind);
 		}
 		// Each completed achievement adds one point of haste to every runic.
-		temp += achievementCompleted;
-		return temp;
+		hasteBonus += achievementCompleted;
+		return hasteBonus;
 	}
 		
     public float getHasteFromKind(string kindID) {
