@@ -280,11 +280,11 @@ public class playerManager : MonoBehaviour
                             {
 								// Works on a copy, so the counts and the ID set never touch the
 								// kind object owned by the runic.
-								abstractKind akcopy = ak.makecopy();
-								akcopy.uniqueRunicIDs = new HashSet<string>();
-								akcopy.incrementCount();
-								akcopy.uniqueRunicIDs.Add(target.runicID);
-								kindsList[kindid] = akcopy;
+								abstractKind kindCopy = ak.makecopy();
+								kindCopy.uniqueRunicIDs = new HashSet<string>();
+								kindCopy.incrementCount();
+								kindCopy.uniqueRunicIDs.Add(target.runicID);
+								kindsList[kindid] = kindCopy;
                             }
 
                         }
@@ -304,11 +304,11 @@ public class playerManager : MonoBehaviour
 							}
 							else
 							{
-								abstractKind akcopy = ak.makecopy();
-								akcopy.uniqueRunicIDs = new HashSet<string>();
-								akcopy.incrementCount();
-								akcopy.uniqueRunicIDs.Add(target.runicID);
-								kindsList[kindid] = akcopy;
+								abstractKind kindCopy = ak.makecopy();
+								kindCopy.uniqueRunicIDs = new HashSet<string>();
+								kindCopy.incrementCount();
+								kindCopy.uniqueRunicIDs.Add(target.runicID);
+								kindsList[kindid] = kindCopy;
 							}
 
 						}
@@ -756,9 +756,9 @@ public class playerManager : MonoBehaviour
 	}
 
 	public float calculateStartingCash() {
-		float sc = calculateStartingCash(startingCash);
-		setCash(sc);
-		return sc;
+		float initialCash = calculateStartingCash(startingCash);
+		setCash(initialCash);
+		return initialCash;
 	}
 
 	public void onGameStart() {
