@@ -8,11 +8,9 @@ public class ChainLightning : skill
     {
         hasAttackGrantees = true;
 
-        float[] temp_special_attack_grantee = { 0, 0, 0, 0, 0, 0 };
-        specialAttackGrantee = temp_special_attack_grantee;
+        specialAttackGrantee = new float[] { 0, 0, 0, 0, 0, 0 };
 
-        float[] temp_x = { 1, 2, 3, 4 };
-        xAmount = temp_x;
+        xAmount = new float[] { 1, 2, 3, 4 };
 
         specialBulletSpeed = 50f;
 

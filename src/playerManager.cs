@@ -1040,10 +1040,10 @@ public class playerManager : MonoBehaviour
 		string[] labels = new string[] { ""};
 		foreach (string kind in kinds) {
 			if (kindsList.ContainsKey(kind)) {
-				Tuple<float[], string[]> temp = ((abstractKind)kindsList[kind]).calcSpecialAttackChance(chance);
-				chance = temp.Item1;
+				Tuple<float[], string[]> kindResult = ((abstractKind)kindsList[kind]).calcSpecialAttackChance(chance);
+				chance = kindResult.Item1;
 				for (int i = 0; i < labels.Length; i++) {
-					labels[i] += temp.Item2[i];
+					labels[i] += kindResult.Item2[i];
 				}
 			}
 		}
@@ -1067,10 +1067,10 @@ public class playerManager : MonoBehaviour
 		string[] labels = new string[] { "" };
 		foreach (string kind in kinds) {
 			if (kindsList.ContainsKey(kind)) {
-				Tuple<float[], string[]> temp = ((abstractKind)kindsList[kind]).calcSpecialAttackFactor(factor);
-				factor = temp.Item1;
+				Tuple<float[], string[]> kindResult = ((abstractKind)kindsList[kind]).calcSpecialAttackFactor(factor);
+				factor = kindResult.Item1;
 				for (int i = 0; i < labels.Length; i++) {
-					labels[i] += temp.Item2[i];
+					labels[i] += kindResult.Item2[i];
 				}
 			}
 		}
@@ -1130,54 +1130,54 @@ public class playerManager : MonoBehaviour
 	/// </summary>
 	public Tuple<float, string> calcAttackMult(float mult, string[] kinds, string runicID = "") {
 		float newMult = mult;
-		float temp = statsMultFromTechtree[0];
+		float factor = statsMultFromTechtree[0];
 
 		string text = "";
-		if (temp != 1) {
-			newMult *= temp;
-			text += "* " + tempUtilsToStr(temp) + " " + runicsAtlas.UITextAtlas[94] + "\n";
+		if (factor != 1) {
+			newMult *= factor;
+			text += "* " + tempUtilsToStr(factor) + " " + runicsAtlas.UITextAtlas[94] + "\n";
 		}
 
-		temp = 1;
+		factor = 1;
 		foreach (string kind in kinds) {
-			temp *= getStatsMultFromKind(kind, 0);
+			factor *= getStatsMultFromKind(kind, 0);
 		}
-		if (temp != 1) {
-			newMult *= temp;
-			text += "* " + tempUtilsToStr(temp) + " " + runicsAtlas.UITextAtlas[96] + "\n";
-		}
-
-		temp = ingameworkshop.getUpgradedAttack();
-		if (temp != 1) {
-			newMult *= temp;
-			text += "* " + tempUtilsToStr(temp) + " " + runicsAtlas.UITextAtlas[98] + "\n";
+		if (factor != 1) {
+			newMult *= factor;
+			text += "* " + tempUtilsToStr(factor) + " " + runicsAtlas.UITextAtlas[96] + "\n";
 		}
 
-		temp =  1 + ownedRunePage.allRuneBuff.buffs[0] / 100f;
-		if (temp != 1) {
-			newMult *= temp;
-			text += "* " + tempUtilsToStr(temp) + " " + runicsAtlas.UITextAtlas[99] + "\n";
+		factor = ingameworkshop.getUpgradedAttack();
+		if (factor != 1) {
+			newMult *= factor;
+			text += "* " + tempUtilsToStr(factor) + " " + runicsAtlas.UITextAtlas[98] + "\n";
 		}
 
-		temp = playerSpecialBonusItems.statsMult[0];
-		if (temp != 1) {
-			newMult *= temp;
-			text += "* " + tempUtilsToStr(temp) + " " + runicsAtlas.UITextAtlas[100] + "\n";
+		factor =  1 + ownedRunePage.allRuneBuff.buffs[0] / 100f;
+		if (factor != 1) {
+			newMult *= factor;
+			text += "* " + tempUtilsToStr(factor) + " " + runicsAtlas.UITextAtlas[99] + "\n";
 		}
 
-		temp = 1;
+		factor = playerSpecialBonusItems.statsMult[0];
+		if (factor != 1) {
+			newMult *= factor;
+			text += "* " + tempUtilsToStr(factor) + " " + runicsAtlas.UITextAtlas[100] + "\n";
+		}
+
+		factor = 1;
 		relicBonus rb = getRelic("The Transcendent");
 		// The Transcendent scales only the runic whose ID it recorded.
 		if (rb != null && rb.stringRecord == runicID) {
-			temp *= rb.xAmount;
+			factor *= rb.xAmount;
 		}
 		relicBonus rb2 = gm.playermanager.getRelic("EnergyNull");
 		if (rb2 != null) {
-			temp *= rb2.xAmount;
+			factor *= rb2.xAmount;
 		}
-		if (temp != 1) {
-			newMult *= temp;
-			text += "* " + tempUtilsToStr(temp) + " " + runicsAtlas.UITextAtlas[97] + "\n";
+		if (factor != 1) {
+			newMult *= factor;
+			text += "* " + tempUtilsToStr(factor) + " " + runicsAtlas.UITextAtlas[97] + "\n";
 		}
 
 		return new Tuple<float, string> (newMult, text);
@@ -1222,36 +1222,36 @@ public class playerManager : MonoBehaviour
 	public Tuple<float, string> calcArmorMult(float mult, string[] kinds) {
 		string text = "";
 		float newMult = mult;
-		float temp = statsMultFromTechtree[1];
-		if(temp != 1) {
-			newMult *= temp;
-			text += "* " + tempUtilsToStr(temp) + " " + runicsAtlas.UITextAtlas[94] + "\n";
+		float factor = statsMultFromTechtree[1];
+		if(factor != 1) {
+			newMult *= factor;
+			text += "* " + tempUtilsToStr(factor) + " " + runicsAtlas.UITextAtlas[94] + "\n";
 		}
-		temp = 1;
+		factor = 1;
 		foreach (string kind in kinds) {
-			temp *= getStatsMultFromKind(kind, 1);
+			factor *= getStatsMultFromKind(kind, 1);
 		}
-		if (temp != 1) {
-			newMult *= temp;
-			text += "* " + tempUtilsToStr(temp) + " " + runicsAtlas.UITextAtlas[96] + "\n";
-		}
-
-		temp = ingameworkshop.getUpgradedArmor();
-		if (temp != 1) {
-			newMult *= temp;
-			text += "* " + tempUtilsToStr(temp) + " " + runicsAtlas.UITextAtlas[98] + "\n";
+		if (factor != 1) {
+			newMult *= factor;
+			text += "* " + tempUtilsToStr(factor) + " " + runicsAtlas.UITextAtlas[96] + "\n";
 		}
 
-		temp = 1 + ownedRunePage.allRuneBuff.buffs[7] / 100f;
-		if (temp != 1) {
-			newMult *= temp;
-			text += "* " + tempUtilsToStr(temp) + " " + runicsAtlas.UITextAtlas[99] + "\n";
+		factor = ingameworkshop.getUpgradedArmor();
+		if (factor != 1) {
+			newMult *= factor;
+			text += "* " + tempUtilsToStr(factor) + " " + runicsAtlas.UITextAtlas[98] + "\n";
 		}
 
-		temp = playerSpecialBonusItems.statsMult[1];
-		if (temp != 1) {
-			newMult *= temp;
-			text += "* " + tempUtilsToStr(temp) + " " + runicsAtlas.UITextAtlas[100] + "\n";
+		factor = 1 + ownedRunePage.allRuneBuff.buffs[7] / 100f;
+		if (factor != 1) {
+			newMult *= factor;
+			text += "* " + tempUtilsToStr(factor) + " " + runicsAtlas.UITextAtlas[99] + "\n";
+		}
+
+		factor = playerSpecialBonusItems.statsMult[1];
+		if (factor != 1) {
+			newMult *= factor;
+			text += "* " + tempUtilsToStr(factor) + " " + runicsAtlas.UITextAtlas[100] + "\n";
 		}
 
 		return new Tuple<float, string> (newMult, text);
@@ -1329,32 +1329,32 @@ public class playerManager : MonoBehaviour
 	public Tuple<float, string> calcRangeMult(float mult, string[] kinds) {
 		string text = "";
 		float newMult = mult;
-		float temp = statsMultFromTechtree[3];
-		if (temp != 1) {
-			newMult *= temp;
-			text += "* " + tempUtilsToStr(temp) + " " + runicsAtlas.UITextAtlas[94] + "\n";
+		float factor = statsMultFromTechtree[3];
+		if (factor != 1) {
+			newMult *= factor;
+			text += "* " + tempUtilsToStr(factor) + " " + runicsAtlas.UITextAtlas[94] + "\n";
 		}
 
 
-		temp = 1;
+		factor = 1;
 		foreach (string kind in kinds) {
-			temp *= getStatsMultFromKind(kind, 3);
+			factor *= getStatsMultFromKind(kind, 3);
 		}
-		if (temp != 1) {
-			newMult *= temp;
-			text += "* " + tempUtilsToStr(temp) + " " + runicsAtlas.UITextAtlas[96] + "\n";
-		}
-
-		temp = 1 + ownedRunePage.allRuneBuff.buffs[4] / 100f;
-		if (temp != 1) {
-			newMult *= temp;
-			text += "* " + tempUtilsToStr(temp) + " " + runicsAtlas.UITextAtlas[99] + "\n";
+		if (factor != 1) {
+			newMult *= factor;
+			text += "* " + tempUtilsToStr(factor) + " " + runicsAtlas.UITextAtlas[96] + "\n";
 		}
 
-		temp = playerSpecialBonusItems.statsMult[3];
-		if (temp != 1) {
-			newMult *= temp;
-			text += "* " + tempUtilsToStr(temp) + " " + runicsAtlas.UITextAtlas[100] + "\n";
+		factor = 1 + ownedRunePage.allRuneBuff.buffs[4] / 100f;
+		if (factor != 1) {
+			newMult *= factor;
+			text += "* " + tempUtilsToStr(factor) + " " + runicsAtlas.UITextAtlas[99] + "\n";
+		}
+
+		factor = playerSpecialBonusItems.statsMult[3];
+		if (factor != 1) {
+			newMult *= factor;
+			text += "* " + tempUtilsToStr(factor) + " " + runicsAtlas.UITextAtlas[100] + "\n";
 		}
 
 		return new Tuple<float, string> (newMult, text);
